@@ -1,0 +1,45 @@
+using UnityEngine;
+using Data;
+
+public class Scene_52_Page_2 : BasePage
+{
+	protected override void Awake ()
+	{
+		base.Awake ();
+	}
+
+	protected override void Start ()
+	{
+		base.Start ();
+	}
+
+	/// <summary>
+	/// Prepare page
+	/// </summary>
+	protected override void PreparePage()
+	{
+		base.PreparePage ();
+	}
+
+	protected override void State_Load_Enter ()
+	{
+		base.State_Load_Enter ();
+
+		SndManager.Instance.ThemeTurnUp (SndManager.THEME_TYPE.T_STORY_GROZA, 2.0f);
+		SndManager.Instance.PlayOgien ();
+	}
+
+	protected override void State_Open_Enter ()
+	{
+		base.State_Open_Enter ();
+	}
+
+	protected override void State_Closing_Enter()
+	{
+		base.State_Closing_Enter ();
+
+		InvokeAfterTime (closeDuration, () => {
+			SndManager.Instance.ThemeSilence (SndManager.THEME_TYPE.T_STORY_GROZA, 2f);
+		}, null, false);
+	}
+}

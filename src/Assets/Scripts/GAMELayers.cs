@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GAMELayers
+{
+
+    public static int L_GEMS = 20;
+}

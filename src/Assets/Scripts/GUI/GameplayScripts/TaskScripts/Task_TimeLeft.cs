@@ -1,0 +1,25 @@
+using UnityEngine;
+using System;
+
+// Clasa reprezentujaca jedno zadanie
+[Serializable]
+public class Task_TimeLeft : ATask {
+	
+	[HideInInspector]
+	public int curValue = 0 ;
+	
+	public int reqValue = 20;
+
+	public int clockStep = 5;
+	
+	public override void Reset ()
+	{
+		curValue = 0; 
+		state = TaskStates.InProgress;
+	}
+	
+	public override bool IsCompleted() 
+	{
+		return curValue >= reqValue ;
+	}
+}

@@ -1,0 +1,90 @@
+using UnityEngine;
+
+[AddComponentMenu("RenleVo/Pages(MonoBeh)/Scene_65_Page_1")] // lets you search for this script in Components menu
+public class Scene_65_Page_1 : BasePage
+{
+	// -=-=- Page settings			-=-=-=
+	// -=-=- Public variables
+	// -=-=- Public references
+	public Animator animSekretnik		= null;
+	public Animator animBlik				= null;
+
+	// -=-=- Private variables
+	// -=-=- Private references
+
+	protected override void Awake()
+	{
+		base.Awake();
+	}
+
+	// Use this for initialization
+	protected override void Start()
+	{
+		base.Start();
+	}
+	
+	// -=-=- FSM STATES 	-=-=-
+	protected override void PreparePage()
+	{
+		base.PreparePage();
+		
+		animSekretnik.enabled			= false;
+		animSekretnik.GetComponent<SpriteRenderer>().color = new Color(1f,1f,1f,1f);
+
+		animBlik.enabled					= false;
+		animBlik.GetComponent<SpriteRenderer>().color = new Color(1f,1f,1f,.0f);
+	}
+	
+	protected override void State_Load_Enter()
+	{
+		base.State_Load_Enter();
+		
+		animBlik.enabled = true;
+		AnimRepeatRndAnim(animBlik, "Anim_Blik", 0, .1f, 2f);
+	}
+	
+	protected override void State_Open_Enter()
+	{
+		base.State_Open_Enter(); 
+		
+		MonoBehaviourSingleton<SndManager>.Instance.ThemeTurnUp(SndManager.THEME_TYPE.T_STORY_PAROWIEC, 2f);
+	}
+	
+	protected override void State_Closing_Enter()
+	{
+		base.State_Closing_Enter();
+		
+		InvokeAfterTime(closeDuration, 
+		  delegate()
+		  {
+			MonoBehaviourSingleton<SndManager>.Instance.ThemeSilence(SndManager.THEME_TYPE.T_STORY_PAROWIEC, 2f);
+		  }, null, false);
+	}
+
+
+	// -=-=- FUNCTIONS 	-=-=-=-=-=-=-=-=-=
+	void PlaySekretnik()
+	{
+		InvokeAfterTime(.5f, 
+		  delegate()
+		  {
+			animSekretnik.enabled = true;
+			animSekretnik.Play("Anim_FadeOut", 0, 0f);
+
+			animBlik.enabled				= false;
+			animBlik.GetComponent<SpriteRenderer>().color = new Color(1f,1f,1f,.0f);
+
+			WaitForAnimationFinish(animSekretnik, "Anim_FadeOut", 
+			  delegate()
+			  { 
+				currentDialog.allowNextDialog = true;
+				PlayNextDialog(false); 
+			  });
+		  }, null, true);
+	}
+	
+	// -=-=- UTILS 	-=-=-=-=-=-=-=-=-=-=-=
+
+	// -=-=- INTERFACE 	-=-=-=-=-=-=-=-=-=-=
+
+}

@@ -1,0 +1,81 @@
+using UnityEngine;
+
+[AddComponentMenu("RenleVo/Pages(MonoBeh)/Scene_67_Page_1")] // lets you search for this script in Components menu
+public class Scene_67_Page_1 : BasePage
+{
+	// -=-=- Page settings			-=-=-=
+	// -=-=- Public variables
+	// -=-=- Public references
+	public Animator animHand				= null;
+
+	// -=-=- Private variables
+	// -=-=- Private references
+
+	protected override void Awake()
+	{
+		base.Awake();
+	}
+
+	// Use this for initialization
+	protected override void Start()
+	{
+		base.Start();
+	}
+	
+	// -=-=- FSM STATES 	-=-=-
+	protected override void PreparePage()
+	{
+		base.PreparePage();
+		
+		animHand.enabled				= false;
+		Transform tmp = animHand.transform.FindChild("reka_sektretnik");
+		tmp.localPosition		= new Vector3(-3.49f, -2.24f, 0f);
+		tmp.localRotation		= Quaternion.Euler(0f, 0f, -7.14f);
+	}
+	
+	protected override void State_Load_Enter()
+	{
+		base.State_Load_Enter();
+	}
+
+	protected override void State_Open_Enter()
+	{
+		base.State_Open_Enter(); 
+		
+		MonoBehaviourSingleton<SndManager>.Instance.ThemeTurnUp(SndManager.THEME_TYPE.T_STORY_PAROWIEC, 2f);
+	}
+	
+	protected override void State_Closing_Enter()
+	{
+		base.State_Closing_Enter();
+		
+		InvokeAfterTime(closeDuration, 
+		  delegate()
+		  {
+			MonoBehaviourSingleton<SndManager>.Instance.ThemeSilence(SndManager.THEME_TYPE.T_STORY_PAROWIEC, 2f);
+		  }, null, false);
+	}
+
+
+	// -=-=- FUNCTIONS 	-=-=-=-=-=-=-=-=-=
+	void PlaySekretnikHandHide()
+	{
+		InvokeAfterTime(.5f, 
+		  delegate()
+		  {
+			animHand.enabled = true;
+			animHand.Play("Anim_HandSekretnikHide", 0, 0f);
+			WaitForAnimationFinish(animHand, "Anim_HandSekretnikHide", 
+			  delegate()
+			  {
+			  	currentDialog.allowNextDialog = true;
+				PlayNextDialog(false); 
+			  }); 
+		  }, null, false);
+	}
+	
+	// -=-=- UTILS 	-=-=-=-=-=-=-=-=-=-=-=
+
+	// -=-=- INTERFACE 	-=-=-=-=-=-=-=-=-=-=
+
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+
+[AddComponentMenu("RenleVo/Pages(MonoBeh)/Scene_67_Page_2")] // lets you search for this script in Components menu
+public class Scene_67_Page_2 : BasePage
+{
+	// -=-=- Page settings			-=-=-=
+	// -=-=- Public variables
+	// -=-=- Public references
+	// -=-=- Private variables
+	// -=-=- Private references
+
+	protected override void Awake()
+	{
+		base.Awake();
+	}
+
+	// Use this for initialization
+	protected override void Start()
+	{
+		base.Start();
+	}
+	
+	// -=-=- FSM STATES 	-=-=-
+	protected override void PreparePage()
+	{
+		base.PreparePage();
+	}
+	
+	protected override void State_Load_Enter()
+	{
+		base.State_Load_Enter();
+		
+	}
+
+	protected override void State_Open_Enter()
+	{
+		base.State_Open_Enter(); 
+		
+		MonoBehaviourSingleton<SndManager>.Instance.ThemeTurnUp(SndManager.THEME_TYPE.T_STORY_BLUES, 2f);
+	}
+	
+	protected override void State_Closing_Enter()
+	{
+		base.State_Closing_Enter();
+		
+		InvokeAfterTime(closeDuration, 
+		  delegate()
+		  {
+			MonoBehaviourSingleton<SndManager>.Instance.ThemeSilence(SndManager.THEME_TYPE.T_STORY_BLUES, 2f);
+		  }, null, false);
+	}
+}

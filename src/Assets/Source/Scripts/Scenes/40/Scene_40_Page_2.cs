@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class Scene_40_Page_2 : BasePage
+{
+	// Update this method for initialization
+	protected override void Awake() {
+		base.Awake();
+	}
+	// Update this method for initialization
+	protected override void Start() {
+		base.Start();
+	}
+	
+	// This method is invoked after all page elements have been found
+	protected override void PreparePage()
+	{
+		base.PreparePage();
+	}
+	
+	protected override void State_Load_Enter() {
+		base.State_Load_Enter();
+	}
+	
+	protected override void State_Closing_Enter() {
+		base.State_Closing_Enter();
+		
+		InvokeAfterTime(closeDuration, () => {
+			SndManager.Instance.ThemeSilence(SndManager.THEME_TYPE.T_STORY_GROZA, 2f);
+			SndManager.Instance.ThemeSilence(SndManager.THEME_TYPE.T_STORY_SZCZURY, 2f);	
+		});	
+	
+	}
+	
+}

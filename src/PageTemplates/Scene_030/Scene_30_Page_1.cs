@@ -1,0 +1,35 @@
+public class Scene_30_Page_1 : BasePage 
+{ 
+	protected override void Awake()
+	{
+		base.Awake();
+	}
+
+	protected override void Start()
+	{
+		base.Start();
+	}
+
+	protected override void PreparePage()
+	{
+		base.PreparePage();
+	}
+	
+	protected override void State_Open_Enter()
+	{
+		base.State_Open_Enter();
+		
+		// 2.   Poprzedni podkład sceny (natężenie +3)
+		MonoBehaviourSingleton<SndManager>.Instance.ThemeTurnUp(SndManager.THEME_TYPE.T_STORY_CHEERFUL, 2);
+		
+	}
+	
+	protected override void State_Closing_Enter()
+	{
+		base.State_Closing_Enter();
+		
+		InvokeAfterTime(closeDuration, ()=>{
+			MonoBehaviourSingleton<SndManager>.Instance.ThemeSilence(SndManager.THEME_TYPE.T_STORY_CHEERFUL, 2f);
+		});
+	}
+}

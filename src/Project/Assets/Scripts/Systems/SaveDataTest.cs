@@ -1,0 +1,5 @@
+[System.Serializable]
+public class SaveDataTest
+{
+    public RoomItemInfo[] roomItemsInfosTestSave;
+}

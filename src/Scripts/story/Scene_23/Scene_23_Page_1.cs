@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class Scene_23_Page_1 : BasePage
+{
+	#region Awake, Start
+	protected override void Awake()
+	{
+		base.Awake();
+	}
+
+	protected override void Start()
+	{
+		base.Start();
+	}
+	#endregion
+
+	#region PREPARE PAGES
+	protected override void PreparePage()
+	{
+		base.PreparePage();
+	}
+	#endregion //PREPARE PAGES
+
+	#region OPEN ENTER
+	protected override void State_Open_Enter()
+	{
+        base.State_Open_Enter();
+		MonoBehaviourSingleton<SndManager>.Instance.ThemeTurnUp(SndManager.THEME_TYPE.T_STORY_POSCIG, 2.0f);
+		MonoBehaviourSingleton<SndManager>.Instance.ThemeTurnUp(SndManager.THEME_TYPE.T_STORY_ULICA, 2.0f);
+    }
+    #endregion //OPEN ENTER
+}
