@@ -1,0 +1,10 @@
+// Od 1: powerupsKomety bierze sprites[(int)powerType - 1].
+public enum ESpecialPower
+{
+	None,
+	Swap,
+	Shuffle,
+	RemoveOne,
+	ChangeColor,
+	Unicolor
+}

@@ -1,0 +1,5 @@
+public enum TaskStates
+{
+	InProgress,
+	Completed
+}

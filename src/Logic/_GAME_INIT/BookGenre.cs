@@ -1,0 +1,10 @@
+public enum BookGenre
+{
+	None,
+	Mystery,
+	Romantic,
+	Drama,
+	Horror,
+	Adventure,
+	ScienceFiction
+}

@@ -1,0 +1,8 @@
+public enum BookType
+{
+	None,
+	ShortStory,
+	Novella,
+	Novel,
+	Saga
+}

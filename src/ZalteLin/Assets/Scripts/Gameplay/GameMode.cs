@@ -1,0 +1,6 @@
+public enum GameMode
+{
+	None,
+	Endless,
+	Story
+}
