@@ -85,7 +85,7 @@ public class RemoveMoreOvlsArgs {
 }
 
 public class SpecialCreatedArgs {
-	public GemRenderer.POWER power = GemRenderer.POWER.None;
+	public GemRenderer.POWER power = GemRenderer.POWER.NONE;
 
 	public SpecialCreatedArgs(GemRenderer.POWER power) {
 		this.power = power;

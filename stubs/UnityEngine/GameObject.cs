@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelfValue = true, isPrefab, inWorld, keepOnLoad;
-		internal readonly int order;
 		Transform trans;
 		public string tag = "Untagged";
 		public int layer;
@@ -19,13 +18,9 @@ namespace UnityEngine
 		public GameObject(string name)
 		{
 			this.name = name;
-			order = Engine.Register(this);
+			Engine.Register(this);
 			trans = new Transform();
 			AttachComponent(trans);
-		}
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components) AddComponent(t);
 		}
 
 		public Transform transform => trans;
@@ -61,13 +56,10 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-		public T[] GetComponents<T>() => Collect<T>(false, false, false);
 		public T GetComponentInChildren<T>() { T[] all = Collect<T>(true, false, false); return all.Length > 0 ? all[0] : default; }
-		public T GetComponentInChildren<T>(bool includeInactive) { T[] all = Collect<T>(true, includeInactive, false); return all.Length > 0 ? all[0] : default; }
 		public T[] GetComponentsInChildren<T>() => Collect<T>(true, false, false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => Collect<T>(true, includeInactive, false);
 		public T GetComponentInParent<T>() { T[] all = Collect<T>(false, false, true); return all.Length > 0 ? all[0] : default; }
-		public T[] GetComponentsInParent<T>() => Collect<T>(false, false, true);
 
 		T[] Collect<T>(bool children, bool includeInactive, bool parents)
 		{

@@ -7,7 +7,8 @@ namespace UnityEngine
 	public class Object
 	{
 		static int nextId;
-		readonly int instanceId = ++nextId;
+		internal int instanceId = NextId();
+		internal static int NextId() => ++nextId;
 		string objectName = "";
 		internal bool destroyed;
 

@@ -17,7 +17,7 @@ public class AchivCreateSpecialBlow : AchivementBase{
 
 	void OnEventTrigger(GameLogic gameLogic, SpecialCreatedArgs eventArgs) {
 		if (!isCompleted){
-			if (eventArgs.power != GemRenderer.POWER.None && (powersCheck.Count <= 0 || powersCheck.Contains(eventArgs.power))){
+			if (eventArgs.power != GemRenderer.POWER.NONE && (powersCheck.Count <= 0 || powersCheck.Contains(eventArgs.power))){
 				value++;
 
 				if (value >= threshold){
@@ -54,7 +54,7 @@ public class AchivCreateSpecials : AchivementBase{
 
 	void OnEventTrigger(GameLogic gameLogic, SpecialCreatedArgs eventArgs) {
 		if (!isCompleted){
-			if (eventArgs.power != GemRenderer.POWER.None && (powersCheck.Count <= 0 || powersCheck.Contains(eventArgs.power))){
+			if (eventArgs.power != GemRenderer.POWER.NONE && (powersCheck.Count <= 0 || powersCheck.Contains(eventArgs.power))){
 				value++;
 
 				if (value >= threshold){

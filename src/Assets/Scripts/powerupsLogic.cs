@@ -138,7 +138,7 @@ public class PowerupsLogic : MonoBehaviour {
 			p.AddCharges (1);
 		}
 	}
-	public void SetInactiveOthers(PowerupBase powerSelected) {
+	public void SetInactiveOthers(PowerupBase powerSelected = null) {
 		foreach (PowerupBase p in powerups) {
 			if (p != powerSelected) {
 				p.fsm.SetState (PowerupBase.EPowerStates.Inactive, false);

@@ -440,7 +440,7 @@ public partial class GameLogic : ASimpleSingleton<GameLogic>
                 }
             }
 
-            if (startGem.ColorfulType != Gem.TYPE.T_COLORFUL && startGem.ColorfulType != Gem.TYPE.T_NONE)
+            if (startGem.ColorfulType != Gem.TYPE.T_COLORFUL && startGem.ColorfulType != Gem.TYPE.T_INVALID)
             {
                 for (int i = 0; i < BOARD_WIDTH; i++)
                 {

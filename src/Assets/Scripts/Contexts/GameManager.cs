@@ -492,19 +492,19 @@ public class GameManager : ASingleton<GameManager>
     public static UIRamkaConfirm CreateConfirmBoxBig(
         string textInfo,
         GameObject parent,
-        Action onAccept,
+        Action onAccept = null,
         Action onCancel = null,
         Action onOpen = null,
         int depth = -1,
         int fontSize = -1,
         string boxType = "YesNo",
-        float allowClickAfterTime = 0.1f)
+        float setMaskTime = 0.1f)
     {
         GameObject box = NGUITools.AddChild(parent, GameManager.Instance.confirmRamkaBig);
         UIRamkaConfirm ramka = box.GetComponent<UIRamkaConfirm>();
 
         ramka.Initialize(textInfo, onAccept, onCancel, onOpen, depth, fontSize, boxType);
-        ramka.allowClickAfterTime = allowClickAfterTime;
+        ramka.allowClickAfterTime = setMaskTime;
         ramka.OpenWindow();
         return ramka;
     }

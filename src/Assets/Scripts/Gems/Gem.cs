@@ -292,7 +292,7 @@ public class Gem : MonoBehaviour
 		return Score;
 	}	
 
-	public void InitRegular(int x, int y, bool fromTop)
+	public void InitRegular(int x, int y, bool fromTop = false)
 	{
 		if (TypeSolid == TYPE.T_COLORFUL)
 		{

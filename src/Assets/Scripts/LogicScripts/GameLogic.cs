@@ -16,7 +16,7 @@ public partial class GameLogic : ASimpleSingleton<GameLogic>
 					var curType = boardDrawer.GetCell(i, j);
 					Gem randomGem = null;
 
-					if (curType == Gem.TYPE.T_HOLE || curType == Gem.TYPE.Y_NONE || curType == Gem.TYPE.T_DARK)
+					if (curType == Gem.TYPE.T_HOLE || curType == Gem.TYPE.T_INVALID || curType == Gem.TYPE.T_DARK)
 					{
 						if (currentGamePlay != null)
 						{

@@ -45,7 +45,7 @@ public class UIRamkaConfirm : MonoBehaviour {
 		}
 	}
 
-	public void SetRamka(int width = -1, int height = -1, int x = -1, int y = -1, bool updateLabelSize = true) {
+	public void SetRamka(int width = -1, int height = -1, int x = -1, int y = -1, bool updateSize = true) {
 		UIWidget widgetRamka = ramka.GetComponent<UIWidget>();
 
 		if(width != -1) {
@@ -66,7 +66,7 @@ public class UIRamkaConfirm : MonoBehaviour {
 			widgetRamka.cachedTransform.localPosition = newPos;
 			blackBG.cachedTransform.localPosition -= offset;
 		}
-		if(updateLabelSize) {
+		if(updateSize) {
 			textInfoLabel.height = (int)(0.6f * widgetRamka.height);
 			textInfoLabel.width = (int)(0.85f * widgetRamka.width);
 		}
@@ -264,10 +264,10 @@ public class UIRamkaConfirm : MonoBehaviour {
 		return isOpen;
 	}
 
-	public void SetColliders(bool value) {
+	public void SetColliders(bool isEnabled) {
 		Collider2D[] colliders = GetComponentsInChildren<Collider2D>(true);
 		for(int i = 0; i < colliders.Length; i++) {
-			colliders[i].enabled = value;
+			colliders[i].enabled = isEnabled;
 		}
 	}
 

@@ -99,7 +99,7 @@ public class BookShelf : ASimpleSingleton<BookShelf> {
         
         BookInfo curBook = gameResources.currentBookInfo;
         bool isVolume =curBook.volumes > 1;
-        if(curBook.genre != Genre.None) {
+        if(curBook.genre != BookGenre.None) {
             int coverIndex = bookCreator.GetRandomCoverIndex(curBook.type, isVolume);
             switch(curBook.type) {
                 case BookType.ShortStory:
@@ -145,7 +145,7 @@ public class BookShelf : ASimpleSingleton<BookShelf> {
     public void OnContinue() {
         BookInfo curBook = gameResources.currentBookInfo;
         
-        if(curBook.genre == Genre.None) {
+        if(curBook.genre == BookGenre.None) {
             MenuRoomHUD.Instance.uiRamkaGenre.transform.SetParent(ramki.transform);
             UIWidget[] widgets = MenuRoomHUD.Instance.uiRamkaGenre.ramka.GetComponentsInChildren<UIWidget>();
             for(int i=0; i<widgets.Length; i++) {

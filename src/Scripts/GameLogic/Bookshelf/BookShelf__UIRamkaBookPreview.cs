@@ -25,7 +25,7 @@ public class UIRamkaBookPreview : UIRamkaBookshelfBase {
         string genre = book.type.ToString() + "_" + book.bookInfo.genre.ToString();
         string genreText = string.Empty;
         Debug.Log(genre);
-        if(book.type != BookType.None && book.bookInfo.genre != Genre.None) {
+        if(book.type != BookType.None && book.bookInfo.genre != BookGenre.None) {
             genreText = Localization.Get(genre);
         }
 

@@ -320,7 +320,7 @@ public class MenuRoomHUD : ASimpleSingleton<MenuRoomHUD> {
 		BookInfo bookinfo=gameResources.currentBookInfo;
 		QuestInfo qi = GameManager.Instance.questmanager.curQuest;
 
-		if(bookinfo.genre == Genre.None || qi == null){
+		if(bookinfo.genre == BookGenre.None || qi == null){
 			gameResources.ResetCurrentBookInfo();
 			if(qi==null){
 				List<UITablicaItem> quests = MenuRoomHUD.Instance.tablicaEvents.tablicaItems.FindAll(new Predicate<UITablicaItem>(e=>e.questInfo!=null));

@@ -47,6 +47,7 @@ public abstract class TutorialBase : MonoBehaviour
 	#region STATIC
 
 	public	static int					fontSize_1				=50;
+	public	static int					textAlignment			=0;
 
 	#endregion
 

@@ -129,7 +129,7 @@ public class Helpers
         }
     }
 
-    public static void AddButtonEvent(UIButton btn, System.Action action, bool oneShot)
+    public static void AddButtonEvent(UIButton btn, System.Action action, bool oneShot = true)
     {
         if (!btn)
         {

@@ -54,7 +54,7 @@ public class GameInfoBase : ScriptableObject
             Debug.LogError("mode == GameMode.None - Set game mode!:: " + this.name);
     }
 
-    public void SetSpawnLogic(Gem.TYPE type, bool isActive, float spawnProbability)
+    public void SetSpawnLogic(Gem.TYPE type, bool isActive = true, float spawnProbability = 1f)
     {
         bool isDone = false;
 

@@ -890,7 +890,7 @@ public class SndManager : MonoBehaviourSingleton<SndManager>
 		playSfx(sfxAnchor, SfxMovesLeft, SfxMovesLeft.name);
 	}
 
-	public void PlayClockTick(int id)
+	public void PlayClockTick(int id = 0)
 	{
 		if (muteSfx)
 			return;

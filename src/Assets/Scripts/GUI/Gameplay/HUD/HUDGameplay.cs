@@ -49,7 +49,7 @@ public class HUDGameplay : ASimpleSingleton<HUDGameplay> {
 	}
 
 	// mask - gdyby trzeb bylo zmienic przy danym wywolaniu
-	public void SetMaskOverWorldObject(bool show, Vector3 worldPos, float width = -1, float height = -1, Texture2D mask = null) {
+	public void SetMaskOverWorldObject(bool status, Vector3 worldPos, float width = -1, float height = -1, Texture2D mask = null) {
 		// Przeliczenie pozycji z kordynatow kamery na pozycje NGUI
 		Camera cam = Camera.main;
 		Vector2 pos = cam.WorldToScreenPoint(worldPos);
@@ -77,10 +77,10 @@ public class HUDGameplay : ASimpleSingleton<HUDGameplay> {
 			PanelMaskSet(true);
 	}
 
-	public void PanelMaskSet(bool show, Rect rect = new Rect ()) {
+	public void PanelMaskSet(bool status, Rect rect = new Rect ()) {
 		TweenAlpha tween = panelMask.GetComponentsInChildren<TweenAlpha>(true)[0] as TweenAlpha;
 
-		if(show) {
+		if(status) {
 			tween.tweenFactor = 0f;
 			tween.ResetToBeginning();
 			tween.PlayForward();
@@ -95,8 +95,8 @@ public class HUDGameplay : ASimpleSingleton<HUDGameplay> {
 		tween.gameObject.SetActive(true);
 	}
 
-	public void BlockClickSet(bool show, bool clearEvents = true, System.Action onClick = null, bool oneShot = true) {
-		if(clearEvents) BlockClickClearEvents();
+	public void BlockClickSet(bool isBlock, bool clearEvent = true, System.Action onClick = null, bool oneShot = true) {
+		if(clearEvent) BlockClickClearEvents();
 		if(onClick != null) {
 			OnClickNGUI click = overlayBlockClick.GetComponent<OnClickNGUI>();
 			EventDelegate ev = new EventDelegate(()=> {
@@ -106,7 +106,7 @@ public class HUDGameplay : ASimpleSingleton<HUDGameplay> {
 			click.onClick.Add(ev);
 		}
 			
-		overlayBlockClick.gameObject.SetActive(show);
+		overlayBlockClick.gameObject.SetActive(isBlock);
 	}
 
 	public void BlockClickClearEvents() {

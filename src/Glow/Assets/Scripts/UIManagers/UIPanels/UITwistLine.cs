@@ -141,7 +141,7 @@ public class LineDrawer : MonoBehaviour
         StartMove(null);
     }
 
-    public void StartMove(List<Vector3> positions)
+    public void StartMove(List<Vector3> positions = null)
     {
         if (positions != null && positions.Count > 1)
         {

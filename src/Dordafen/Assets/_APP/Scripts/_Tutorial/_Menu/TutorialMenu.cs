@@ -83,7 +83,7 @@ public class TutorialMenu : TutorialBase
             }, () =>
             {
             }, 100,
-            fontSize: fontSize_1, imgPathIv: string.Empty, setMaskTime: 0.5f);
+            fontSize: fontSize_1, setMaskTime: 0.5f);
             confirmBox.SetRamka(680, 385);
         };
 
@@ -202,7 +202,7 @@ public class TutorialMenu : TutorialBase
         Transform prevEndlessBtnParent = menuRoomHUD.endlessModeBtn.transform.parent;
         Helpers.SetNGUIParent(menuRoomHUD.endlessModeBtn.transform, menuRoomHUD.overlayPanel_1.transform);
 
-        if (gameplayToLoad != null && gameRes.currentBookInfo.genre != GenreType.Zen)
+        if (gameplayToLoad != null && gameRes.currentBookInfo.genre != BookGenre.None)
         {
             Helpers.ClearButtonEvent(menuRoomHUD.endlessModeBtn, () =>  GameManager.Instance.LoadGameplay(gameplayToLoad, true), false);
         }

@@ -1,0 +1,116 @@
+// The scenes that the code loads by name: a builder per scene makes the objects its scene file would hold; helpers to make them.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using UnityEngine;
+
+namespace Player
+{
+	// Marks a static method of Scenes as the builder of the named scenes; it may take the scene name as its one parameter.
+	[AttributeUsage(AttributeTargets.Method)]
+	sealed class SceneAttribute : Attribute
+	{
+		public readonly string[] names;
+		public SceneAttribute(params string[] names) { this.names = names; }
+	}
+
+	static partial class Scenes
+	{
+		public const string Boot = "LoadingScene";
+
+		static Dictionary<string, MethodInfo> builders;
+
+		// Engine.sceneBuilder: makes the named scene's objects; false when no builder knows the name.
+		public static bool Build(string name)
+		{
+			if (builders == null)
+			{
+				builders = new Dictionary<string, MethodInfo>();
+				foreach (MethodInfo m in typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					foreach (SceneAttribute a in m.GetCustomAttributes<SceneAttribute>())
+						foreach (string n in a.names) builders[n] = m;
+			}
+			if (!builders.TryGetValue(name, out MethodInfo builder)) return false;
+			try { builder.Invoke(null, builder.GetParameters().Length == 1 ? new object[] { name } : null); }
+			catch (TargetInvocationException e) when (e.InnerException != null) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+			return true;
+		}
+
+		// An object, under parent when one is given (local position zero).
+		public static GameObject Obj(string name, GameObject parent = null)
+		{
+			GameObject go = new GameObject(name);
+			if (parent != null) go.transform.SetParent(parent.transform, false);
+			return go;
+		}
+
+		// An object with one component, returned for its fields to be filled.
+		public static T Obj<T>(string name, GameObject parent = null) where T : Component => Obj(name, parent).AddComponent<T>();
+
+		public static UILabel Label(string name, GameObject parent, string text)
+		{
+			UILabel label = Obj<UILabel>(name, parent);
+			label.text = text;
+			return label;
+		}
+
+		// A button whose onClick calls target's method, as a button wired in the inspector does.
+		public static UIButton Button(string name, GameObject parent, MonoBehaviour target, string method)
+		{
+			UIButton button = Obj<UIButton>(name, parent);
+			EventDelegate.Add(button.onClick, new EventDelegate(target, method));
+			return button;
+		}
+
+		// A sprite renderer with Unity's default sprite material.
+		public static SpriteRenderer Sprite(string name, GameObject parent)
+		{
+			SpriteRenderer sr = Obj<SpriteRenderer>(name, parent);
+			sr.sharedMaterial = Resources.Load<Material>("Sprites-Default");
+			return sr;
+		}
+
+		// A prefab: the objects made by fill are in no scene and only their Instantiate copies run.
+		public static GameObject Prefab(string name, Action<GameObject> fill) =>
+			Engine.Prefab(() => { GameObject go = Obj(name); fill(go); return go; });
+
+		// A ScriptableObject asset: its fields are filled first, then it gets Awake and OnEnable, as a loaded asset does.
+		public static T Asset<T>(string name, Action<T> fill) where T : ScriptableObject, new()
+		{
+			T asset = new T { name = name };
+			fill(asset);
+			foreach (string message in new[] { "Awake", "OnEnable" })
+				for (Type t = typeof(T); t != typeof(ScriptableObject); t = t.BaseType)
+				{
+					MethodInfo m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+					if (m == null) continue;
+					m.Invoke(asset, null);
+					break;
+				}
+			return asset;
+		}
+
+		// Fills target's empty AudioClip fields with the clips named after them (blank placeholders: nothing is played),
+		// and its AudioSource fields with sources on child objects of sourceParent named after them.
+		public static void Sounds(MonoBehaviour target, GameObject sourceParent = null)
+		{
+			foreach (FieldInfo f in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+			{
+				if (f.FieldType == typeof(AudioSource) && sourceParent != null && f.GetValue(target) == null)
+				{
+					AudioSource source = Obj<AudioSource>(f.Name, sourceParent);
+					source.clip = Resources.Load<AudioClip>(f.Name);
+					source.loop = true;
+					source.playOnAwake = false;
+					f.SetValue(target, source);
+				}
+				else if (f.FieldType == typeof(AudioClip) && f.GetValue(target) == null)
+					f.SetValue(target, Resources.Load<AudioClip>(f.Name));
+				else if (f.FieldType == typeof(AudioClip[]) && f.GetValue(target) is AudioClip[] clips)
+					for (int i = 0; i < clips.Length; i++)
+						if (clips[i] == null) clips[i] = Resources.Load<AudioClip>(f.Name + "_" + i);
+			}
+		}
+	}
+}
