@@ -71,6 +71,18 @@ namespace Player
 			return sr;
 		}
 
+		// The scene's Fader: a full-screen black widget whose FaderTween fades it out on Start (every scene has one).
+		public static Fader Fader(GameObject parent = null)
+		{
+			Fader fader = Obj<Fader>("Fader", parent);
+			fader.gameObject.AddComponent<UIWidget>().color = Color.black;
+			fader.tween = fader.gameObject.AddComponent<FaderTween>();
+			fader.tween.from = 1f;
+			fader.tween.to = 0f;
+			fader.tween.duration = 0.5f;
+			return fader;
+		}
+
 		// A prefab: the objects made by fill are in no scene and only their Instantiate copies run.
 		public static GameObject Prefab(string name, Action<GameObject> fill) =>
 			Engine.Prefab(() => { GameObject go = Obj(name); fill(go); return go; });

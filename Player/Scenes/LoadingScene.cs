@@ -38,6 +38,7 @@ namespace Player
 			VoiceManager voice = Obj<VoiceManager>("VoiceManager", root);
 			Obj("SfxAnchor", voice.gameObject);
 
+			Fader();
 			LoadingClock();
 			LoadingMaszyna();
 			Obj<LoadingSceneLogic>("LoadingSceneLogic");
@@ -81,7 +82,9 @@ namespace Player
 		static GameObject ConfirmBoxPrefab() => Prefab("ConfirmRamkaBig", go =>
 		{
 			UIRamkaConfirm box = go.AddComponent<UIRamkaConfirm>();
+			go.AddComponent<UIPanel>();
 			box.tweenAlpha = go.AddComponent<TweenAlpha>();
+			box.tweenAlpha.enabled = false;
 			box.tweenAlpha.from = 0f;
 			box.tweenAlpha.duration = 0.3f;
 			box.blackBG = Obj<UIWidget>("BlackBG", go);
@@ -99,7 +102,9 @@ namespace Player
 		static GameObject TitleBookPrefab() => Prefab("TitleBookRamka", go =>
 		{
 			UIRamkaTitleBook box = go.AddComponent<UIRamkaTitleBook>();
+			go.AddComponent<UIPanel>();
 			box.tweenAlpha = go.AddComponent<TweenAlpha>();
+			box.tweenAlpha.enabled = false;
 			box.tweenAlpha.from = 0f;
 			box.tweenAlpha.duration = 0.3f;
 			box.blackBG = Obj<UIWidget>("BlackBG", go);

@@ -6,6 +6,7 @@ namespace Player
 		[Scene("Menu")]
 		static void Menu()
 		{
+			Fader();
 		}
 	}
 }

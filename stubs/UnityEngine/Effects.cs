@@ -59,7 +59,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f, spatialBlend;
-		public bool mute, loop;
+		public bool mute, loop, playOnAwake = true;
 		public bool isPlaying { get; private set; }
 		public void Play() => isPlaying = true;
 		public void PlayDelayed(float delay) => isPlaying = true;

@@ -89,6 +89,7 @@ namespace UnityEngine
 				if (shouldLive && !c.live)
 				{
 					c.live = true;
+					if (c is AudioSource audio && audio.playOnAwake && audio.clip != null) audio.Play();
 					if (!mono) continue;
 					if (!c.queued) { c.queued = true; behaviours.Add(c); }
 					Messages.CallIfDefined(c, "OnEnable");

@@ -74,9 +74,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		float? aspectValue;
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public float nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
 		public int cullingMask = -1;
 		public float aspect { get => aspectValue ?? (float)Screen.width / Screen.height; set => aspectValue = value; }
 

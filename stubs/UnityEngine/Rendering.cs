@@ -3,23 +3,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Texture : Object
-	{
-		public virtual int width { get; set; } = 1;
-		public virtual int height { get; set; } = 1;
-	}
-	public class Texture2D : Texture
-	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
-	public class Sprite : Object
-	{
-		public Texture2D texture { get; internal set; }
-	}
+	public class Texture : Object { }
+	public class Texture2D : Texture { }
+	public class Sprite : Object { }
 	public class Font : Object { }
 	public class TextAsset : Object
 	{
-		public TextAsset() : this("") { }
 		public TextAsset(string text) { this.text = text; }
 		public string text { get; }
 	}
@@ -33,7 +22,6 @@ namespace UnityEngine
 			if (!ids.TryGetValue(name, out int id)) { ids[name] = id = names.Count; names.Add(name); }
 			return id;
 		}
-		public static Shader Find(string name) => new Shader { name = name };
 	}
 
 	public class Material : Object
@@ -49,15 +37,12 @@ namespace UnityEngine
 			mainTextureOffset = source.mainTextureOffset;
 			values = new Dictionary<string, object>(source.values);
 		}
-		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-		public Texture mainTexture { get => values.TryGetValue("_MainTex", out object t) ? (Texture)t : null; set => values["_MainTex"] = value; }
+		public Color color { get => Get("_Color", Color.white); set => SetColor("_Color", value); }
 		T Get<T>(string name, T fallback) => values.TryGetValue(name, out object v) && v is T t ? t : fallback;
 		public void SetColor(string name, Color value) => values[name] = value;
 		public void SetColor(int nameID, Color value) => SetColor(Shader.names[nameID], value);
-		public Color GetColor(string name) => Get(name, Color.white);
 		public void SetFloat(string name, float value) => values[name] = value;
 		public void SetFloat(int nameID, float value) => SetFloat(Shader.names[nameID], value);
-		public float GetFloat(string name) => Get(name, 0f);
 		public void SetVector(string name, Vector4 value) => values[name] = value;
 		public void SetVector(int nameID, Vector4 value) => SetVector(Shader.names[nameID], value);
 	}
@@ -70,7 +55,6 @@ namespace UnityEngine
 		public int sortingOrder;
 		internal override bool IsEnabled => enabledValue;
 		public bool enabled { get => enabledValue; set { enabledValue = value; Engine.Refresh(gameObject, false); } }
-		public bool isVisible => live;
 		public Material sharedMaterial { get => shared; set { shared = value; instanced = false; } }
 		// As in Unity, reading material gives this renderer its own copy of the shared material.
 		public Material material

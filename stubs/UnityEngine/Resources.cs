@@ -21,10 +21,7 @@ namespace UnityEngine
 			}
 			if (Array.IndexOf(art, systemTypeInstance) < 0) return null;
 			if (placeholders.TryGetValue((path, systemTypeInstance), out Object blank)) return blank;
-			blank = systemTypeInstance == typeof(Material) ? new Material((Shader)null)
-				: systemTypeInstance == typeof(Texture2D) ? new Texture2D(1, 1)
-				: systemTypeInstance == typeof(Sprite) ? new Sprite { texture = new Texture2D(1, 1) }
-				: (Object)Activator.CreateInstance(systemTypeInstance);
+			blank = systemTypeInstance == typeof(Material) ? new Material((Shader)null) : (Object)Activator.CreateInstance(systemTypeInstance);
 			blank.name = path;
 			return placeholders[(path, systemTypeInstance)] = blank;
 		}

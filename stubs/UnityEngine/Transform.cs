@@ -13,7 +13,7 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 
 		public Transform parent { get => parentValue; set => SetParent(value, true); }
-		internal Transform root => parentValue == null ? this : parentValue.root;
+		public Transform root => parentValue == null ? this : parentValue.root;
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 		public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();

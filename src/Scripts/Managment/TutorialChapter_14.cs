@@ -84,7 +84,7 @@ public class TutorialChapter_14 : TutorialChapterBase
 				wasConfirmBoxOpen = true;
 				hudGameplay.BlockClickClearEvents();
 			}
-		}, isBlockMenuButtons: false);
+		}, false);
 		while (!wasConfirmBoxOpen)
 		{
 			yield return null;
@@ -112,7 +112,7 @@ public class TutorialChapter_14 : TutorialChapterBase
 				wasConfirmBoxOpen = true;
 				hudGameplay.BlockClickClearEvents();
 			}
-		}, isBlockMenuButtons: false);
+		}, false);
 		while (!wasConfirmBoxOpen)
 		{
 			yield return null;
@@ -141,7 +141,7 @@ public class TutorialChapter_14 : TutorialChapterBase
 				hudGameplay.PanelMaskSet(status: false, default(Rect));
 				hudGameplay.BlockClickClearEvents();
 			}
-		}, isBlockMenuButtons: false);
+		}, false);
 		while (!wasConfirmBoxOpen)
 		{
 			yield return null;

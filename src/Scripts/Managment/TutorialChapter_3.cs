@@ -73,7 +73,7 @@ public class TutorialChapter_3 : TutorialChapterBase
 				hudGameplay.PanelMaskSet(status: false, default(Rect));
 				hudGameplay.BlockClickClearEvents();
 			}
-		}, isBlockMenuButtons: false);
+		}, false);
 		confirmBox.SetRamka(784, 360, -1, -1, updateSize: true);
 		confirmBox.OffsetRamka(new Vector3(-655f, 321f, 0f));
 		while (!wasConfirmBoxOpen)
