@@ -1,28 +1,16 @@
 using UnityEngine;
 
 // Singleton trwaly miedzy scenami (GameManager, LoadingClock, LoadingMaszyna): drugi egzemplarz niszczy sie w Awake.
-public class ASingleton<T> : MonoBehaviour where T : MonoBehaviour
+public class ASingleton<T> : ASimpleSingleton<T> where T : MonoBehaviour
 {
-	private static T _instance = null;
-
-	public static T Instance
+	protected override void Awake()
 	{
-		get
-		{
-			if (_instance == null)
-				_instance = FindObjectOfType<T>();
-			return _instance;
-		}
-	}
-
-	protected virtual void Awake()
-	{
-		if (_instance != null && _instance != this)
+		if (Instance != null && Instance != this)
 		{
 			DestroyImmediate(gameObject);
 			return;
 		}
-		_instance = this as T;
+		base.Awake();
 		DontDestroyOnLoad(gameObject);
 	}
 }

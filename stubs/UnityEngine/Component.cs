@@ -68,7 +68,6 @@ namespace UnityEngine
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
-			so.name = "";
 			Messages.CallIfDefined(so, "Awake");
 			Messages.CallIfDefined(so, "OnEnable");
 			return so;

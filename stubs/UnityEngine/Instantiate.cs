@@ -47,7 +47,6 @@ namespace UnityEngine
 					continue;
 				}
 				Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
-				if (cc is Behaviour b) b.enabled = ((Behaviour)c).enabled;
 				copy.AttachComponent(cc);
 				map[c] = cc;
 			}
