@@ -71,6 +71,8 @@ namespace UnityEngine
 
 	public class SpriteRenderer : Renderer
 	{
+		// As in Unity, a new sprite renderer draws with the default sprite material.
+		public SpriteRenderer() { sharedMaterial = Resources.Load<Material>("Sprites-Default"); }
 		public Sprite sprite;
 		public Color color = Color.white;
 	}
