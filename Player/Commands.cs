@@ -1,4 +1,4 @@
-// The commands a user (or a test) gives the game on standard input: tap, chain, type, wait, show, quit.
+// The commands a user (or a test) gives the game on standard input: tap, chain, type, play, wait, show, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -27,6 +27,7 @@ namespace Player
 				case "tap": Tap(arg); Engine.Run(Settle); break;
 				case "chain": Chain(arg); Engine.Run(Settle); break;
 				case "type": Type(arg); Engine.Run(Settle); break;
+				case "play": Play(arg); Engine.Run(Settle); break;
 				case "wait": Wait(arg); break;
 				case "show": Show(); break;
 				case "quit": return false;
@@ -43,7 +44,7 @@ namespace Player
 				if (all[i] && all[i].activeInHierarchy) yield return all[i];
 		}
 
-		// tap <Type>.<Method>: calls that handler on the active instance; tap <object name>: sends OnClick to that object.
+		// tap <Type>.<Method>: calls that handler on the active instance; tap <object name>: sends OnClick to the last-made shown object of that name.
 		static void Tap(string target)
 		{
 			int dot = target.LastIndexOf('.');
@@ -58,13 +59,20 @@ namespace Player
 				catch (TargetInvocationException e) when (e.InnerException != null) { Debug.LogException(e.InnerException); }
 				return;
 			}
+			// <object name>#<n>: the n-th shown object of that name (as show lists them), when several share it.
+			int hash = target.LastIndexOf('#');
+			int nth = hash > 0 && int.TryParse(target.Substring(hash + 1), out int n) && n > 0 ? n : 0;
+			if (nth > 0) target = target.Substring(0, hash);
+			List<GameObject> named = new List<GameObject>();
 			foreach (GameObject go in Active())
-				if (go.name == target)
-				{
-					UICamera.selectedObject = go;
-					go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-					return;
-				}
+				if (go.name == target && Visible(go)) named.Add(go);
+			if (named.Count > 0 && nth <= named.Count)
+			{
+				GameObject go = named[nth > 0 ? named.Count - nth : 0];
+				UICamera.selectedObject = go;
+				go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+				return;
+			}
 			Console.WriteLine("nothing to tap: " + target);
 		}
 
@@ -128,6 +136,17 @@ namespace Player
 			Console.WriteLine("nothing to type into");
 		}
 
+		// play <level name>: starts that level of the game's levels as the menu, the map and the story do (GameManager.LoadGameplay).
+		static void Play(string name)
+		{
+			GameManager manager = GameManager.Instance;
+			if (manager && manager.gameplaysContainer)
+				foreach (List<GameInfoBase> list in new[] { manager.gameplaysContainer.endless, manager.gameplaysContainer.story, manager.gameplaysContainer.tutorial_gameplays })
+					foreach (GameInfoBase level in list)
+						if (level && level.name == name) { manager.LoadGameplay(level); return; }
+			Console.WriteLine("no level: " + name);
+		}
+
 		// wait <seconds>: runs the frames of that much game time.
 		static void Wait(string arg)
 		{
@@ -141,15 +160,20 @@ namespace Player
 			StringBuilder text = new StringBuilder();
 			text.Append("scene: ").AppendLine(Application.loadedLevelName);
 			text.Append("language: ").AppendLine(Localization.language);
+			foreach (AudioSource music in Object.FindObjectsOfType<AudioSource>())
+				if (music.isPlaying && music.loop) text.Append("music: ").Append(music.name).AppendLine(music.mute ? " (muted)" : "");
 			List<GameObject> all = new List<GameObject>(Engine.AllObjects());
 			Dictionary<GameObject, List<string>> windows = new Dictionary<GameObject, List<string>>();
 			List<GameObject> order = new List<GameObject>();
 			foreach (GameObject go in all)
 			{
-				if (!go.activeInHierarchy) continue;
+				if (!go.activeInHierarchy || !Visible(go)) continue;
 				UILabel label = go.GetComponent<UILabel>();
+				UIToggle toggle = go.GetComponent<UIToggle>();
+				UIButton button = go.GetComponent<UIButton>();
 				string line = label != null && label.enabled && !string.IsNullOrEmpty(label.text) ? "  label " + go.name + ": " + label.text.Replace("\n", "\\n")
-					: go.GetComponent<UIButton>() != null ? "  button " + go.name : null;
+					: toggle != null ? "  toggle " + go.name + ": " + (toggle.value ? "on" : "off")
+					: button != null ? "  button " + go.name + (button.isEnabled ? "" : " (off)") : null;
 				if (line == null) continue;
 				GameObject window = Window(go);
 				if (!windows.TryGetValue(window, out List<string> lines)) { windows[window] = lines = new List<string>(); order.Add(window); }
@@ -174,6 +198,17 @@ namespace Player
 			Console.Write(text.ToString());
 		}
 
+		// Not drawn when it or a panel or widget above it is faded out (alpha 0), as a closed window is.
+		static bool Visible(GameObject go)
+		{
+			for (Transform t = go.transform; t != null; t = t.parent)
+			{
+				UIRect rect = t.GetComponent<UIRect>();
+				if (rect != null && rect.alpha < 0.01f) return false;
+			}
+			return true;
+		}
+
 		// The nearest object up from go (itself included) with a UIPanel; its root when there is none.
 		static GameObject Window(GameObject go)
 		{
@@ -182,11 +217,17 @@ namespace Player
 			return go.transform.root.gameObject;
 		}
 
-		// One character per cell: the gem's colour or kind; '.' for no gem.
+		// One character per cell: the gem's colour or kind (lower case when it carries a power); '.' for no gem.
 		static char GemChar(Gem gem)
 		{
 			if (!gem) return '.';
-			switch (gem.Type)
+			if (gem.PowerType != GemRenderer.POWER.NONE && gem.TypeSolid != Gem.TYPE.T_COLORFUL) return char.ToLower(GemChar(gem.Type));
+			return GemChar(gem.Type);
+		}
+
+		static char GemChar(Gem.TYPE type)
+		{
+			switch (type)
 			{
 				case Gem.TYPE.T_RED: return 'R';
 				case Gem.TYPE.T_BLUE: return 'B';

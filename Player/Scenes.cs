@@ -55,10 +55,10 @@ namespace Player
 			return label;
 		}
 
-		// A button whose onClick calls target's method, as a button wired in the inspector does.
+		// A button (on its widget, as NGUI's are) whose onClick calls target's method, as a button wired in the inspector does.
 		public static UIButton Button(string name, GameObject parent, MonoBehaviour target, string method)
 		{
-			UIButton button = Obj<UIButton>(name, parent);
+			UIButton button = Obj<UIWidget>(name, parent).gameObject.AddComponent<UIButton>();
 			EventDelegate.Add(button.onClick, new EventDelegate(target, method));
 			return button;
 		}

@@ -24,7 +24,7 @@ namespace Player
 				new BookEarnings { level = 3, shortStory = 200, novella = 400, novel = 800 },
 				new BookEarnings { level = 5, shortStory = 250, novella = 500, novel = 1000, saga = 2000 },
 			};
-			r.levelThresholds = new LevelThresholds { levels = new List<int> { 0, 100, 300, 700, 1500, 3000, 6000, 10000 } };
+			r.levelThresholds = new LevelThresholds { levels = new List<int> { 0, 50, 300, 700, 1500, 3000, 6000, 10000 } };
 			r.powerReqs = new PowerReqs();
 			List<RoomItemInfo> items = new List<RoomItemInfo>();
 			foreach (EMenuRoomItem item in Enum.GetValues(typeof(EMenuRoomItem)))

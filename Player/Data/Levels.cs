@@ -1,4 +1,4 @@
-// The level assets: GameplaysContainerSO (endless, story and tutorial levels, difficulty groups) and ChaptersSO (the story chapters).
+// The level assets: GameplaysContainerSO (endless, story and tutorial levels, difficulty groups); ChaptersSO is in Story.cs.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,7 +7,6 @@ namespace Player
 	static partial class GameData
 	{
 		static GameplaysContainerSO container;
-		static ChaptersSO chapterAsset;
 
 		// A standard level: an 8x8 board of spawned gems, a score goal and a move limit.
 		public static GameInfo_Standard Level(string name, GameMode mode, int difficulty, int score, int moves) =>
@@ -36,27 +35,8 @@ namespace Player
 				c.tutorial_gameplays.Add(Level("Chapter_" + (i + 1), GameMode.Endless, 0, 500, 20));
 			for (int i = 0; i < 4; i++)
 				c.story.Add(Level("Story_" + (i + 1), GameMode.Story, i, 1000 + 500 * i, 20));
-		});
-
-		// Two chapters of two story elements, each a story scene and one level.
-		public static ChaptersSO chapters => chapterAsset ??= Scenes.Asset<ChaptersSO>("ChaptersSO", so =>
-		{
-			string[] keys = { "Investigate", "Decipher", "Run", "Magnifiers" };
-			for (int c = 0; c < 2; c++)
-			{
-				ChapterElem chapter = new ChapterElem { chapterName = "Chapter_" + (c + 1) };
-				for (int e = 0; e < 2; e++)
-				{
-					int n = c * 2 + e;
-					chapter.storyElems.Add(new StoryElem
-					{
-						sceneName = "Scene_" + (n + 1),
-						ovalTextKey = keys[n],
-						gameplays = new List<StoryGameplay> { new StoryGameplay { gameplay = levels.story[n], ovalTextKey = keys[n] } },
-					});
-				}
-				so.chapters.Add(chapter);
-			}
+			c.endless.AddRange(EndlessKinds());
+			c.story.AddRange(Kinds("Story_", GameMode.Story));
 		});
 	}
 }

@@ -19,7 +19,7 @@ namespace Player
 			}
 			map.locationsUnlocked = new[] { true, false };
 			map.mapsCompleted = new bool[locations.Length];
-			map.mapsLocked = new bool[locations.Length];
+			map.mapsLocked = new[] { false, false, true };
 		}
 	}
 }

@@ -37,6 +37,7 @@ namespace Player
 			Sounds(snd, theme);
 			VoiceManager voice = Obj<VoiceManager>("VoiceManager", root);
 			Obj("SfxAnchor", voice.gameObject);
+			GameData.FillVoices(voice);
 
 			Fader();
 			LoadingClock();

@@ -22,6 +22,8 @@ namespace UnityEngine
 			if (!ids.TryGetValue(name, out int id)) { ids[name] = id = names.Count; names.Add(name); }
 			return id;
 		}
+		// As in Unity any int names a property: one that PropertyToID never gave is its own.
+		internal static string NameOf(int id) => id >= 0 && id < names.Count ? names[id] : "#" + id;
 	}
 
 	public class Material : Object
@@ -40,11 +42,11 @@ namespace UnityEngine
 		public Color color { get => Get("_Color", Color.white); set => SetColor("_Color", value); }
 		T Get<T>(string name, T fallback) => values.TryGetValue(name, out object v) && v is T t ? t : fallback;
 		public void SetColor(string name, Color value) => values[name] = value;
-		public void SetColor(int nameID, Color value) => SetColor(Shader.names[nameID], value);
+		public void SetColor(int nameID, Color value) => SetColor(Shader.NameOf(nameID), value);
 		public void SetFloat(string name, float value) => values[name] = value;
-		public void SetFloat(int nameID, float value) => SetFloat(Shader.names[nameID], value);
+		public void SetFloat(int nameID, float value) => SetFloat(Shader.NameOf(nameID), value);
 		public void SetVector(string name, Vector4 value) => values[name] = value;
-		public void SetVector(int nameID, Vector4 value) => SetVector(Shader.names[nameID], value);
+		public void SetVector(int nameID, Vector4 value) => SetVector(Shader.NameOf(nameID), value);
 	}
 
 	public class Renderer : Component

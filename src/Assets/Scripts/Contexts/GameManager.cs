@@ -139,7 +139,7 @@ public class GameManager : ASingleton<GameManager>
         LoadLocalization();
 
         if (currentGameplay == null)
-            gameplaysContainer.GetRandomLevelByDifficulty(0, false, false);
+            currentGameplay = gameplaysContainer.GetRandomLevelByDifficulty(0, false, false);
 
         for (int i = 0; i < gameplaysContainer.endless.Count; i++)
         {

@@ -269,7 +269,7 @@ public partial class GameLogic : ASimpleSingleton<GameLogic>
 			if (!gem.isMarkedToDestroy)
 			{
 				gem.isMarkedToDestroy = true;
-				toDestroyCells.Insert(0, gem);
+				toDestroyCells.Add(gem);
 			}
 		}
 		else if (gem.Type == Gem.TYPE.T_LIGHTBULB)
@@ -281,7 +281,7 @@ public partial class GameLogic : ASimpleSingleton<GameLogic>
 				if (gem.lightBulb.IsComplete() && !gem.isMarkedToDestroy)
 				{
 					gem.isMarkedToDestroy = true;
-					toDestroyCells.Insert(0, gem);
+					toDestroyCells.Add(gem);
 				}
 			}
 		}

@@ -14,7 +14,7 @@ public class UICheck : UIRamkaBookshelfBase {
     public UIBookAward[] uiBookAwards = new UIBookAward[0];
     public UITable table;
 
-    DateTime timeStamp;
+    float timeStamp;
     bool checkValid = false;
 
     protected override void Start() {
@@ -75,7 +75,7 @@ public class UICheck : UIRamkaBookshelfBase {
             Debug.LogError("Congrats, u just fucked up!:: Use FillRamka(BookBase book, int moneyEarned, List<BookAward> awards) to fill");
         }
 
-        timeStamp = System.DateTime.Now;
+        timeStamp = Time.realtimeSinceStartup;
         base.OpenWindow();
         particles.Play();
         particlesMoney.Play();
@@ -83,7 +83,7 @@ public class UICheck : UIRamkaBookshelfBase {
     }
 
     public override void HideWindow() {
-        if((System.DateTime.Now - timeStamp).TotalSeconds > 1) {
+        if(Time.realtimeSinceStartup - timeStamp > 1) {
             base.HideWindow();
             BookShelf.Instance.ShowReview(book, 0.25f);
             BookShelf.Instance.SetTapToContinue(false); 
