@@ -100,5 +100,38 @@ namespace Player
 				l => { l.movesLeftTask = new Task_MovesLeft { reqValue = 3 }; }));
 			return list;
 		}
+
+		// The in-level tutorials' levels: Tutorial_N runs TutorialChapter_N; each board has the chains its tutorial asks for where it asks for them.
+		static readonly string[] sixStripes = { "BBBBBB", "GGGGGG", "YYYYYY", "WWWWWW", "RRRRRR", "RRRRRR" };
+		static readonly string[][] tutorialBoards =
+		{
+			new[] { "YRYGRB", "RBWWYG", "BYWWWR", "GGWWWB", "GGGWWY", "GRRRWB" },
+			new[] { "BYWBYW", "RYBWBY", "RWYGRB", "RRRRRW", "RRYRRB", "RRGRRY" },
+			new[] { "RGBWRG", "GBWRGB", "BWRGBW", "WRYBWR", "RYGYRG", "GBWRGB" },
+			new[] { "RGYWRG", "GYWRGY", "YWBGYW", "WRBYWR", "RGBWRG", "GYWRGY" },
+			sixStripes,
+			new[] { "RBYWRB", "GYRBWG", "BGWRGY", "WRYGBR", "RBWYRB", "YWBRYW" },
+			sixStripes,
+			sixStripes,
+			sixStripes,
+			new[] { "GBRRWY", "BWRRYG", "WYGBRB", "YGBWGR", "GBWYBW", "BWYGWY" },
+			new[] { "BBBBBB", "GGGGGG", "YYYYYY", "WWWWWW", "BYWBYW", "GRRRWB" },
+			new[] { "RGBYRG", "GBYRGB", "BYWWRY", "YRWWYR", "RGBYRG", "GBYRGB" },
+			new[] { "RGYWRG", "GYWBGY", "YWRBYW", "WRGBWR", "RGYWRG", "GYWRGY" },
+			new[] { "BBBBBB", "GGGGGG", "YYXYYY", "WWWWWW", "RRRRRR", "RRRRRR" },
+		};
+
+		static List<GameInfoBase> TutorialLevels()
+		{
+			List<GameInfoBase> list = new List<GameInfoBase>();
+			for (int n = 1; n <= tutorialBoards.Length; n++)
+			{
+				string tutorial = "TutorialChapter_" + n;
+				list.Add(n == 8
+					? (GameInfoBase)Kind<GameInfo_Zegarki>("Tutorial_" + n, GameMode.Endless, tutorialBoards[n - 1], 100000, l => { l.TUTORIAL_NAME = tutorial; l.timeTask = new Task_TimeLeft { reqValue = 60 }; l.collectGems = Collect(Gem.TYPE.T_RED, 10); })
+					: Kind<GameInfo_Standard>("Tutorial_" + n, GameMode.Endless, tutorialBoards[n - 1], 100000, l => { l.TUTORIAL_NAME = tutorial; l.movesLeftTask = new Task_MovesLeft { reqValue = 20 }; l.collectGems = Collect(Gem.TYPE.T_RED, 10); }));
+			}
+			return list;
+		}
 	}
 }

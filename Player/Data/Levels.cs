@@ -31,8 +31,7 @@ namespace Player
 				c.endless.Add(level);
 				c.difficulties.Add(new DifficultyGroup { gameplays = new List<GameInfoBase> { level } });
 			}
-			for (int i = 0; i < 3; i++)
-				c.tutorial_gameplays.Add(Level("Chapter_" + (i + 1), GameMode.Endless, 0, 500, 20));
+			c.tutorial_gameplays.AddRange(TutorialLevels());
 			for (int i = 0; i < 4; i++)
 				c.story.Add(Level("Story_" + (i + 1), GameMode.Story, i, 1000 + 500 * i, 20));
 			c.endless.AddRange(EndlessKinds());

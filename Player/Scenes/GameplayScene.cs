@@ -46,11 +46,11 @@ namespace Player
 
 				GemsManager();
 				GameLogic game = Obj<GameLogic>("GameLogic");
-				HUDGameplay hud = Hud(game);
+				Hud(game);
 				Board(game, adjust);
 				Obj<InputController>("InputController").Game = game;
 				Obj<BoardChecker>("BoardChecker").GameLogic = game;
-				Tutorials(hud);
+				Tutorials();
 			}
 
 			// GemsManager: an anchor per pool and the prefabs it clones.
@@ -319,7 +319,7 @@ namespace Player
 			}
 
 			// The HUD: score, stars, the task frame, the windows, the powerups and the overlays the tutorials use.
-			static HUDGameplay Hud(GameLogic game)
+			static void Hud(GameLogic game)
 			{
 				HUDGameplay hud = Obj<HUDGameplay>("HUDGameplay");
 				GameObject root = hud.gameObject;
@@ -382,7 +382,6 @@ namespace Player
 				hud.panelMask = Obj<UIPanel>("PanelMask", root);
 				Tween<TweenAlpha>("MaskFade", hud.panelMask.gameObject);
 				hud.panelMask.gameObject.SetActive(false);
-				return hud;
 			}
 
 			// The task frame during play: moves or time, score, images, a field per collected kind and per special.
@@ -630,6 +629,7 @@ namespace Player
 				p.ramka = ramka;
 				p.tweenBG = bg;
 				p.pauseToggle = Toggle("BtnPause", root, p, "OnClickPauseToggle");
+				p.pauseToggle.gameObject.AddComponent<Collider2D>();
 				toggle = p.pauseToggle.gameObject;
 				p.musicToggle = Toggle("Music", ramka, p, "OnClickMusicToggle");
 				p.soundToggle = Toggle("Sound", ramka, p, "OnClickSoundToggle");
@@ -675,6 +675,7 @@ namespace Player
 				T p = Obj<T>(name, logic.gameObject);
 				p.powerType = type;
 				p.btn = p.gameObject.AddComponent<UIButton>();
+				p.gameObject.AddComponent<Collider2D>();
 				p.gameObject.AddComponent<UIWidget>();
 				p.label = Label(name + "Charges", p.gameObject, "");
 				p.glow = Obj("Glow", p.gameObject);
@@ -690,10 +691,25 @@ namespace Player
 			static UnityEngine.Events.UnityAction Handler(MonoBehaviour target, string method) =>
 				(UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), target, method);
 
-			// TutorialsManager: the line that draws a forced chain, and a tutorial object per chapter, named as the levels name them.
-			static void Tutorials(HUDGameplay hud)
+			// TutorialsManager: the feather line that draws a forced chain, and a tutorial object per chapter, named as the levels name them.
+			static void Tutorials()
 			{
 				TutorialsManager tutorials = Obj<TutorialsManager>("TutorialsManager");
+				LineDrawer line = tutorials.lineDrawer = Obj<LineDrawer>("LineDrawer", tutorials.gameObject);
+				line.trail = Obj<TrailRenderer>("Trail", line.gameObject);
+				line.trail.sharedMaterial = Resources.Load<Material>("Trail");
+				line.ps = line.trail.gameObject.AddComponent<ParticleSystem>();
+				line.lineTransf = line.trail.transform;
+				line.featherSptite = Obj<UI2DSprite>("Feather", line.gameObject);
+				line.featherTransf = line.featherSptite.transform;
+				for (int n = 1; n <= 14; n++)
+				{
+					TutorialBase chapter = (TutorialBase)Obj("TutorialChapter_" + n, tutorials.gameObject).AddComponent(typeof(GameLogic).Assembly.GetType("TutorialChapter_" + n));
+					Texture2D[] masks = new Texture2D[5];
+					for (int i = 0; i < masks.Length; i++) masks[i] = Resources.Load<Texture2D>("TutorialMask_" + i);
+					chapter.GetType().GetField("textureMasks").SetValue(chapter, masks);
+					tutorials.tutorials.Add(chapter);
+				}
 			}
 		}
 	}

@@ -17,6 +17,18 @@ namespace Game.Tests
 		// Three chains of other colours than red (one at a time down the left of row 5): the three moves are gone, no red is collected.
 		static readonly string[] LoseStandard = { "chain 0,5 1,5 2,5", "wait 1", "chain 0,5 1,5 2,5", "wait 1", "chain 0,5 1,5 2,5", "wait 6" };
 
+		// A save whose office opens without its tutorial (the first run's name, then settings "reset tutorial").
+		static PlayerRun Office()
+		{
+			PlayerRun run = new PlayerRun();
+			run.Play("wait 3", "type Alice", "tap BtnAcceptName", "tap BtnAccept", "wait 3");
+			run.Play("tap BtnSettings", "tap BtnResetTutorial", "wait 8");
+			return run;
+		}
+
+		// Play, then the five taps that force the win.
+		static readonly string[] ForceWin = { "tap BtnPlay", "wait 2", "tap BtnForceWin", "tap BtnForceWin", "tap BtnForceWin", "tap BtnForceWin", "tap BtnForceWin", "wait 8" };
+
 		static string Play(PlayerRun run, params string[] commands)
 		{
 			string screen = run.Play(commands);
@@ -69,14 +81,17 @@ namespace Game.Tests
 		{
 			using (PlayerRun run = new PlayerRun())
 			{
-				string[] shows = Shows(Play(run, Start("Standard"), new[] { "chain 0,7 1,6 2,7", "wait 12", "show" }.Concat(Start("Standard")).Concat(LoseStandard).Append("show").ToArray()));
+				string[] shows = Shows(Play(run, Start("Standard"), new[] { "chain 0,7 1,6 2,7", "wait 12", "show" }.Concat(Start("Standard")).Concat(LoseStandard).Append("show")
+					.Concat(Start("Story_Standard")).Concat(LoseStandard).Append("show").ToArray()));
 				Assert.Contains("label WinLabel: Chapter written!", shows[1]);
 				Assert.Contains("label Gem_REDValue: 0", shows[1]);
 				Assert.Contains("label OutOfWords: Out of words!", shows[2]);
 				Assert.Contains("label MovesValue: 0", shows[2]);
 				Assert.Contains("label Gem_REDValue: 3", shows[2]);
+				Assert.Contains("window: UIRamkaDialogbox", shows[3]);
+				Assert.Contains("button BtnReplay", shows[3]);
 				SaveData save = (SaveData)EasySerializer.DeserializeObjectFromFile(Path.Combine(run.dataDir, "BestSellerData.dat"));
-				Assert.Equal(new[] { true, false }, save.gameplaysHistory.Select(g => g.isWin));
+				Assert.Equal(new[] { true, false, false }, save.gameplaysHistory.Select(g => g.isWin));
 				Assert.All(save.gameplaysHistory, g => Assert.Equal(GamePlayType.Standard, g.gameType));
 				Assert.Equal(1, save.achievements.Single(a => a.id == 7).value);
 			}
@@ -140,11 +155,52 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AQuestsBookIsPublishedFromItsLastLevelAndGoesOnToTheNextChapterFromTheOthers()
+		{
+			using (PlayerRun run = Office())
+			{
+				string[] shows = Shows(Play(run, new[] { "tap Board", "tap BtnQuestInfo_1", "tap BtnAcceptQuest", "tap BtnCloseBoard", "tap Typewriter", "tap BtnWriteBook", "wait 3" }
+					.Concat(ForceWin).Concat(new[]
+					{
+						"show", "tap BtnPublish", "wait 6", "show", "tap BtnPublish", "type The Last Clue", "tap BtnAccept", "wait 3", "tap BtnCheque", "wait 3",
+						"tap BtnCloseReview", "tap BtnCloseShelf", "tap Board", "tap BtnQuestClaim_1", "tap BtnClaimReward", "wait 3",
+						"tap Board", "tap BtnQuestInfo_0", "tap BtnAcceptQuest", "tap BtnCloseBoard", "tap Typewriter", "tap Horror", "tap BtnWriteBook", "wait 3",
+					}).Concat(ForceWin).Concat(new[] { "show", "tap BtnNextChapter", "wait 4", "show" }).ToArray()));
+				Assert.Contains("button BtnPublish\n", shows[1]);
+				Assert.Contains("button BtnNextChapter (off)", shows[1]);
+				Assert.StartsWith("Menu", shows[2]);
+				Assert.Contains("button BtnNextChapter\n", shows[3]);
+				Assert.Contains("button BtnPublish (off)", shows[3]);
+				Assert.StartsWith("Gameplay", shows[4]);
+				Assert.Contains("window: UIRamkaGoals", shows[4]);
+				Assert.Contains("label ChapterValue: 2", shows[4]);
+			}
+		}
+
+		[Fact]
+		public void AStoryLevelDoneSkipsToTheStoryAndAWonOneContinuesIt()
+		{
+			using (PlayerRun run = Office())
+			{
+				string[] shows = Shows(Play(run, new[] { "tap BtnStory", "wait 9.5", "tap SkipArea", "tap SkipArea", "wait 8", "show" }.Concat(ForceWin)
+					.Concat(new[] { "tap BtnReplay", "wait 3", "show", "tap BtnSkipToStory", "wait 4", "show" })
+					.Concat(Enumerable.Repeat(new[] { "tap SkipArea", "wait 1.5" }, 4).SelectMany(c => c)).Concat(new[] { "wait 6", "show" })
+					.Concat(ForceWin).Concat(new[] { "show", "tap BtnContinue", "wait 4", "show" }).ToArray()));
+				Assert.Contains("button BtnSkipToStory (off)", shows[1]);
+				Assert.Contains("button BtnSkipToStory\n", shows[2]);
+				Assert.StartsWith("Scene_2", shows[3]);
+				Assert.Contains("label OvalStory: Decipher", shows[4]);
+				Assert.Contains("button BtnContinue\n", shows[5]);
+				Assert.StartsWith("Scene_3", shows[6]);
+			}
+		}
+
+		[Fact]
 		public void TheLevelsStarsGoToTheBooksStatsAndAreAcceptedOnlyWhenAllAreSpent()
 		{
 			using (PlayerRun run = new PlayerRun())
 			{
-				string[] shows = Shows(Play(run, Start("Standard"), "chain 0,7 1,6 2,7", "wait 20", "tap UIRamkaBookStats.OpenWindow", "tap Add_Action", "tap Add_Action",
+				string[] shows = Shows(Play(run, Start("Standard"), "chain 0,7 1,6 2,7", "wait 30", "tap UIRamkaBookStats.OpenWindow", "tap Add_Action", "tap Add_Action",
 					"tap Minus_Action", "tap Add_Setting", "show", "tap BtnAcceptBookStats", "tap BtnHome", "tap BtnAcceptStats", "show", "tap Stat_Action", "tap Stat_Action", "tap Stat_Logic", "wait 8", "show"));
 				Assert.Contains("label StarsToSpend: 1", shows[1]);
 				Assert.Contains("label Slider_ActionValue: 1/9", shows[1]);
@@ -164,7 +220,7 @@ namespace Game.Tests
 		{
 			using (PlayerRun run = new PlayerRun())
 			{
-				string[] shows = Shows(Play(run, Start("Standard"), "tap BtnPause", "chain 0,5 1,5 2,5", "wait 1", "tap Music", "show", "tap BtnResume",
+				string[] shows = Shows(Play(run, Start("Standard"), "tap BtnPause", "chain 0,5 1,5 2,5", "wait 1", "tap Music", "tap Sound", "show", "tap BtnResume",
 					"chain 0,5 1,5 2,5", "wait 1", "show", "tap BtnPause", "tap BtnRestart", "wait 3", "show", "tap BtnPlay", "tap BtnPause", "tap BtnHome", "tap BtnAccept", "wait 3", "show"));
 				Assert.Contains("window: UIRamkaPause", shows[1]);
 				Assert.Contains("toggle Music: off", shows[1]);
@@ -173,7 +229,55 @@ namespace Game.Tests
 				Assert.Contains("window: UIRamkaGoals", shows[3]);
 				Assert.Contains("label MovesValue: 3", shows[3]);
 				Assert.StartsWith("Map", shows[4]);
-				Assert.Contains("Music\tint\t0", File.ReadAllText(Path.Combine(run.dataDir, "PlayerPrefs.txt")));
+				string prefs = File.ReadAllText(Path.Combine(run.dataDir, "PlayerPrefs.txt"));
+				Assert.Contains("Music\tint\t0", prefs);
+				Assert.Contains("Sound\tint\t0", prefs);
+			}
+		}
+
+		// The English text of a localization key, as the game shows it (the key itself when the table lacks it).
+		static string Text(string key)
+		{
+			foreach (string line in File.ReadLines(Path.Combine(AppContext.BaseDirectory, "StreamingAssets", "Localization.csv")))
+				if (line.StartsWith(key + ",", StringComparison.Ordinal))
+				{
+					string rest = line.Substring(key.Length + 1);
+					return rest.StartsWith("\"") ? rest.Substring(1, rest.IndexOf('"', 1) - 1) : rest.Split(',')[0];
+				}
+			return key;
+		}
+
+		[Fact]
+		public void ALevelNamingATutorialRunsItsMessagesAndTheChainItAsksFor()
+		{
+			// Per chapter: what the player does after the first message, and what follows it.
+			var chapters = new (string[] steps, string[] expect)[]
+			{
+				(new[] { "chain 1,5 2,5 3,5" }, new[] { Text("tutorial_1_2"), "label MovesValue: 19" }),
+				(new[] { "chain 0,1 0,2 0,3 0,4 0,5 1,5 1,4 1,3 2,3 3,3 3,4 3,5 4,5 4,4 4,3 4,2" }, new[] { Text("tutorial_2_2"), "*" }),
+				(new[] { "tap BlockClick", "wait 1", "chain 1,4 2,3 3,4" }, new[] { "label MovesValue: 19" }),
+				(new[] { "tap BlockClick", "wait 1", "chain 2,2 2,3 2,4" }, new[] { "label MovesValue: 19" }),
+				(new[] { "tap BlockClick", "wait 1", "tap BlockClick", "wait 1", "tap PowerSwap", "chain 1,0", "chain 1,3" }, new[] { Text("tutorial_5_4"), "label PowerSwapCharges: x" }),
+				(new[] { "tap PowerUnicolor", "wait 1", "chain 2,3", "wait 1", "chain 0,1 1,2 2,3 3,3 4,2 5,1" }, new[] { Text("tutorial_6_2"), "label MovesValue: 19" }),
+				(new[] { "tap BlockClick", "wait 1", "tap PowerChangeColor", "wait 1", "tap BtnBlue", "wait 1", "chain 4,2" }, new[] { "  BBBBBB\n  GGGGGG\n  BBBBBB" }),
+				(new[] { "tap BtnCancel" }, new[] { Text("tutorial_8_2") }),
+				(new[] { "tap BlockClick" }, new[] { Text("tutorial_9_2") }),
+				(new[] { "tap BlockClick", "wait 1", "chain 2,0 3,0 3,1 2,1" }, new[] { "label MovesValue: 19" }),
+				(new[] { "chain 1,5 2,5 3,5" }, new[] { "label MovesValue: 19" }),
+				(new[] { "tap BlockClick", "wait 1", "chain 2,2 2,3 3,3 3,2" }, new[] { "label MovesValue: 19" }),
+				(new[] { "tap BlockClick", "wait 1", "chain 3,1 3,2 3,3" }, new[] { "label MovesValue: 19" }),
+				(new[] { "tap BlockClick", "wait 1", "tap BlockClick" }, new[] { Text("tutorial_14_3") }),
+			};
+			using (PlayerRun run = new PlayerRun())
+			{
+				string[] shows = Shows(Play(run, chapters.SelectMany((c, i) => new[] { "play Tutorial_" + (i + 1), "wait 3", "tap BtnPlay", "wait 2", "show" }
+					.Concat(c.steps).Concat(new[] { "wait 3", "show" })).ToArray()));
+				for (int i = 0; i < chapters.Length; i++)
+				{
+					Assert.Contains("label TextInfo: " + Text("tutorial_" + (i + 1) + "_1"), shows[2 * i + 1]);
+					foreach (string expected in chapters[i].expect)
+						Assert.Contains(expected, shows[2 * i + 2]);
+				}
 			}
 		}
 
@@ -202,8 +306,11 @@ namespace Game.Tests
 				Assert.Contains("label MovesValue: 30", shows[1]);
 				Assert.Contains("label MovesValue: 29", shows[2]);
 				Assert.Contains("label Gem_REDValue: 96", shows[2]);
-				shows = Shows(Play(run, Start("Zegarki"), "chain 0,7 1,7 2,7", "wait 1", "show"));
+				shows = Shows(Play(run, Start("Zegarki"), "chain 0,7 1,7 2,7", "wait 1", "show", "play NoChain", "wait 3", "show", "tap BtnPlay", "wait 2", "show"));
 				Assert.Contains("label Gem_REDValue: 0", shows[1]);
+				Assert.Equal(new[] { "RGBYWRGB", "BYWRGBYW" }, Board(shows[2]).Take(2));
+				Assert.NotEqual(Board(shows[2]), Board(shows[3]));
+				Assert.Contains("label MovesValue: 3", shows[3]);
 			}
 		}
 
@@ -249,12 +356,14 @@ namespace Game.Tests
 			{
 				string[] kinds = { "Zegarki", "Keys", "Lightbulbs", "Lupy", "Puzzles" };
 				string[] shows = Shows(Play(run, kinds.SelectMany(k => new[] { "play " + k, "wait 3", "show", "tap BtnPlay", "wait 1", "chain 0,7 1,7 2,7", "wait 14", "show" }).ToArray()));
-				string[] fields = { "TimeValue: 10", "Gem_KEYValue: 1", "Gem_LIGHTBULBValue: 1", "ImagesValue: 1", "Gem_Puzzle_2Value: 1" };
+				string[] fields = { "Gem_REDValue: ", "Gem_KEYValue: ", "Gem_LIGHTBULBValue: ", "ImagesValue: ", "Gem_Puzzle_2Value: " };
 				for (int i = 0; i < kinds.Length; i++)
 				{
-					Assert.Contains("label " + fields[i], shows[2 * i + 1]);
+					Assert.Contains("label " + fields[i] + (i == 0 ? 2 : 1), shows[2 * i + 1]);
+					Assert.Contains("label " + fields[i] + 0, shows[2 * i + 2]);
 					Assert.Contains("label WinLabel: Chapter written!", shows[2 * i + 2]);
 				}
+				Assert.Contains("label TimeValue: 10", shows[1]);
 			}
 		}
 
