@@ -44,7 +44,7 @@ namespace Player
 				if (all[i] && all[i].activeInHierarchy) yield return all[i];
 		}
 
-		// tap <Type>.<Method>: calls that handler on the active instance; tap <object name>: sends OnClick to the last-made shown object of that name.
+		// tap <Type>.<Method>: calls that handler on the active instance; tap <object name>: a press (Fire1 down for a frame) then OnClick on the last-made shown object of that name.
 		static void Tap(string target)
 		{
 			int dot = target.LastIndexOf('.');
@@ -69,6 +69,8 @@ namespace Player
 			if (named.Count > 0 && nth <= named.Count)
 			{
 				GameObject go = named[nth > 0 ? named.Count - nth : 0];
+				Engine.PressButton("Fire1");
+				Engine.Frame();
 				UICamera.selectedObject = go;
 				go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 				return;
@@ -161,7 +163,7 @@ namespace Player
 			text.Append("scene: ").AppendLine(Application.loadedLevelName);
 			text.Append("language: ").AppendLine(Localization.language);
 			foreach (AudioSource music in Object.FindObjectsOfType<AudioSource>())
-				if (music.isPlaying && music.loop) text.Append("music: ").Append(music.name).AppendLine(music.mute ? " (muted)" : "");
+				if (music.isPlaying && music.loop) text.Append("music: ").Append(music.clip ? music.clip.name : music.name).AppendLine(music.mute ? " (muted)" : "");
 			List<GameObject> all = new List<GameObject>(Engine.AllObjects());
 			Dictionary<GameObject, List<string>> windows = new Dictionary<GameObject, List<string>>();
 			List<GameObject> order = new List<GameObject>();

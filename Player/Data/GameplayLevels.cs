@@ -101,12 +101,13 @@ namespace Player
 			return list;
 		}
 
-		// The in-level tutorials' levels: Tutorial_N runs TutorialChapter_N; each board has the chains its tutorial asks for where it asks for them.
+		// The in-level tutorials' levels: Tutorial_N runs TutorialChapter_N; each board has the chains its tutorial asks for where it asks for them
+		// after the falls of the chains before (Tutorial_2's hole keeps the last column from sliding under the colour gem).
 		static readonly string[] sixStripes = { "BBBBBB", "GGGGGG", "YYYYYY", "WWWWWW", "RRRRRR", "RRRRRR" };
 		static readonly string[][] tutorialBoards =
 		{
-			new[] { "YRYGRB", "RBWWYG", "BYWWWR", "GGWWWB", "GGGWWY", "GRRRWB" },
-			new[] { "BYWBYW", "RYBWBY", "RWYGRB", "RRRRRW", "RRYRRB", "RRGRRY" },
+			new[] { "YRYYRB", "RBWWYG", "BYWWWR", "GGWWWB", "GGGWWY", "GRRRWB" },
+			new[] { "BYWBYW", "RYBWBY", "RWYGRB", "RRRRRW", "RRYRR ", "RRGRRY" },
 			new[] { "RGBWRG", "GBWRGB", "BWRGBW", "WRYBWR", "RYGYRG", "GBWRGB" },
 			new[] { "RGYWRG", "GYWRGY", "YWBGYW", "WRBYWR", "RGBWRG", "GYWRGY" },
 			sixStripes,
@@ -121,15 +122,20 @@ namespace Player
 			new[] { "BBBBBB", "GGGGGG", "YYXYYY", "WWWWWW", "RRRRRR", "RRRRRR" },
 		};
 
+		// The goals of the first run's three tutorial levels (score, gems to collect, moves), met by the chain after each tutorial's last message
+		// with three stars and no moves to spare; the other tutorial levels' goals are out of reach.
+		static readonly (int score, Gem.TYPE type, int count, int moves)[] tutorialGoals = { (4000, Gem.TYPE.T_YELLOW, 11, 6), (900, Gem.TYPE.T_GREEN, 2, 2), (100, Gem.TYPE.T_YELLOW, 3, 1) };
+
 		static List<GameInfoBase> TutorialLevels()
 		{
 			List<GameInfoBase> list = new List<GameInfoBase>();
 			for (int n = 1; n <= tutorialBoards.Length; n++)
 			{
 				string tutorial = "TutorialChapter_" + n;
+				var goal = n <= tutorialGoals.Length ? tutorialGoals[n - 1] : (score: 100000, type: Gem.TYPE.T_RED, count: 10, moves: 20);
 				list.Add(n == 8
-					? (GameInfoBase)Kind<GameInfo_Zegarki>("Tutorial_" + n, GameMode.Endless, tutorialBoards[n - 1], 100000, l => { l.TUTORIAL_NAME = tutorial; l.timeTask = new Task_TimeLeft { reqValue = 60 }; l.collectGems = Collect(Gem.TYPE.T_RED, 10); })
-					: Kind<GameInfo_Standard>("Tutorial_" + n, GameMode.Endless, tutorialBoards[n - 1], 100000, l => { l.TUTORIAL_NAME = tutorial; l.movesLeftTask = new Task_MovesLeft { reqValue = 20 }; l.collectGems = Collect(Gem.TYPE.T_RED, 10); }));
+					? (GameInfoBase)Kind<GameInfo_Zegarki>("Tutorial_" + n, GameMode.Endless, tutorialBoards[n - 1], goal.score, l => { l.TUTORIAL_NAME = tutorial; l.timeTask = new Task_TimeLeft { reqValue = 60 }; l.collectGems = Collect(goal.type, goal.count); })
+					: Kind<GameInfo_Standard>("Tutorial_" + n, GameMode.Endless, tutorialBoards[n - 1], goal.score, l => { l.TUTORIAL_NAME = tutorial; l.movesLeftTask = new Task_MovesLeft { reqValue = goal.moves }; l.collectGems = Collect(goal.type, goal.count); }));
 			}
 			return list;
 		}

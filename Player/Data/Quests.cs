@@ -33,6 +33,13 @@ namespace Player
 					awardsStar_1 = new[] { new TablicaAwardInfo(TablicaAwardType.PP_Percentage, 10), new TablicaAwardInfo(TablicaAwardType.Diamond, 3) },
 					requiredQuestsToUnlock = { 1 },
 				},
+				// The menu tutorial's first book: a short story of the three tutorial levels.
+				new QuestInfo
+				{
+					id = 3, locationId = 0,
+					bookTasks = { BookTask(BookType.ShortStory, 1, new BookGenre[0], levels.tutorial_gameplays[0], levels.tutorial_gameplays[1], levels.tutorial_gameplays[2]) },
+					awardsStar_1 = new[] { new TablicaAwardInfo(TablicaAwardType.Diamond, 1) },
+				},
 			};
 		}
 	}

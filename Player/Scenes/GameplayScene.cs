@@ -399,10 +399,10 @@ namespace Player
 				ramka.collectImagesField.tweenScale = ramka.collectImagesField.go.AddComponent<TweenScale>();
 				ramka.collectImagesField.tweenScale.enabled = false;
 				ramka.grid = Obj<UIGrid>("Grid", ramka.gameObject);
-				List<UIRamka.GemField> gems = new List<UIRamka.GemField>();
+				List<UIRamkaGoals.GemField> gems = new List<UIRamkaGoals.GemField>();
 				foreach (KeyValuePair<string, Gem.TYPE> kind in GoalKinds())
 				{
-					UIRamka.GemField field = new UIRamka.GemField { type = kind.Value };
+					UIRamkaGoals.GemField field = new UIRamkaGoals.GemField { type = kind.Value };
 					field.go = Field(kind.Key, ramka.grid.gameObject, "", out field.labelValue);
 					gems.Add(field);
 				}
@@ -410,7 +410,7 @@ namespace Player
 				foreach (Task_CollectSpecial.SpecialTaskType type in Enum.GetValues(typeof(Task_CollectSpecial.SpecialTaskType)))
 					if (type != Task_CollectSpecial.SpecialTaskType.None)
 					{
-						UIRamka.SpecialField field = new UIRamka.SpecialField { type = type };
+						UIRamkaGoals.SpecialField field = new UIRamkaGoals.SpecialField { type = type };
 						field.go = Field("Special_" + type, ramka.grid.gameObject, "", out field.labelValue);
 						ramka.specials.Add(field);
 					}

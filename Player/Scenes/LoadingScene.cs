@@ -32,9 +32,11 @@ namespace Player
 			SndManager snd = Obj<SndManager>("SndManager", root);
 			Obj("SfxAnchor", snd.gameObject);
 			Obj("SfxStoryAnchor", snd.gameObject);
-			GameObject theme = Obj("Theme", snd.gameObject);
-			theme.AddComponent<AudioSource>().playOnAwake = false;
-			Sounds(snd, theme);
+			AudioSource theme = snd.ThemeMenu = Obj<AudioSource>("Theme", snd.gameObject);
+			theme.clip = Resources.Load<AudioClip>("ThemeMenu");
+			theme.loop = true;
+			theme.playOnAwake = false;
+			Sounds(snd, theme.gameObject);
 			VoiceManager voice = Obj<VoiceManager>("VoiceManager", root);
 			Obj("SfxAnchor", voice.gameObject);
 			GameData.FillVoices(voice);
@@ -92,6 +94,7 @@ namespace Player
 			box.ramka = Obj<UIWidget>("Ramka", go).gameObject;
 			box.ramka.GetComponent<UIWidget>().width = 700;
 			box.ramka.GetComponent<UIWidget>().height = 400;
+			box.ramka.AddComponent<Collider2D>();
 			box.textInfoLabel = Label("TextInfo", box.ramka, "");
 			box.btnAccept = Button("BtnAccept", box.ramka, box, "OnClickAccept");
 			box.btnCancel = Button("BtnCancel", box.ramka, box, "OnClickCancel");

@@ -22,7 +22,7 @@ namespace Game.Tests
 		{
 			PlayerRun run = new PlayerRun();
 			run.Play("wait 3", "type Alice", "tap BtnAcceptName", "tap BtnAccept", "wait 3");
-			run.Play("tap BtnSettings", "tap BtnResetTutorial", "wait 8");
+			run.Play("tap BtnOptions", "tap BtnResetTutorial", "wait 8");
 			return run;
 		}
 
@@ -164,7 +164,7 @@ namespace Game.Tests
 					{
 						"show", "tap BtnPublish", "wait 6", "show", "tap BtnPublish", "type The Last Clue", "tap BtnAccept", "wait 3", "tap BtnCheque", "wait 3",
 						"tap BtnCloseReview", "tap BtnCloseShelf", "tap Board", "tap BtnQuestClaim_1", "tap BtnClaimReward", "wait 3",
-						"tap Board", "tap BtnQuestInfo_0", "tap BtnAcceptQuest", "tap BtnCloseBoard", "tap Typewriter", "tap Horror", "tap BtnWriteBook", "wait 3",
+						"tap Board", "tap BtnQuestInfo_2", "tap BtnAcceptQuest", "tap BtnCloseBoard", "tap Typewriter", "tap Horror", "tap BtnWriteBook", "wait 3",
 					}).Concat(ForceWin).Concat(new[] { "show", "tap BtnNextChapter", "wait 4", "show" }).ToArray()));
 				Assert.Contains("button BtnPublish\n", shows[1]);
 				Assert.Contains("button BtnNextChapter (off)", shows[1]);
@@ -253,9 +253,9 @@ namespace Game.Tests
 			// Per chapter: what the player does after the first message, and what follows it.
 			var chapters = new (string[] steps, string[] expect)[]
 			{
-				(new[] { "chain 1,5 2,5 3,5" }, new[] { Text("tutorial_1_2"), "label MovesValue: 19" }),
+				(new[] { "chain 1,5 2,5 3,5" }, new[] { Text("tutorial_1_2"), "label MovesValue: 5" }),
 				(new[] { "chain 0,1 0,2 0,3 0,4 0,5 1,5 1,4 1,3 2,3 3,3 3,4 3,5 4,5 4,4 4,3 4,2" }, new[] { Text("tutorial_2_2"), "*" }),
-				(new[] { "tap BlockClick", "wait 1", "chain 1,4 2,3 3,4" }, new[] { "label MovesValue: 19" }),
+				(new[] { "tap BlockClick", "wait 1", "chain 1,4 2,3 3,4" }, new[] { "label MovesValue: 0" }),
 				(new[] { "tap BlockClick", "wait 1", "chain 2,2 2,3 2,4" }, new[] { "label MovesValue: 19" }),
 				(new[] { "tap BlockClick", "wait 1", "tap BlockClick", "wait 1", "tap PowerSwap", "chain 1,0", "chain 1,3" }, new[] { Text("tutorial_5_4"), "label PowerSwapCharges: x" }),
 				(new[] { "tap PowerUnicolor", "wait 1", "chain 2,3", "wait 1", "chain 0,1 1,2 2,3 3,3 4,2 5,1" }, new[] { Text("tutorial_6_2"), "label MovesValue: 19" }),

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -9,8 +10,8 @@ namespace Game.Tests
 	{
 		// The first run's name prompt (menu tutorial), answered with "Alice".
 		static readonly string[] NameStep = { "wait 3", "type Alice", "tap BtnAcceptName", "tap BtnAccept", "wait 3" };
-		// Settings, "reset tutorial": every tutorial step counts as done, so the office opens without it.
-		static readonly string[] SkipTutorial = { "tap BtnSettings", "tap BtnResetTutorial", "wait 8" };
+		// Settings (from the title screen: the tutorial hides the HUD), "reset tutorial": every tutorial step counts as done, so the office opens without it.
+		static readonly string[] SkipTutorial = { "tap BtnOptions", "tap BtnResetTutorial", "wait 8" };
 		// Takes the first quest from the board, starts its short story and wins its level (the level's debug win button: five taps).
 		static readonly string[] WriteFirstBook =
 		{
@@ -65,19 +66,55 @@ namespace Game.Tests
 			}
 		}
 
+		// A tutorial level won: home from its result, its three stars given to the book, back in the office.
+		static readonly string[] HomeWithStars = { "tap BtnHome", "tap Stat_Atmosphere", "tap Stat_Characters", "tap Stat_Logic", "wait 10" };
+		// "No time to waste" closed, then the glowing endless button: it starts the next tutorial level of the book.
+		static readonly string[] NextTutorialLevel = { "tap BtnAccept", "tap BtnEndless", "wait 3", "tap BtnPlay", "wait 2" };
+
 		[Fact]
-		public void FirstRunTutorialAsksNameThenSendsToWrite()
+		public void FirstRunTutorialNamesPlaysThreeTutorialLevelsPublishesAndFurnishes()
 		{
 			using (PlayerRun run = new PlayerRun())
 			{
-				string first = Play(run, "show", "wait 3", "show", "type Alice", "tap BtnAcceptName", "show", "tap BtnAccept", "wait 3");
+				string first = Play(run, "wait 3", "show", "type Alice", "tap BtnAcceptName", "show", "tap BtnAccept", "wait 3");
 				Assert.DoesNotContain("label Money:", first);
 				Assert.Contains("window: NameWindow", first);
 				Assert.Contains("Welcome Alice.", first);
-				string next = Play(run, new[] { "wait 3", "show" }.Concat(WriteFirstBook).Concat(new[] { "tap BtnPublish", "wait 6", "show" }).ToArray());
-				Assert.DoesNotContain("window: NameWindow", next);
-				Assert.Contains("label Money: $0", next);
-				Assert.Contains("No time to waste, you need to train your skills!", next);
+				string[] shows = Play(run, new[]
+				{
+					// The first level: the tutorial's book is a quest of the board, the genre window starts it.
+					"wait 6", "show", "tap BtnAccept", "tap BtnEndless", "tap BtnQuestInfo_0", "tap BtnAcceptQuest", "tap BtnCloseBoard", "tap BtnEndless", "tap BtnWriteBook",
+					"wait 3", "tap BtnPlay", "wait 2", "chain 1,5 2,5 3,5", "wait 3", "chain 0,5 1,5 2,5 1,4 0,3 0,4", "wait 3", "chain 1,4 0,4 0,5", "wait 3",
+					"chain 2,3 2,4 2,5 3,5 3,4 3,3 3,2 4,2 4,3 4,4 4,5", "wait 3", "chain 4,5 4,4 3,4", "wait 3", "tap BlockClick", "wait 1", "chain 1,1 2,1 3,1 3,2 2,2 1,2", "wait 15", "show",
+				}.Concat(HomeWithStars).Concat(NextTutorialLevel).Concat(new[]
+				{
+					"chain 0,1 0,2 0,3 0,4 0,5 1,5 1,4 1,3 2,3 3,3 3,4 3,5 4,5 4,4 4,3 4,2", "wait 3", "chain 4,5 3,5 2,5", "wait 15", "show",
+				}).Concat(HomeWithStars).Concat(NextTutorialLevel).Concat(new[] { "tap BlockClick", "wait 1", "chain 1,4 2,3 3,4", "wait 15", "show" }).Concat(HomeWithStars).Concat(new[]
+				{
+					// The bookshelf the tutorial opens: the book published; then the catalogue's wall decoration bought and the level bar tapped.
+					"show", "tap BtnPublish", "type The Last Clue", "tap BtnAccept", "wait 3", "tap BtnCheque", "wait 3", "tap BtnCloseReview", "tap BtnCloseShelf", "wait 2",
+					"tap BlockClick", "wait 2", "tap BtnCatalog", "wait 1", "show", "tap BtnBuy#1", "wait 3", "tap LevelBar", "wait 2", "show",
+				}).ToArray()).Split("scene: ");
+				Assert.Contains("No time to waste, you need to train your skills!", shows[1]);
+				Assert.DoesNotContain("window: NameWindow", shows[1]);
+				for (int level = 1; level <= 3; level++)
+				{
+					Assert.Contains("label WinLabel: Chapter written!", shows[1 + level]);
+					Assert.Contains("label ChapterValue: " + level, shows[1 + level]);
+				}
+				Assert.Contains("label GhostProgress: SHORT STORY (3/3)", shows[5]);
+				Assert.Contains("label Money: $250", shows[6]);
+				Assert.Contains("Buy \"emergency paper\" to cover the broken wall.", shows[6]);
+				Assert.Contains("label Look: Dekoracja_Sciana: Cheap", shows[7]);
+				Assert.Contains("label Money: $150", shows[7]);
+				Assert.Contains("label PlayerName: Alice", shows[7]);
+				// Every step was saved: the next start opens the office as it was left, without the tutorial.
+				string again = Play(run, "wait 3", "show");
+				Assert.DoesNotContain("No time to waste", again);
+				Assert.DoesNotContain("window: NameWindow", again);
+				Assert.Contains("label Money: $150", again);
+				Assert.Contains("label Look: Dekoracja_Sciana: Cheap", again);
+				Assert.All(((SaveData)EasySerializer.DeserializeObjectFromFile(Path.Combine(run.dataDir, "BestSellerData.dat"))).playerResources.tutorialStatus, Assert.True);
 			}
 		}
 
@@ -88,7 +125,7 @@ namespace Game.Tests
 			{
 				string screen = Play(run, "wait 3", "type Al", "tap BtnAcceptName", "show", "tap BtnAccept", "type Alice", "tap BtnAcceptName", "tap BtnAccept", "wait 3");
 				Assert.Contains("Your name is too short. At least 4 characters required.", screen);
-				Assert.Contains("label PlayerName: Alice", Play(run, "tap BtnPlayer", "show"));
+				Assert.Contains("label PlayerName: Alice", Play(run, SkipTutorial.Concat(new[] { "tap BtnPlayer", "show" }).ToArray()));
 			}
 		}
 
@@ -170,7 +207,7 @@ namespace Game.Tests
 				}).ToArray());
 				string[] shows = screen.Split("scene: ");
 				Assert.Contains("label QuestNew_1: New quest", shows[1]);
-				Assert.DoesNotContain("BtnQuestInfo_0", shows[1]);
+				Assert.DoesNotContain("BtnQuestInfo_2", shows[1]);
 				Assert.Contains("label QuestTasks: Short story 0/1", shows[2]);
 				Assert.Contains("label QuestRewards: Diamond +2", shows[2]);
 				Assert.Contains("button BtnQuestClaim_1", shows[7]);
@@ -239,6 +276,7 @@ namespace Game.Tests
 					"tap BtnCloseSettings", "wait 3", "tap BtnSettings", "tap BtnResetProgress", "tap BtnAccept", "wait 1", "show", "wait 8", "show");
 				string[] shows = screen.Split("scene: ");
 				Assert.Contains("toggle Music: off", shows[1]);
+				Assert.Contains("music: ThemeMenu (muted)", shows[1]);
 				Assert.Contains("toggle Sound: off", shows[1]);
 				Assert.Contains("toggle Windowed: on", shows[1]);
 				Assert.Contains("label ResolutionValue: 1920x1080", shows[1]);

@@ -12,7 +12,7 @@ namespace Game.Tests
 	{
 		// The first run's name prompt, then settings "reset tutorial", so that the office opens without the tutorial.
 		static readonly string[] NameStep = { "wait 3", "type Alice", "tap BtnAcceptName", "tap BtnAccept", "wait 3" };
-		static readonly string[] SkipTutorial = { "tap BtnSettings", "tap BtnResetTutorial", "wait 8" };
+		static readonly string[] SkipTutorial = { "tap BtnOptions", "tap BtnResetTutorial", "wait 8" };
 
 		static PlayerRun Office()
 		{

@@ -184,6 +184,7 @@ public class TutorialChapter_2 : TutorialChapterBase
 			}
 			return false;
 		});
+		gameRes.SetTutorial(TutorialType.Chapter_2, true);
 		yield return null;
 	}
 

@@ -134,6 +134,7 @@ public class TutorialChapter_3 : TutorialChapterBase
 			return false;
 		});
 		hudGameplay.pauseToggle.GetComponent<Collider2D>().enabled = true;
+		gameRes.SetTutorial(TutorialType.Chapter_3, true);
 		yield return null;
 	}
 

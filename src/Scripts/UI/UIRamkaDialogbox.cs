@@ -58,20 +58,6 @@ public class UIRamkaDialogbox : MonoBehaviour
 		}
 	}
 
-	public void HideRamka(EventDelegate.Callback onFadeFinish = null)
-	{
-		ramka.SetActive(false);
-		tweenBG.onFinished.Clear();
-		tweenBG.enabled = true;
-		if(onFadeFinish != null)
-		{
-			EventDelegate ev = new EventDelegate(onFadeFinish);
-			ev.oneShot = true;
-			tweenBG.AddOnFinished(ev);
-		}
-		tweenBG.PlayReverse();
-	}
-
 	public void OnClickReplay()
 	{
 		if(wasClicked) return;
@@ -107,7 +93,8 @@ public class UIRamkaDialogbox : MonoBehaviour
 		wasClicked = true;
 
 		MonoBehaviourSingleton<SndManager>.Instance.PlayClickBtn();
-		HideRamka(null);
+		ramka.SetActive(false);
+		tweenBG.PlayReverse();
 		ASimpleSingleton<GameLogic>.Instance.winFailRamka.Initialize(currentGameInfo, true);
 	}
 }

@@ -1,34 +1,14 @@
 using UnityEngine;
 
 // Okno informacji o osiagnieciu i odbioru nagrody (money)
-public class UIRamkaAchivInfo : MonoBehaviour
+public class UIRamkaAchivInfo : UIRamkaBookshelfBase
 {
-	public TweenAlpha tweenAlpha;
-	public GameObject ramka;
-
 	public UILabel labelInfo;
 	public UILabel labelProgress;
 	public UILabel labelMoney;
 	public UIButton btnClaim;
 
 	UIAchivItem achivItem;
-	bool wasInit = false;
-
-	void Start()
-	{
-		if(!wasInit)
-			Initialize();
-	}
-
-	void Initialize()
-	{
-		wasInit = true;
-
-		tweenAlpha.ResetToBeginning();
-		tweenAlpha.tweenFactor = 0;
-		tweenAlpha.PlayReverse();
-		tweenAlpha.enabled = true;
-	}
 
 	public void FillRamka(UIAchivItem item)
 	{
@@ -42,23 +22,10 @@ public class UIRamkaAchivInfo : MonoBehaviour
 		btnClaim.gameObject.SetActive(achiv.isCompleted && !achiv.isClaimed);
 	}
 
-	public void OpenWindow()
-	{
-		if(!wasInit)
-			Initialize();
-
-		ramka.SetActive(true);
-		tweenAlpha.PlayForward();
-		tweenAlpha.enabled = true;
-	}
-
-	public void HideWindow()
+	public override void HideWindow()
 	{
 		ramka.SetActive(false);
-		tweenAlpha.enabled = true;
-		tweenAlpha.PlayReverse();
-
-		MonoBehaviourSingleton<SndManager>.Instance.PlayClickBtn();
+		base.HideWindow();
 	}
 
 	public void OnClickClaim()

@@ -338,6 +338,7 @@ public class TutorialChapter_1 : TutorialChapterBase
             }
             yield return null;
         }
+        gameRes.SetTutorial(TutorialType.Chapter_1, true);
     }
 
     IEnumerator State_1_Exit()

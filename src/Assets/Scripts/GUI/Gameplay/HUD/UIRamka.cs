@@ -6,18 +6,6 @@ using System;
 public class UIRamka : MonoBehaviour {
 
 	[Serializable]
-	public class GemField {
-		public Gem.TYPE type;
-		public GameObject go;
-		public UILabel labelValue;
-	}
-	[Serializable]
-	public class SpecialField {
-		public Task_CollectSpecial.SpecialTaskType type;
-		public GameObject go;
-		public UILabel labelValue;
-	}
-	[Serializable]
 	public class CollectImagesField {
 		public GameObject go;
 		public UILabel labelValue;
@@ -80,8 +68,8 @@ public class UIRamka : MonoBehaviour {
 	public TimeField timeField = new TimeField();
 	public ScoreField scoreField = new ScoreField();
 	public CollectImagesField collectImagesField = new CollectImagesField();
-	public GemField[] gemFields = new GemField[0];
-	public List<SpecialField> specials = new List<SpecialField>();
+	public UIRamkaGoals.GemField[] gemFields = new UIRamkaGoals.GemField[0];
+	public List<UIRamkaGoals.SpecialField> specials = new List<UIRamkaGoals.SpecialField>();
 	public UIGrid grid;
 
 	private GameInfoBase currentGameInfo;
@@ -118,7 +106,7 @@ public class UIRamka : MonoBehaviour {
 		List<Task_CollectGems> taskGems = gameInfo.GetTask_CollectGems();
 		List<Task_Puzzle> taskPuzzles = gameInfo.GetTask_Puzzles();
 		Task_ClearDarkFields taskDark = gameInfo.GetTask_ClearDarkFields();
-		foreach (GemField gemField in gemFields) {
+		foreach (UIRamkaGoals.GemField gemField in gemFields) {
 			gemField.go.SetActive(false);
 			if (gemField.type == Gem.TYPE.T_PUZZLE) {
 				if (taskPuzzles != null) {
@@ -142,7 +130,7 @@ public class UIRamka : MonoBehaviour {
 		}
 
 		List<Task_CollectSpecial> taskSpecials = gameInfo.GetTask_CollectSpecials();
-		foreach (SpecialField specialField in specials) {
+		foreach (UIRamkaGoals.SpecialField specialField in specials) {
 			Task_CollectSpecial taskSpecial = taskSpecials != null ? taskSpecials.Find(t => t.type == specialField.type) : null;
 			specialField.go.SetActive(taskSpecial != null && taskSpecial.type != Task_CollectSpecial.SpecialTaskType.None);
 			if (taskSpecial != null) {
@@ -170,7 +158,7 @@ public class UIRamka : MonoBehaviour {
 		}
 		taskGem.curValue++;
 		RefreshState(taskGem);
-		foreach (GemField gemField in gemFields) {
+		foreach (UIRamkaGoals.GemField gemField in gemFields) {
 			if (gemField.type == type) {
 				gemField.labelValue.text = Left(taskGem.curValue, taskGem.reqValue);
 			}
@@ -184,7 +172,7 @@ public class UIRamka : MonoBehaviour {
 		}
 		taskDark.curValue++;
 		RefreshState(taskDark);
-		foreach (GemField gemField in gemFields) {
+		foreach (UIRamkaGoals.GemField gemField in gemFields) {
 			if (gemField.type == Gem.TYPE.T_DARK) {
 				gemField.labelValue.text = Left(taskDark.curValue, taskDark.reqValue);
 			}
@@ -216,7 +204,7 @@ public class UIRamka : MonoBehaviour {
 		foreach (Task_Puzzle taskPuzzle in taskPuzzles) {
 			taskPuzzle.curValue = puzzlesInUse.FindAll(g => g.GetPuzzleSide() == taskPuzzle.checkSide).Count;
 			RefreshState(taskPuzzle);
-			foreach (GemField gemField in gemFields) {
+			foreach (UIRamkaGoals.GemField gemField in gemFields) {
 				if (gemField.type == Gem.TYPE.T_PUZZLE && gemField.go.name.Equals("Gem_Puzzle_" + (taskPuzzle.checkSide + 1))) {
 					gemField.labelValue.text = Left(taskPuzzle.curValue, taskPuzzle.reqValue);
 				}
@@ -252,7 +240,7 @@ public class UIRamka : MonoBehaviour {
 				break;
 			}
 			RefreshState(taskSpecial);
-			foreach (SpecialField specialField in specials) {
+			foreach (UIRamkaGoals.SpecialField specialField in specials) {
 				if (specialField.type == taskSpecial.type) {
 					specialField.labelValue.text = Left(taskSpecial.curValue, taskSpecial.reqValue);
 				}

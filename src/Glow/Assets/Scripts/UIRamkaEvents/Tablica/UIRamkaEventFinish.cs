@@ -1,11 +1,8 @@
 using UnityEngine;
 
 // Okno ukonczonego questu z tablicy: odbior nagrod (GameResources.AddTablicaAward)
-public class UIRamkaEventFinish : MonoBehaviour
+public class UIRamkaEventFinish : UIRamkaBookshelfBase
 {
-	public TweenAlpha tweenAlpha;
-	public GameObject ramka;
-
 	public UILabel labelAwards;
 
 	QuestInfo questInfo;
@@ -16,19 +13,10 @@ public class UIRamkaEventFinish : MonoBehaviour
 		labelAwards.text = TablicaEvents.GetAwardsText(questInfo);
 	}
 
-	public void OpenWindow()
-	{
-		ramka.SetActive(true);
-		tweenAlpha.enabled = true;
-		tweenAlpha.PlayForward();
-	}
-
-	public void HideWindow()
+	public override void HideWindow()
 	{
 		ramka.SetActive(false);
-		tweenAlpha.enabled = true;
-		tweenAlpha.PlayReverse();
-		MonoBehaviourSingleton<SndManager>.Instance.PlayClickBtn();
+		base.HideWindow();
 	}
 
 	public bool IsOpen()

@@ -1,11 +1,8 @@
 using UnityEngine;
 
 // Okno informacji o queście z tablicy: zadania, nagrody i przyjecie zlecenia
-public class UIRamkaEventInfo : MonoBehaviour
+public class UIRamkaEventInfo : UIRamkaBookshelfBase
 {
-	public TweenAlpha tweenAlpha;
-	public GameObject ramka;
-
 	public UILabel labelTasks;
 	public UILabel labelAwards;
 	public UIButton btnAccept;
@@ -41,19 +38,10 @@ public class UIRamkaEventInfo : MonoBehaviour
 			Helpers.DisableButton(btnAccept, true, true);
 	}
 
-	public void OpenWindow()
-	{
-		ramka.SetActive(true);
-		tweenAlpha.enabled = true;
-		tweenAlpha.PlayForward();
-	}
-
-	public void HideWindow()
+	public override void HideWindow()
 	{
 		ramka.SetActive(false);
-		tweenAlpha.enabled = true;
-		tweenAlpha.PlayReverse();
-		MonoBehaviourSingleton<SndManager>.Instance.PlayClickBtn();
+		base.HideWindow();
 	}
 
 	public bool IsOpen()

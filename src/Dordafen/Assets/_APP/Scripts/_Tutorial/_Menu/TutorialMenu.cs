@@ -132,7 +132,7 @@ public class TutorialMenu : TutorialBase
 
         return gameRes.GetTutorial(TutorialType.StartEndless) == false && 
             (gameRes.GetTutorial(TutorialType.Chapter_1) == false || gameRes.GetTutorial(TutorialType.Chapter_2) == false || gameRes.GetTutorial(TutorialType.Chapter_3) == false ) &&
-            gameRes.currentBookInfo.type == BookType.ShortStory;
+            gameRes.currentBookInfo.type <= BookType.ShortStory;
     }
 
     private bool wasNoTimeToWasteClosed = false;
@@ -296,7 +296,7 @@ public class TutorialMenu : TutorialBase
         Helpers.DisableButton(menuRoomHUD.bookShelf.uiRamkaGhost.btnContinue, true, true);
         Helpers.AddGlowToButton(menuRoomHUD.bookShelf.uiRamkaGhost.btnPublish, "BtnGlow", 1.0f, 1.0f);
 
-        while (gameRes.booksInfos.Count <= 0 || gameRes.currentBookInfo.type != BookType.ShortStory)
+        while (gameRes.booksInfos.Count <= 0 || gameRes.currentBookInfo.type > BookType.ShortStory)
         {
             yield return null;
         }
