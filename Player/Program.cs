@@ -17,7 +17,8 @@ namespace Player
 			for (int i = 0; i < args.Length; i++)
 			{
 				if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
-				else { Console.Error.WriteLine("usage: Player [--data <folder>]"); return 2; }
+				else if (args[i] == "--seed" && i + 1 < args.Length && int.TryParse(args[i + 1], out int seed)) { UnityEngine.Random.InitState(seed); i++; }
+				else { Console.Error.WriteLine("usage: Player [--data <folder>] [--seed <number>]"); return 2; }
 			}
 			if (string.IsNullOrEmpty(data)) data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".bestseller");
 			Directory.CreateDirectory(data);

@@ -17,6 +17,8 @@ namespace Game.Tests
 			info.ArgumentList.Add(player);
 			info.ArgumentList.Add("--data");
 			info.ArgumentList.Add(dataDir);
+			info.ArgumentList.Add("--seed");
+			info.ArgumentList.Add("1");
 			using (var process = Process.Start(info))
 			{
 				var error = process.StandardError.ReadToEndAsync();
