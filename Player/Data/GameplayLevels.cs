@@ -87,8 +87,8 @@ namespace Player
 			Kind<GameInfo_Puzzles>(prefix + "Puzzles", mode, Bottom("RRRPBBBB"), 300, l => { l.movesLeftTask = new Task_MovesLeft { reqValue = 3 }; l.puzzles.Add(new Task_Puzzle { reqValue = 1, checkSide = 1 }); }),
 		};
 
-		// The endless levels: the six kinds, a long standard level for the specials (a red column, a horizontal power on row 5)
-		// and a standard level whose board has no chain at all (no two neighbours share a colour).
+		// The endless levels: the six kinds, a long standard level for the specials (a red column, a horizontal power on row 5),
+		// a standard level whose board has no chain at all (no two neighbours share a colour) and the standard level with 40 moves (won with many left).
 		static List<GameInfoBase> EndlessKinds()
 		{
 			List<GameInfoBase> list = Kinds("", GameMode.Endless);
@@ -98,6 +98,7 @@ namespace Player
 			list.Add(Kind<GameInfo_Standard>("NoChain", GameMode.Endless,
 				new[] { "RGBYWRGB", "BYWRGBYW", "WRGBYWRG", "GBYWRGBY", "YWRGBYWR", "RGBYWRGB", "BYWRGBYW", "WRGBYWRG" }, 300,
 				l => { l.movesLeftTask = new Task_MovesLeft { reqValue = 3 }; }));
+			list.Add(Kind<GameInfo_Standard>("ManyMoves", GameMode.Endless, stripes, 300, l => { l.movesLeftTask = new Task_MovesLeft { reqValue = 40 }; l.collectGems = Collect(Gem.TYPE.T_RED, 3); }));
 			return list;
 		}
 

@@ -223,6 +223,7 @@ namespace Player
 				}
 
 				FireFinishLogic fire = Obj<FireFinishLogic>("FireFinishLogic");
+				fire.transform.localScale = Vector3.one * (2f / Screen.height); // as under NGUI's UIRoot, a local unit is a screen pixel (the trails time their flights by it)
 				fire.trailPrefab = Babelki(Obj("FireTrail", fire.gameObject), null);
 				fire.trailPrefab.gameObject.SetActive(false);
 			}

@@ -17,15 +17,6 @@ namespace Game.Tests
 		// Three chains of other colours than red (one at a time down the left of row 5): the three moves are gone, no red is collected.
 		static readonly string[] LoseStandard = { "chain 0,5 1,5 2,5", "wait 1", "chain 0,5 1,5 2,5", "wait 1", "chain 0,5 1,5 2,5", "wait 6" };
 
-		// A save whose office opens without its tutorial (the first run's name, then settings "reset tutorial").
-		static PlayerRun Office()
-		{
-			PlayerRun run = new PlayerRun();
-			run.Play("wait 3", "type Alice", "tap BtnAcceptName", "tap BtnAccept", "wait 3");
-			run.Play("tap BtnOptions", "tap BtnResetTutorial", "wait 8");
-			return run;
-		}
-
 		// Play, then the five taps that force the win.
 		static readonly string[] ForceWin = { "tap BtnPlay", "wait 2", "tap BtnForceWin", "tap BtnForceWin", "tap BtnForceWin", "tap BtnForceWin", "tap BtnForceWin", "wait 8" };
 
@@ -157,7 +148,7 @@ namespace Game.Tests
 		[Fact]
 		public void AQuestsBookIsPublishedFromItsLastLevelAndGoesOnToTheNextChapterFromTheOthers()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				string[] shows = Shows(Play(run, new[] { "tap Board", "tap BtnQuestInfo_1", "tap BtnAcceptQuest", "tap BtnCloseBoard", "tap Typewriter", "tap BtnWriteBook", "wait 3" }
 					.Concat(ForceWin).Concat(new[]
@@ -180,7 +171,7 @@ namespace Game.Tests
 		[Fact]
 		public void AStoryLevelDoneSkipsToTheStoryAndAWonOneContinuesIt()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				string[] shows = Shows(Play(run, new[] { "tap BtnStory", "wait 9.5", "tap SkipArea", "tap SkipArea", "wait 8", "show" }.Concat(ForceWin)
 					.Concat(new[] { "tap BtnReplay", "wait 3", "show", "tap BtnSkipToStory", "wait 4", "show" })
@@ -379,19 +370,20 @@ namespace Game.Tests
 			}
 		}
 
-		// Rules: at a win the moves left (200 each) and the unused powerups (500 each) turn into score.
+		// Rules: at a win the moves left (200 each) and the unused powerups (500 each) turn into score; many moves left are fired off in several steps.
 		[Fact]
 		public void MovesLeftAndUnusedPowerupsTurnIntoScore()
 		{
 			using (PlayerRun run = new PlayerRun())
 			{
 				string[] shows = Shows(Play(run, Start("Standard"), new[] { "chain 0,5 1,5 2,5", "wait 1", "chain 0,5 1,5 2,5", "wait 1", "chain 0,7 1,7 2,7", "wait 12", "show" }
-					.Concat(Start("Standard")).Concat(new[] { "chain 0,7 1,7 2,7", "wait 12", "show" }).ToArray()));
+					.Concat(Start("ManyMoves")).Concat(new[] { "chain 0,7 1,7 2,7", "wait 30", "show" }).ToArray()));
 				Assert.Contains("label ScoreValue: 3400", shows[1]);
 				Assert.Contains("label PowerSwapCharges: x", shows[1]);
+				Assert.Contains("label WinLabel: Chapter written!", shows[2]);
 				Assert.Contains("label MovesValue: 0", shows[2]);
 				int score = int.Parse(shows[2].Split("label ScoreValue: ")[1].Split('\n')[0]);
-				Assert.True(score >= 300 + 2 * 200 + 5 * 500, "score " + score);
+				Assert.True(score >= 300 + 39 * 200 + 5 * 500, "score " + score);
 			}
 		}
 

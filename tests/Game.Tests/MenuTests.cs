@@ -8,10 +8,6 @@ namespace Game.Tests
 	// The office (Menu scene): each job played through the Player, then the rules they rest on.
 	public class MenuTests
 	{
-		// The first run's name prompt (menu tutorial), answered with "Alice".
-		static readonly string[] NameStep = { "wait 3", "type Alice", "tap BtnAcceptName", "tap BtnAccept", "wait 3" };
-		// Settings (from the title screen: the tutorial hides the HUD), "reset tutorial": every tutorial step counts as done, so the office opens without it.
-		static readonly string[] SkipTutorial = { "tap BtnOptions", "tap BtnResetTutorial", "wait 8" };
 		// Takes the first quest from the board, starts its short story and wins its level (the level's debug win button: five taps).
 		static readonly string[] WriteFirstBook =
 		{
@@ -29,15 +25,6 @@ namespace Game.Tests
 			"tap BtnPublish", "wait 6", "show", "tap BtnPublish", "show", "type The Last Clue", "tap BtnAccept", "wait 3", "show", "tap BtnCheque", "wait 3", "show",
 		}).ToArray();
 
-		// A save whose tutorial is done, with the player named Alice.
-		static PlayerRun Office()
-		{
-			PlayerRun run = new PlayerRun();
-			run.Play(NameStep);
-			run.Play(SkipTutorial);
-			return run;
-		}
-
 		static string Play(PlayerRun run, params string[] commands)
 		{
 			string screen = run.Play(commands);
@@ -49,7 +36,7 @@ namespace Game.Tests
 		[Fact]
 		public void EnterOfficeShowsRoomHudAndMusic()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				string screen = Play(run, "show");
 				Assert.Contains("scene: Menu", screen);
@@ -125,14 +112,14 @@ namespace Game.Tests
 			{
 				string screen = Play(run, "wait 3", "type Al", "tap BtnAcceptName", "show", "tap BtnAccept", "type Alice", "tap BtnAcceptName", "tap BtnAccept", "wait 3");
 				Assert.Contains("Your name is too short. At least 4 characters required.", screen);
-				Assert.Contains("label PlayerName: Alice", Play(run, SkipTutorial.Concat(new[] { "tap BtnPlayer", "show" }).ToArray()));
+				Assert.Contains("label PlayerName: Alice", Play(run, PlayerRun.SkipTutorial.Concat(new[] { "tap BtnPlayer", "show" }).ToArray()));
 			}
 		}
 
 		[Fact]
 		public void ProfileShowsLevelPrestigeBooksAndValues()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				string screen = Play(run, "tap LevelBar", "show");
 				Assert.Contains("label PlayerLevel: 1", screen);
@@ -146,7 +133,7 @@ namespace Game.Tests
 		[Fact]
 		public void FurnitureIsBoughtWithMoneyPlacedAndKept()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				string screen = Play(run, "tap BtnCatalog", "tap BtnBuy#1", "show", "tap BtnAccept", "tap BtnCloseCatalog",
 					"tap BtnSettings", "tap BtnAddMoney", "tap BtnCloseSettings", "tap BtnCatalog", "tap BtnBuy#1", "tap BtnAccept", "wait 3", "show",
@@ -165,7 +152,7 @@ namespace Game.Tests
 		[Fact]
 		public void ShopSellsPowerupsForDiamondsOnly()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				string screen = Play(run, PublishFirstBook.Concat(new[]
 				{
@@ -185,7 +172,7 @@ namespace Game.Tests
 		[Fact]
 		public void TypewriterStartsTheQuestBookInGameplay()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				string screen = Play(run, "tap Typewriter", "show", "tap BtnQuestInfo_1", "tap BtnAcceptQuest", "tap BtnCloseBoard",
 					"tap Typewriter", "tap Horror", "show", "tap BtnWriteBook", "wait 3", "show");
@@ -199,7 +186,7 @@ namespace Game.Tests
 		[Fact]
 		public void QuestBoardShowsAcceptsAndPaysCompletedQuest()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				string screen = Play(run, new[] { "tap Board", "show", "tap BtnQuestInfo_1", "show" }.Concat(PublishFirstBook).Concat(new[]
 				{
@@ -220,7 +207,7 @@ namespace Game.Tests
 		[Fact]
 		public void PublishTitlesShelvesPaysAndReviews()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				string screen = Play(run, PublishFirstBook.Concat(new[] { "tap BtnCloseReview", "tap BtnCloseShelf", "wait 3", "show" }).ToArray());
 				string[] shows = screen.Split("scene: ");
@@ -239,7 +226,7 @@ namespace Game.Tests
 		[Fact]
 		public void BookshelfShowsPublishedBookCardAndReview()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				Play(run, PublishFirstBook);
 				string screen = Play(run, "wait 2", "tap Bookshelf", "tap ShortStoryBook", "show", "tap BtnReview", "wait 2", "show");
@@ -254,7 +241,7 @@ namespace Game.Tests
 		[Fact]
 		public void AchievementsShowMedalsAndPayCompletedOne()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				Play(run, PublishFirstBook);
 				string screen = Play(run, "wait 2", "tap Trophies", "show", "tap Medal", "show", "tap BtnClaimAchievement", "wait 3", "show");
@@ -270,7 +257,7 @@ namespace Game.Tests
 		[Fact]
 		public void SettingsKeepSoundChoicesAndLeadToOtherScenes()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				string screen = Play(run, "tap BtnSettings", "tap Music", "tap Sound", "tap Windowed", "tap BtnResolutionRight", "tap BtnAddMoney", "wait 3", "show",
 					"tap BtnCloseSettings", "wait 3", "tap BtnSettings", "tap BtnResetProgress", "tap BtnAccept", "wait 1", "show", "wait 8", "show");
@@ -294,7 +281,7 @@ namespace Game.Tests
 		[Fact]
 		public void LanguageOffersTableLanguagesAndKeepsTheChoice()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				string screen = Play(run, "tap BtnSettings", "tap BtnLanguage", "show", "tap Polish", "tap BtnCloseLanguage", "tap BtnCloseSettings",
 					"tap Board", "tap BtnQuestInfo_1", "show");
@@ -310,7 +297,7 @@ namespace Game.Tests
 		[Fact]
 		public void TitleScreenShowsHeadphonesOptionsPlayAndExit()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				string screen = Play(run, "show", "wait 5", "tap BtnOptions", "show", "tap BtnCloseSettings", "tap BtnPlay", "wait 3", "show");
 				string[] shows = screen.Split("scene: ");
@@ -325,7 +312,7 @@ namespace Game.Tests
 		[Fact]
 		public void OldModePickersLoadTheirScenes()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				Assert.Contains("scene: Gameplay", Play(run, "tap Play", "wait 3", "show"));
 				Assert.Contains("scene: Chapters_All", Play(run, "tap Story", "wait 3", "show"));

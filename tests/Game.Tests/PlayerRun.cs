@@ -7,6 +7,20 @@ namespace Game.Tests
 	// Runs the game through the Player as a user would: commands on standard input, the screen on standard output.
 	public sealed class PlayerRun : IDisposable
 	{
+		// The first run's name prompt (the menu tutorial's first step), answered with "Alice".
+		public static readonly string[] NameStep = { "wait 3", "type Alice", "tap BtnAcceptName", "tap BtnAccept", "wait 3" };
+		// Settings from the title screen, "reset tutorial": every tutorial step counts as done, so the office opens without it.
+		public static readonly string[] SkipTutorial = { "tap BtnOptions", "tap BtnResetTutorial", "wait 8" };
+
+		// A save whose office opens without the tutorial, with the player named Alice.
+		public static PlayerRun Office()
+		{
+			PlayerRun run = new PlayerRun();
+			run.Play(NameStep);
+			run.Play(SkipTutorial);
+			return run;
+		}
+
 		public readonly string dataDir = Path.Combine(Path.GetTempPath(), "bestseller-test-" + Guid.NewGuid().ToString("N"));
 
 		public string Play(params string[] commands)

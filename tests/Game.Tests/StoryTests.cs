@@ -10,18 +10,6 @@ namespace Game.Tests
 	// The story (chapter map, location map, story pages, intro and demo pages, credits): each job played through the Player, then the rules they rest on.
 	public class StoryTests
 	{
-		// The first run's name prompt, then settings "reset tutorial", so that the office opens without the tutorial.
-		static readonly string[] NameStep = { "wait 3", "type Alice", "tap BtnAcceptName", "tap BtnAccept", "wait 3" };
-		static readonly string[] SkipTutorial = { "tap BtnOptions", "tap BtnResetTutorial", "wait 8" };
-
-		static PlayerRun Office()
-		{
-			PlayerRun run = new PlayerRun();
-			run.Play(NameStep);
-			run.Play(SkipTutorial);
-			return run;
-		}
-
 		// The screens that the shows printed, each from its "scene:" line on.
 		static List<string> Play(PlayerRun run, params string[] commands)
 		{
@@ -65,7 +53,7 @@ namespace Game.Tests
 		[Fact]
 		public void ChapterMapOpensTheFirstChapterAndPlaysItsStoryElement()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				List<string> first = Play(run, "tap BtnStory", "show", "tap Chapter_2", "show", "wait 8", "show");
 				Assert.Contains("scene: Map", first[0]);
@@ -89,7 +77,7 @@ namespace Game.Tests
 		[Fact]
 		public void LocationMapLoadsAnOpenLevelAfterTheConfirmAndNamesTheQuestsOfALockedOne()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				List<string> screens = Play(run, "tap MapButton", "show", "tap LevelWaiting_1", "show", "tap BtnAccept", "tap LevelLocked_2", "show",
 					"tap BtnCancel", "tap LevelOpen_0", "show", "tap BtnAccept", "wait 4", "show");
@@ -105,7 +93,7 @@ namespace Game.Tests
 		[Fact]
 		public void StoryPageTypesItsDialogWithTheSpeakerAndEndsInTheLevel()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				List<string> screens = Play(run, "tap BtnStory", "wait 9.5", "show", "tap SkipArea", "show", "tap SkipArea", "wait 8", "show");
 				Assert.Contains("label Speaker: Inspector", screens[0]);
@@ -119,7 +107,7 @@ namespace Game.Tests
 		[Fact]
 		public void IntroPagesEndInTheMenuAndDemoPagesPlay()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				string intro = string.Join("", Play(run, new[] { "tap BtnBeginStory", "tap BtnAcceptMode" }.Concat(Read(25)).ToArray()));
 				Assert.Contains("label DialogLabel: My name is Jane, and I write detective stories.", intro);
@@ -136,7 +124,7 @@ namespace Game.Tests
 		[Fact]
 		public void CreditsListTheTeamAndBackGoesToTheMenu()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				List<string> screens = Play(run, "tap BtnSettings", "tap BtnCredits", "wait 3", "show", "tap BtnBack", "wait 3", "show");
 				Assert.Contains("scene: Credits", screens[0]);
@@ -149,7 +137,7 @@ namespace Game.Tests
 		[Fact]
 		public void AChapterWhoseStoryElementsAreDoneIsCompletedAndTheNextOneUnlocksAndStarts()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				run.Play("tap BtnStory", "wait 8");
 				Progress(run, 0, 6);
@@ -165,7 +153,7 @@ namespace Game.Tests
 		[Fact]
 		public void StoryElementsOpenOneAfterAnotherAndTheLastOneWithoutALevelLeadsIntoTheNextChapter()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				run.Play("tap BtnStory", "wait 8");
 				Progress(run, 0, 1);
@@ -186,7 +174,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheLastStoryElementEndsTheStoryInTheCredits()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				run.Play("tap BtnStory", "wait 8");
 				Progress(run, 7, 9);
@@ -200,7 +188,7 @@ namespace Game.Tests
 		[Fact]
 		public void APageFadesInTypesItsDialogSpeedsUpOnATapAndClosesIntoTheNextPage()
 		{
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 			{
 				List<string> screens = Play(run, "tap BtnSettings", "tap BtnStoryPages_1", "wait 1", "show", "tap SkipArea", "wait 2", "show", "tap SkipArea", "show",
 					"tap SkipArea", "show", "wait 7", "show");
@@ -226,7 +214,7 @@ namespace Game.Tests
 				("BtnStoryPages_4", InRange(69, 79)), ("BtnStoryPages_5", InRange(80, int.MaxValue)), ("BtnDemoPages", pages.Count(p => p.StartsWith("Demo_Page"))),
 			};
 			Assert.Equal(pages.Count, scenes.Sum(s => s.pages) - InRange(42, 42) + pages.Count(p => p.StartsWith("Intro_Page")));
-			using (PlayerRun run = Office())
+			using (PlayerRun run = PlayerRun.Office())
 				foreach ((string button, int count) in scenes)
 				{
 					string output = run.Play(new[] { "tap BtnSettings", "tap " + button }.Concat(Enumerable.Repeat(new[] { "tap SkipArea", "wait 1.5" }, count * 6).SelectMany(c => c)).ToArray());
