@@ -158,11 +158,7 @@ public class UIRamka : MonoBehaviour {
 		}
 		taskGem.curValue++;
 		RefreshState(taskGem);
-		foreach (UIRamkaGoals.GemField gemField in gemFields) {
-			if (gemField.type == type) {
-				gemField.labelValue.text = Left(taskGem.curValue, taskGem.reqValue);
-			}
-		}
+		SetGemLabels(type, taskGem.curValue, taskGem.reqValue);
 	}
 
 	public void UpdateDarkField() {
@@ -172,9 +168,14 @@ public class UIRamka : MonoBehaviour {
 		}
 		taskDark.curValue++;
 		RefreshState(taskDark);
+		SetGemLabels(Gem.TYPE.T_DARK, taskDark.curValue, taskDark.reqValue);
+	}
+
+	// napisy pol celow danego typu
+	private void SetGemLabels(Gem.TYPE type, int curValue, int reqValue) {
 		foreach (UIRamkaGoals.GemField gemField in gemFields) {
-			if (gemField.type == Gem.TYPE.T_DARK) {
-				gemField.labelValue.text = Left(taskDark.curValue, taskDark.reqValue);
+			if (gemField.type == type) {
+				gemField.labelValue.text = Left(curValue, reqValue);
 			}
 		}
 	}
