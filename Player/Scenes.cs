@@ -63,14 +63,6 @@ namespace Player
 			return button;
 		}
 
-		// A sprite renderer with Unity's default sprite material.
-		public static SpriteRenderer Sprite(string name, GameObject parent)
-		{
-			SpriteRenderer sr = Obj<SpriteRenderer>(name, parent);
-			sr.sharedMaterial = Resources.Load<Material>("Sprites-Default");
-			return sr;
-		}
-
 		// The scene's Fader: a full-screen black widget whose FaderTween fades it out on Start (every scene has one).
 		public static Fader Fader(GameObject parent = null)
 		{

@@ -78,14 +78,14 @@ namespace Player
 				gems.Bomb = GemPrefab("Bomb", Gem.TYPE.T_BOMB, (go, r) => r.bomb = new GemRenderer.Bomb { textMesh = Obj<TextMesh>("Level", go), blow = Obj<ParticleSystem>("BombBlow", go) });
 				gems.Dark = GemPrefab("Dark", Gem.TYPE.T_DARK, (go, r) =>
 				{
-					r.dark = new GemRenderer.DarkGem { SP_dark = Sprite("SP_dark", go) };
+					r.dark = new GemRenderer.DarkGem { SP_dark = Obj<SpriteRenderer>("SP_dark", go) };
 					r.dark.tweenAlpha = r.dark.SP_dark.gameObject.AddComponent<TweenAlpha>();
 					r.dark.tweenAlpha.from = 1f;
 					r.dark.tweenAlpha.to = 0f;
 					r.dark.tweenAlpha.duration = 0.3f;
 					r.dark.tweenAlpha.enabled = false;
 				}, false);
-				gems.LightBulbGem = GemPrefab("LightBulb", Gem.TYPE.T_LIGHTBULB, (go, r) => r.lightBulb = new GemRenderer.LightBulb { lights = new[] { Sprite("Light_0", go).gameObject, Sprite("Light_1", go).gameObject }, blow = Obj<ParticleSystem>("BulbBlow", go) });
+				gems.LightBulbGem = GemPrefab("LightBulb", Gem.TYPE.T_LIGHTBULB, (go, r) => r.lightBulb = new GemRenderer.LightBulb { lights = new[] { Obj<SpriteRenderer>("Light_0", go).gameObject, Obj<SpriteRenderer>("Light_1", go).gameObject }, blow = Obj<ParticleSystem>("BulbBlow", go) });
 				gems.PuzzleGem = GemPrefab("Puzzle", Gem.TYPE.T_PUZZLE, (go, r) =>
 				{
 					r.puzzle = new GemRenderer.Puzzle { puzzles = Children("Side_", go, 2), blow = Obj<ParticleSystem>("PuzzleBlow", go) };
@@ -102,7 +102,7 @@ namespace Player
 				gems.GemBlow = Prefab("GemBlow", go => go.AddComponent<GemBlow>().ps = go.AddComponent<ParticleSystem>());
 				gems.GemClockBlow = Prefab("GemClockBlow", go => go.AddComponent<GemBlow>().ps = go.AddComponent<ParticleSystem>());
 				gems.Babelkieffect = Prefab("BabelkiEffect", go => Babelki(go, "OnArrivedFinish"));
-				gems.lupaEffect = Prefab("LupaEffect", go => Sprite("Sprite", go));
+				gems.lupaEffect = Prefab("LupaEffect", go => Obj<SpriteRenderer>("Sprite", go));
 			}
 
 			// A gem: a collider on the gems' layer (not for the dark and ash overlays), its renderer with the sprites, power arrows and animators the scripts switch.
@@ -114,11 +114,11 @@ namespace Player
 				gem.TypeSolid = type;
 				GemRenderer r = Serialized(go.AddComponent<GemRenderer>());
 				gem.gemAnchor = Obj("GemAnchor", go).transform;
-				r.SprBasic = Sprite("SprBasic", gem.gemAnchor.gameObject);
-				r.SprFrame = Sprite("SprFrame", gem.gemAnchor.gameObject);
+				r.SprBasic = Obj<SpriteRenderer>("SprBasic", gem.gemAnchor.gameObject);
+				r.SprFrame = Obj<SpriteRenderer>("SprFrame", gem.gemAnchor.gameObject);
 				r.SprFrame.gameObject.AddComponent<MaskControl>();
-				r.SprSaturate = Sprite("SprSaturate", gem.gemAnchor.gameObject);
-				r.SprBackLight = Sprite("SprBackLight", gem.gemAnchor.gameObject);
+				r.SprSaturate = Obj<SpriteRenderer>("SprSaturate", gem.gemAnchor.gameObject);
+				r.SprBackLight = Obj<SpriteRenderer>("SprBackLight", gem.gemAnchor.gameObject);
 				r.AnimFallDownEffect = Obj<Animator>("FallDownEffect", go);
 				r.AnimReflaction = Obj<Animator>("Reflaction", go);
 				r.PowerLeft = Obj("PowerLeft", go);
@@ -131,7 +131,7 @@ namespace Player
 			static GameObject[] Children(string prefix, GameObject parent, int count)
 			{
 				GameObject[] children = new GameObject[count];
-				for (int i = 0; i < count; i++) children[i] = Sprite(prefix + i, parent).gameObject;
+				for (int i = 0; i < count; i++) children[i] = Obj<SpriteRenderer>(prefix + i, parent).gameObject;
 				return children;
 			}
 
@@ -157,8 +157,8 @@ namespace Player
 			{
 				HiddenImage image = go.AddComponent<HiddenImage>();
 				image.cellWidth = image.cellHeight = 1;
-				image.image = Sprite("Image", go);
-				image.SP_Glow = Sprite("Glow", go);
+				image.image = Obj<SpriteRenderer>("Image", go);
+				image.SP_Glow = Obj<SpriteRenderer>("Glow", go);
 				image.tweenScale = go.AddComponent<TweenScale>();
 				image.tweenScale.enabled = false;
 				image.tweenPos = go.AddComponent<TweenPosition>();
@@ -176,7 +176,7 @@ namespace Player
 				game.uiRightPos = Obj<UIPositionBetween>("UIRightPos");
 				game.blowScreenEffect = Obj<BlowScreenEffect>("BlowScreenEffect");
 				game.blowScreenColorChange = Obj<BlowScreenColorChange>("BlowScreenColorChange");
-				game.powerGemBlowEffect = Sprite("PowerGemBlowEffect", null).gameObject;
+				game.powerGemBlowEffect = Obj<SpriteRenderer>("PowerGemBlowEffect", null).gameObject;
 				game.BoardAnchor = Obj("Board").transform;
 				game.GemHoleBg = Tile("GemHoleBg");
 				game.GemCross = Tile("GemCross");
@@ -218,7 +218,7 @@ namespace Player
 				lightning.lightnings = new DisableAfterTime[4];
 				for (int i = 0; i < lightning.lightnings.Length; i++)
 				{
-					lightning.lightnings[i] = Sprite("Lightning_" + i, lightning.gameObject).gameObject.AddComponent<DisableAfterTime>();
+					lightning.lightnings[i] = Obj<SpriteRenderer>("Lightning_" + i, lightning.gameObject).gameObject.AddComponent<DisableAfterTime>();
 					lightning.lightnings[i].gameObject.SetActive(false);
 				}
 
@@ -234,10 +234,10 @@ namespace Player
 			static GameObject Ornament(string name, Transform parent)
 			{
 				OrnamentBoard ornament = Obj<OrnamentBoard>(name, parent.gameObject);
-				ornament.bigH = Sprite("BigH", ornament.gameObject).gameObject;
-				ornament.bigV = Sprite("BigV", ornament.gameObject).gameObject;
-				ornament.smallH = Sprite("SmallH", ornament.gameObject).gameObject;
-				ornament.smallV = Sprite("SmallV", ornament.gameObject).gameObject;
+				ornament.bigH = Obj<SpriteRenderer>("BigH", ornament.gameObject).gameObject;
+				ornament.bigV = Obj<SpriteRenderer>("BigV", ornament.gameObject).gameObject;
+				ornament.smallH = Obj<SpriteRenderer>("SmallH", ornament.gameObject).gameObject;
+				ornament.smallV = Obj<SpriteRenderer>("SmallV", ornament.gameObject).gameObject;
 				ornament.gameObject.SetActive(false);
 				return ornament.gameObject;
 			}

@@ -52,10 +52,10 @@ namespace Player
 		{
 			LoadingClock clock = Obj<LoadingClock>("LoadingClock");
 			clock.clockGo = Obj("Clock", clock.gameObject);
-			SpriteRenderer face = Sprite("Face", clock.clockGo);
+			SpriteRenderer face = Obj<SpriteRenderer>("Face", clock.clockGo);
 			clock.tickAnchorBig = Obj("TickAnchorBig", clock.clockGo).transform;
 			clock.tickAnchorSmall = Obj("TickAnchorSmall", clock.clockGo).transform;
-			clock.renderers = new[] { face, Sprite("TickBig", clock.tickAnchorBig.gameObject), Sprite("TickSmall", clock.tickAnchorSmall.gameObject) };
+			clock.renderers = new[] { face, Obj<SpriteRenderer>("TickBig", clock.tickAnchorBig.gameObject), Obj<SpriteRenderer>("TickSmall", clock.tickAnchorSmall.gameObject) };
 		}
 
 		// The typewriter shown while the game starts: its own camera, keys, a roller moving between two sides, and the paper.
@@ -65,19 +65,19 @@ namespace Player
 			GameObject go = maszyna.gameObject;
 			maszyna.cam = Obj<Camera>("Camera", go);
 			maszyna.cam.transform.localPosition = new Vector3(0f, 0f, -10f);
-			SpriteRenderer body = Sprite("Body", go);
-			SpriteRenderer walek = Sprite("Walek", go);
+			SpriteRenderer body = Obj<SpriteRenderer>("Body", go);
+			SpriteRenderer walek = Obj<SpriteRenderer>("Walek", go);
 			maszyna.walek = walek.transform;
 			maszyna.leftSide = Obj("LeftSide", go).transform;
 			maszyna.leftSide.localPosition = new Vector3(-2.5f, 2.31f, 0f);
 			maszyna.rightSide = Obj("RightSide", go).transform;
 			maszyna.rightSide.localPosition = new Vector3(2.5f, 2.31f, 0f);
-			SpriteRenderer paper = Sprite("Paper", go);
+			SpriteRenderer paper = Obj<SpriteRenderer>("Paper", go);
 			paper.transform.localScale = new Vector3(4f, 4f, 1f);
 			maszyna.paper = paper.transform;
-			maszyna.btnSpace = Sprite("BtnSpace", go);
+			maszyna.btnSpace = Obj<SpriteRenderer>("BtnSpace", go);
 			maszyna.buttons = new SpriteRenderer[8];
-			for (int i = 0; i < maszyna.buttons.Length; i++) maszyna.buttons[i] = Sprite("Btn_" + i, go);
+			for (int i = 0; i < maszyna.buttons.Length; i++) maszyna.buttons[i] = Obj<SpriteRenderer>("Btn_" + i, go);
 			maszyna.renderers = new[] { body, walek, paper, maszyna.btnSpace, maszyna.buttons[0], maszyna.buttons[1], maszyna.buttons[2], maszyna.buttons[3], maszyna.buttons[4], maszyna.buttons[5], maszyna.buttons[6], maszyna.buttons[7] };
 		}
 

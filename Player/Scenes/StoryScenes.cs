@@ -79,7 +79,7 @@ namespace Player
 		static void EndStory()
 		{
 			Fader();
-			Sprite("Background", null);
+			Obj<SpriteRenderer>("Background", null);
 			Label("TheEnd", Obj<UIPanel>("EndStory").gameObject, Localization.Get("the_end"));
 			Obj<EndStorySceneLogic>("EndStorySceneLogic");
 		}
@@ -210,7 +210,7 @@ namespace Player
 		// A child object with a sprite renderer, the components the code asks for, the children it finds, and that component, filled in turn.
 		static Component FieldObject(string name, GameObject parent, Type type, HashSet<Type> asked, List<string> paths, int depth)
 		{
-			SpriteRenderer sprite = Sprite(name, parent);
+			SpriteRenderer sprite = Obj<SpriteRenderer>(name, parent);
 			GameObject go = sprite.gameObject;
 			foreach (Type t in asked) if (go.GetComponent(t) == null) go.AddComponent(t);
 			foreach (string path in paths) ChildAt(go, path, asked);
@@ -228,7 +228,7 @@ namespace Player
 				Transform next = t.Find(part);
 				if (next == null)
 				{
-					next = Sprite(part, t.gameObject).transform;
+					next = Obj<SpriteRenderer>(part, t.gameObject).transform;
 					foreach (Type a in asked) if (next.GetComponent(a) == null) next.gameObject.AddComponent(a);
 				}
 				t = next;
