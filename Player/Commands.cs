@@ -1,4 +1,4 @@
-// The commands a user (or a test) gives the game on standard input: tap, chain, type, play, wait, show, quit.
+// The commands a user (or a test) gives the game on standard input: tap, chain, type, play, load, wait, show, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -28,6 +28,7 @@ namespace Player
 				case "chain": Chain(arg); Engine.Run(Settle); break;
 				case "type": Type(arg); Engine.Run(Settle); break;
 				case "play": Play(arg); Engine.Run(Settle); break;
+				case "load": Load(arg); Engine.Run(Settle); break;
 				case "wait": Wait(arg); break;
 				case "show": Show(); break;
 				case "quit": return false;
@@ -147,6 +148,13 @@ namespace Player
 					foreach (GameInfoBase level in list)
 						if (level && level.name == name) { manager.LoadGameplay(level); return; }
 			Console.WriteLine("no level: " + name);
+		}
+
+		// load <scene name>: opens that scene as the game opens one (GameManager.LoadLevel); for a scene that no code loads, such as EndStory.
+		static void Load(string name)
+		{
+			if (Scenes.Has(name) && GameManager.Instance) GameManager.Instance.LoadLevel(name);
+			else Console.WriteLine("no scene: " + name);
 		}
 
 		// wait <seconds>: runs the frames of that much game time.

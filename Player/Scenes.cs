@@ -21,17 +21,28 @@ namespace Player
 
 		static Dictionary<string, MethodInfo> builders;
 
+		// The builder of each scene name.
+		static Dictionary<string, MethodInfo> Builders
+		{
+			get
+			{
+				if (builders == null)
+				{
+					builders = new Dictionary<string, MethodInfo>();
+					foreach (MethodInfo m in typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+						foreach (SceneAttribute a in m.GetCustomAttributes<SceneAttribute>())
+							foreach (string n in a.names) builders[n] = m;
+				}
+				return builders;
+			}
+		}
+
+		public static bool Has(string name) => Builders.ContainsKey(name);
+
 		// Engine.sceneBuilder: makes the named scene's objects; false when no builder knows the name.
 		public static bool Build(string name)
 		{
-			if (builders == null)
-			{
-				builders = new Dictionary<string, MethodInfo>();
-				foreach (MethodInfo m in typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-					foreach (SceneAttribute a in m.GetCustomAttributes<SceneAttribute>())
-						foreach (string n in a.names) builders[n] = m;
-			}
-			if (!builders.TryGetValue(name, out MethodInfo builder)) return false;
+			if (!Builders.TryGetValue(name, out MethodInfo builder)) return false;
 			try { builder.Invoke(null, builder.GetParameters().Length == 1 ? new object[] { name } : null); }
 			catch (TargetInvocationException e) when (e.InnerException != null) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
 			return true;

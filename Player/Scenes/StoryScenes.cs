@@ -74,7 +74,7 @@ namespace Player
 			Button("BtnBack", credits.gameObject, credits, "ExitCredits");
 		}
 
-		// The end-of-story scene (no script of src loads it; its name is the Player's): a picture that a tap (Fire1) after the fade leaves for Menu.
+		// The end-of-story scene (no script of src loads it; its name is the Player's, and the load command opens it): a picture that a tap (Fire1) after the fade leaves for Menu.
 		[Scene("EndStory")]
 		static void EndStory()
 		{

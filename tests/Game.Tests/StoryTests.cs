@@ -135,6 +135,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheEndOfTheStoryGoesToTheMenuOnATapAfterItsFade()
+		{
+			using (PlayerRun run = new PlayerRun())
+			{
+				List<string> screens = Play(run, "load EndStory", "wait 2", "show", "tap TheEnd", "wait 3", "show");
+				Assert.Contains("scene: EndStory", screens[0]);
+				Assert.Contains("label TheEnd: The End", screens[0]);
+				Assert.Contains("scene: Menu", screens[1]);
+			}
+		}
+
+		[Fact]
 		public void AChapterWhoseStoryElementsAreDoneIsCompletedAndTheNextOneUnlocksAndStarts()
 		{
 			using (PlayerRun run = PlayerRun.Office())
