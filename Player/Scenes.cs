@@ -90,6 +90,23 @@ namespace Player
 		public static GameObject Prefab(string name, Action<GameObject> fill) =>
 			Engine.Prefab(() => { GameObject go = Obj(name); fill(go); return go; });
 
+		// A window on go: a panel that its TweenAlpha (field tweenAlpha) fades in and out, with its frame (field ramka) shut until the window opens.
+		public static T Window<T>(GameObject go) where T : Component
+		{
+			T w = go.AddComponent<T>();
+			go.AddComponent<UIPanel>().alpha = 0f;
+			TweenAlpha tween = go.AddComponent<TweenAlpha>();
+			tween.from = 0f;
+			tween.duration = 0.3f;
+			tween.enabled = false;
+			GameObject ramka = Obj<UIWidget>("Ramka", go).gameObject;
+			ramka.SetActive(false);
+			foreach (FieldInfo f in typeof(T).GetFields())
+				if (string.Equals(f.Name, "tweenAlpha", StringComparison.OrdinalIgnoreCase)) f.SetValue(w, tween);
+				else if (string.Equals(f.Name, "ramka", StringComparison.OrdinalIgnoreCase)) f.SetValue(w, ramka);
+			return w;
+		}
+
 		// A ScriptableObject asset: its fields are filled first, then it gets Awake and OnEnable, as a loaded asset does.
 		public static T Asset<T>(string name, Action<T> fill) where T : ScriptableObject, new()
 		{

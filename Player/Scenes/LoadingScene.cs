@@ -84,14 +84,8 @@ namespace Player
 		// GameManager.confirmRamkaBig: the yes/no (or tap) box that GameManager.CreateConfirmBoxBig adds under a window.
 		static GameObject ConfirmBoxPrefab() => Prefab("ConfirmRamkaBig", go =>
 		{
-			UIRamkaConfirm box = go.AddComponent<UIRamkaConfirm>();
-			go.AddComponent<UIPanel>();
-			box.tweenAlpha = go.AddComponent<TweenAlpha>();
-			box.tweenAlpha.enabled = false;
-			box.tweenAlpha.from = 0f;
-			box.tweenAlpha.duration = 0.3f;
+			UIRamkaConfirm box = Window<UIRamkaConfirm>(go);
 			box.blackBG = Obj<UIWidget>("BlackBG", go);
-			box.ramka = Obj<UIWidget>("Ramka", go).gameObject;
 			box.ramka.GetComponent<UIWidget>().width = 700;
 			box.ramka.GetComponent<UIWidget>().height = 400;
 			box.ramka.AddComponent<Collider2D>();
@@ -105,14 +99,8 @@ namespace Player
 		// GameManager.titleBookRamka: the box that asks for a new book's title.
 		static GameObject TitleBookPrefab() => Prefab("TitleBookRamka", go =>
 		{
-			UIRamkaTitleBook box = go.AddComponent<UIRamkaTitleBook>();
-			go.AddComponent<UIPanel>();
-			box.tweenAlpha = go.AddComponent<TweenAlpha>();
-			box.tweenAlpha.enabled = false;
-			box.tweenAlpha.from = 0f;
-			box.tweenAlpha.duration = 0.3f;
+			UIRamkaTitleBook box = Window<UIRamkaTitleBook>(go);
 			box.blackBG = Obj<UIWidget>("BlackBG", go);
-			box.ramka = Obj<UIWidget>("Ramka", go).gameObject;
 			box.textInfoLabel = Label("TextInfo", box.ramka, "Title of your book:");
 			box.titleField = Obj<UIWidget>("TitleField", box.ramka).gameObject;
 			box.titleLabel = Label("TitleLabel", box.titleField, "");

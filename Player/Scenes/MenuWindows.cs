@@ -1,7 +1,6 @@
 // The Menu scene's windows and panels (profile, name, settings, language, shop, catalogue, genre, bookshelf, quest board, trophies, map, old mode pickers) and the art they load.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using static Player.Scenes;
 using Object = UnityEngine.Object;
@@ -61,22 +60,7 @@ namespace Player
 			clip.message = message;
 		}
 
-		// A window: a panel that its TweenAlpha (field tweenAlpha) fades in and out, with its frame (field ramka) shut until the window opens.
-		static T Window<T>(string name, GameObject parent) where T : Component
-		{
-			T w = Obj<T>(name, parent);
-			w.gameObject.AddComponent<UIPanel>().alpha = 0f;
-			TweenAlpha tween = w.gameObject.AddComponent<TweenAlpha>();
-			tween.from = 0f;
-			tween.duration = 0.3f;
-			tween.enabled = false;
-			GameObject ramka = Obj<UIWidget>("Ramka", w.gameObject).gameObject;
-			ramka.SetActive(false);
-			foreach (FieldInfo f in typeof(T).GetFields())
-				if (string.Equals(f.Name, "tweenAlpha", StringComparison.OrdinalIgnoreCase)) f.SetValue(w, tween);
-				else if (string.Equals(f.Name, "ramka", StringComparison.OrdinalIgnoreCase)) f.SetValue(w, ramka);
-			return w;
-		}
+		static T Window<T>(string name, GameObject parent) where T : Component => Scenes.Window<T>(Obj(name, parent));
 
 		static UIToggle Toggle(string name, GameObject parent, int group, EventDelegate.Callback onChange)
 		{
