@@ -295,21 +295,6 @@ namespace Player
 				return go;
 			}
 
-			static UIStars Stars(string name, GameObject parent)
-			{
-				UIStars stars = Obj<UIStars>(name, parent);
-				stars.sliderStar_1 = Obj<UISlider>("Star_1", stars.gameObject);
-				stars.sliderStar_2 = Obj<UISlider>("Star_2", stars.gameObject);
-				stars.sliderStar_3 = Obj<UISlider>("Star_3", stars.gameObject);
-				stars.ts_1 = Tween<TweenScale>("Star_1_Scale", stars.gameObject);
-				stars.ts_2 = Tween<TweenScale>("Star_2_Scale", stars.gameObject);
-				stars.ts_3 = Tween<TweenScale>("Star_3_Scale", stars.gameObject);
-				stars.ps1 = Obj<ParticleSystem>("Star_1_Ps", stars.gameObject);
-				stars.ps2 = Obj<ParticleSystem>("Star_2_Ps", stars.gameObject);
-				stars.ps3 = Obj<ParticleSystem>("Star_3_Ps", stars.gameObject);
-				return stars;
-			}
-
 			static UIScore Score(string name, GameObject parent, UIStars stars)
 			{
 				UIScore score = Obj<UIScore>(name, parent);

@@ -97,22 +97,6 @@ namespace Player
 			return w;
 		}
 
-		static UIStars Stars(string name, GameObject parent)
-		{
-			UIStars s = Obj<UIStars>(name, parent);
-			s.sliderStar_1 = Obj<UISlider>("Star_3", s.gameObject);
-			s.sliderStar_2 = Obj<UISlider>("Star_2", s.gameObject);
-			s.sliderStar_3 = Obj<UISlider>("Star_1", s.gameObject);
-			s.ts_1 = s.sliderStar_1.gameObject.AddComponent<TweenScale>();
-			s.ts_2 = s.sliderStar_2.gameObject.AddComponent<TweenScale>();
-			s.ts_3 = s.sliderStar_3.gameObject.AddComponent<TweenScale>();
-			s.ts_1.enabled = s.ts_2.enabled = s.ts_3.enabled = false;
-			s.ps1 = Obj<ParticleSystem>("Ps_1", s.gameObject);
-			s.ps2 = Obj<ParticleSystem>("Ps_2", s.gameObject);
-			s.ps3 = Obj<ParticleSystem>("Ps_3", s.gameObject);
-			return s;
-		}
-
 		public static UIRamkaPlayer PlayerWindow(GameObject parent, GameResources res)
 		{
 			UIRamkaPlayer w = Window<UIRamkaPlayer>("ProfileWindow", parent);
