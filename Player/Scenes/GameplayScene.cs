@@ -638,12 +638,7 @@ namespace Player
 			// UIRamkaChangeColor: the colour picker of the change-colour powerup.
 			static UIRamkaChangeColor ChangeColor(GameObject root)
 			{
-				UIRamkaChangeColor c = Obj<UIRamkaChangeColor>("UIRamkaChangeColor", root);
-				c.gameObject.AddComponent<UIPanel>();
-				c.tweenAlpha = c.gameObject.AddComponent<TweenAlpha>();
-				c.tweenAlpha.duration = 0.3f;
-				c.ramka = Obj("Ramka", c.gameObject);
-				c.ramka.SetActive(false);
+				UIRamkaChangeColor c = Scenes.Window<UIRamkaChangeColor>(Obj("UIRamkaChangeColor", root));
 				c.blackBg = Obj("BlackBg", c.gameObject);
 				c.btnRed = Obj<UIButton>("BtnRed", c.ramka);
 				c.btnGreen = Obj<UIButton>("BtnGreen", c.ramka);
