@@ -180,6 +180,10 @@ namespace Game.Tests
 				Assert.Contains("window: BoardPanel", shows[1]);
 				Assert.Contains("toggle Horror: on", shows[2]);
 				Assert.Contains("Gameplay", shows[3]);
+				// The started quest and its book in progress are kept in the save for the next start.
+				string again = Play(run, "tap Board", "show", "tap BtnCloseBoard", "tap Bookshelf", "tap ShortStoryBook", "show");
+				Assert.Contains("label QuestActive_1: In progress", again);
+				Assert.Contains("label GhostProgress: SHORT STORY (0/1)", again);
 			}
 		}
 
@@ -201,6 +205,10 @@ namespace Game.Tests
 				Assert.Contains("label QuestRewardList: Diamond +2", shows[8]);
 				Assert.Contains("label Diamonds: 2", shows[9]);
 				Assert.DoesNotContain("BtnQuestClaim_1", shows[9]);
+				// The claimed quest is not offered again after a restart.
+				string again = Play(run, "tap Board", "show");
+				Assert.DoesNotContain("BtnQuestInfo_1", again);
+				Assert.Contains("label Diamonds: 2", again);
 			}
 		}
 

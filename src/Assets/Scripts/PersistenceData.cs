@@ -30,9 +30,11 @@ public class PersistenceData : MonoBehaviour {
             SaveData.playerResources = gameManager.gameResources.playerResources;
             SaveData.RoomInfo = gameManager.gameResources.roomItemsInfos;
             
+            SaveData.quests.Clear();
             for (int i = 0; i < gameManager.questmanager.QuestPool.Count; i++)
             {
                 QuestSaveData data = new QuestSaveData(gameManager.questmanager.QuestPool[i]);
+                SaveData.quests.Add(data);
             }
             SaveData.gameplaysHistory = gameManager.gameplaysManager.gameplaysHistory;
             gameManager.gameplaysManager.needSave = false;
@@ -78,6 +80,7 @@ public class PersistenceData : MonoBehaviour {
                 gameManager.gameplaysManager.gameplaysHistory = this.SaveData.gameplaysHistory;
 
                 gameManager.achivevementManager.FillAchievementsFromSave(this.SaveData.achievements);
+                gameManager.questmanager.FillQuestsFromSave(this.SaveData.quests);
 
                 gameManager.chaptersSO.FillFromSave(this.SaveData.chaptersSaveData);
 			}
@@ -152,6 +155,7 @@ public class SaveData : ISerializable {
     public RoomItemInfo[] RoomInfo = new RoomItemInfo[11];
     public List<GameplayData> gameplaysHistory = new List<GameplayData>();
     public List<AchivSaveData> achievements = new List<AchivSaveData>();
+    public List<QuestSaveData> quests = new List<QuestSaveData>();
     public ChaptersSaveData chaptersSaveData = new ChaptersSaveData();
 
     public SaveData() { }
@@ -184,6 +188,13 @@ public class SaveData : ISerializable {
         }
 
         try {
+            quests = (List<QuestSaveData>)info.GetValue("m_Quests", typeof(List<QuestSaveData>));
+        }
+        catch (Exception ex) {
+            Debug.Log("No quests were saved yet " + ex);
+        }
+
+        try {
             chaptersSaveData = (ChaptersSaveData)info.GetValue(
                 "m_Chs", 
                 typeof(ChaptersSaveData)
@@ -206,6 +217,7 @@ public class SaveData : ISerializable {
         info.AddValue("m_roominfo", RoomInfo);
         info.AddValue("m_gHist", gameplaysHistory);
         info.AddValue("m_Achiv", achievements);
+        info.AddValue("m_Quests", quests);
 
         info.AddValue("m_Chs", chaptersSaveData);
     }
