@@ -188,6 +188,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void BookshelfContinueWithNoQuestOpensTheBoardAndWithOneWritesItsBook()
+		{
+			using (PlayerRun run = PlayerRun.Office())
+			{
+				string[] shows = Play(run, "tap Bookshelf", "tap BtnContinueWriting", "show", "tap BtnQuestInfo_1", "tap BtnAcceptQuest", "tap BtnCloseBoard",
+					"tap BtnContinueWriting", "tap BtnWriteBook", "wait 3", "show").Split("scene: ");
+				Assert.Contains("window: BoardPanel", shows[1]);
+				Assert.DoesNotContain("window: GenreWindow", shows[1]);
+				Assert.Contains("Gameplay", shows[2]);
+			}
+		}
+
+		[Fact]
 		public void QuestBoardShowsAcceptsAndPaysCompletedQuest()
 		{
 			using (PlayerRun run = PlayerRun.Office())

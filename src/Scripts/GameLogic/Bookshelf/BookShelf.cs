@@ -145,7 +145,10 @@ public class BookShelf : ASimpleSingleton<BookShelf> {
     public void OnContinue() {
         BookInfo curBook = gameResources.currentBookInfo;
         
-        if(curBook.genre == BookGenre.None) {
+        if(gameManager.questmanager.curQuest == null) { // bez questa - jak maszyna: tablica z questami
+            MenuRoomHUD.Instance.OnClickMaszyna();
+        }
+        else if(curBook.genre == BookGenre.None) {
             MenuRoomHUD.Instance.uiRamkaGenre.transform.SetParent(ramki.transform);
             UIWidget[] widgets = MenuRoomHUD.Instance.uiRamkaGenre.ramka.GetComponentsInChildren<UIWidget>();
             for(int i=0; i<widgets.Length; i++) {
