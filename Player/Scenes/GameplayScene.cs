@@ -504,6 +504,8 @@ namespace Player
 				w.gridBtns = Obj<UIGrid>("Buttons", ramka);
 				w.nextChaperGo = Btn("BtnNextChapter", ramka, w, "OnClickNextChapter", "Next chapter");
 				w.publishGo = Btn("BtnPublish", ramka, w, "OnClickPublish", "Publish");
+				// Next chapter and Publish start disabled: the window enables them only on a win.
+				w.nextChaperGo.GetComponent<UIButton>().isEnabled = w.publishGo.GetComponent<UIButton>().isEnabled = false;
 				w.replayGo = Btn("BtnReplay", ramka, w, "OnClickReplay", "Replay");
 				w.homeGo = Btn("BtnHome", ramka, w, "OnClickHome", "Home");
 				w.continueGo = Btn("BtnContinue", ramka, w, "OnClickContinueStory", "Continue the story");

@@ -121,9 +121,10 @@ namespace Game.Tests
 			{
 				string[] shows = Shows(Play(run, Start("Standard"), LoseStandard.Concat(new[]
 				{
-					"tap UIRamkaWinFail.OnClickAddMoves", "show", "tap BtnCancel", "tap BtnReplay", "wait 3", "show",
-				}).Concat(Start("Standard")).Concat(LoseStandard).Concat(new[] { "tap BtnHome", "tap BtnAccept", "wait 3", "show" }).ToArray()));
+					"tap BtnAddMoves", "show", "tap BtnCancel", "tap BtnReplay", "wait 3", "show",
+				}).Concat(Start("Standard")).Concat(LoseStandard).Concat(new[] { "tap BtnNextChapter", "tap BtnHome", "tap BtnAccept", "wait 3", "show" }).ToArray()));
 				Assert.Contains("label TextInfo: Not enough diamonds (0/4)", shows[1]);
+				Assert.Contains("button BtnPublish (off)", shows[1]);
 				Assert.StartsWith("Gameplay", shows[2]);
 				Assert.Contains("window: UIRamkaGoals", shows[2]);
 				Assert.StartsWith("Menu", shows[3]);
@@ -134,8 +135,8 @@ namespace Game.Tests
 				EasySerializer.SerializeObjectToFile(data, save);
 				shows = Shows(Play(run, Start("Standard"), LoseStandard.Concat(new[]
 				{
-					"tap UIRamkaWinFail.OnClickAddMoves", "show", "tap BtnAccept", "wait 2", "show", "chain 0,7 1,7", "chain 3,5 4,5 5,5", "wait 1", "show",
-				}).Concat(Start("Zegarki")).Concat(new[] { "wait 12", "tap UIRamkaWinFail.OnClickAddTime", "tap BtnAccept", "wait 1", "show" }).ToArray()));
+					"tap BtnAddMoves", "show", "tap BtnAccept", "wait 2", "show", "chain 0,7 1,7", "chain 3,5 4,5 5,5", "wait 1", "show",
+				}).Concat(Start("Zegarki")).Concat(new[] { "wait 12", "tap BtnAddTime", "tap BtnAccept", "wait 1", "show" }).ToArray()));
 				Assert.Contains("label TextInfo: Are you sure you want to use diamonds (4)?", shows[1]);
 				Assert.DoesNotContain("window: UIRamkaWinFail", shows[2]);
 				Assert.Contains("label MovesValue: 5", shows[2]);

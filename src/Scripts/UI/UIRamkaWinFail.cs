@@ -466,9 +466,11 @@ public class UIRamkaWinFail : MonoBehaviour
 		
 			if(currentGameInfo.GetTask_MovesLeft()!=null)
 			{
+				getMovesField.go.SetActive(true);
 			}
 			else if (currentGameInfo.GetTask_TimeLeft()!=null)
 			{
+				getTimeField.go.SetActive(true);
 			}
 			
 			
