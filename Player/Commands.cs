@@ -48,6 +48,9 @@ namespace Player
 		// tap <Type>.<Method>: calls that handler on the active instance; tap <object name>: a press (Fire1 down for a frame) then OnClick on the last-made shown object of that name.
 		static void Tap(string target)
 		{
+			// A UICamera whose eventReceiverMask is 0 (as while a chapter unlocks) delivers no tap.
+			UICamera events = UICamera.eventHandler;
+			if (events && events.eventReceiverMask == 0) { Console.WriteLine("nothing to tap: " + target); return; }
 			int dot = target.LastIndexOf('.');
 			System.Type type = dot > 0 ? FindComponentType(target.Substring(0, dot)) : null;
 			if (type != null)
@@ -66,7 +69,7 @@ namespace Player
 			if (nth > 0) target = target.Substring(0, hash);
 			List<GameObject> named = new List<GameObject>();
 			foreach (GameObject go in Active())
-				if (go.name == target && Visible(go)) named.Add(go);
+				if (go.name == target && Visible(go) && Collider2DOn(go)) named.Add(go);
 			if (named.Count > 0 && nth <= named.Count)
 			{
 				GameObject go = named[nth > 0 ? named.Count - nth : 0];
@@ -77,6 +80,13 @@ namespace Player
 				return;
 			}
 			Console.WriteLine("nothing to tap: " + target);
+		}
+
+		// An object whose Collider2D is disabled (a locked genre) gets no click.
+		static bool Collider2DOn(GameObject go)
+		{
+			Collider2D collider = go.GetComponent<Collider2D>();
+			return collider == null || collider.enabled;
 		}
 
 		static System.Type FindComponentType(string name)
