@@ -124,6 +124,16 @@ namespace Player
 			return s;
 		}
 
+		// A FireFinishLogic (the level's end fire, the old progress window) with its trail prefab, and the trails the scene holds made from it (its "Create Trail" menu); GameLogic makes the Gameplay's.
+		public static void FireFinish(string name, GameObject parent = null, int trails = 0)
+		{
+			FireFinishLogic fire = Obj<FireFinishLogic>(name, parent);
+			fire.transform.localScale = Vector3.one * (2f / Screen.height); // as under NGUI's UIRoot, a local unit is a screen pixel (the trails time their flights by it)
+			fire.trailPrefab = GameplayScene.Babelki(Obj("FireTrail", fire.gameObject), null);
+			fire.trailPrefab.gameObject.SetActive(false);
+			for (int i = 0; i < trails; i++) fire.CreateNewTrail();
+		}
+
 		// A ScriptableObject asset: its fields are filled first, then it gets Awake and OnEnable, as a loaded asset does.
 		public static T Asset<T>(string name, Action<T> fill) where T : ScriptableObject, new()
 		{

@@ -136,7 +136,7 @@ namespace Player
 			}
 
 			// A flying effect (score bubbles, end-of-level fire): a trail it tints and a tween that moves it; onArrive is wired to the tween's end.
-			static BabelkiEffect Babelki(GameObject go, string onArrive)
+			internal static BabelkiEffect Babelki(GameObject go, string onArrive)
 			{
 				BabelkiEffect effect = go.AddComponent<BabelkiEffect>();
 				effect.colRed = Color.red;
@@ -222,10 +222,7 @@ namespace Player
 					lightning.lightnings[i].gameObject.SetActive(false);
 				}
 
-				FireFinishLogic fire = Obj<FireFinishLogic>("FireFinishLogic");
-				fire.transform.localScale = Vector3.one * (2f / Screen.height); // as under NGUI's UIRoot, a local unit is a screen pixel (the trails time their flights by it)
-				fire.trailPrefab = Babelki(Obj("FireTrail", fire.gameObject), null);
-				fire.trailPrefab.gameObject.SetActive(false);
+				FireFinish("FireFinishLogic");
 			}
 
 			static GameObject Tile(string name) => Prefab(name, go => go.AddComponent<SpriteRenderer>());

@@ -538,7 +538,7 @@ namespace Player
 			progress.labelMoneyValue = Label("ProgressMoney", progress.ramka, "");
 			Button("BtnAcceptProgress", progress.ramka, progress, "OnClickAccept");
 			EventDelegate.Add(Obj<UIButton>("BtnShowProgress", p).onClick, new EventDelegate(() => progress.OpenWindow(false)));
-			Obj<FireFinishLogic>("FireFinish", p);
+			FireFinish("FireFinish", p, 2);
 		}
 	}
 }
