@@ -225,6 +225,26 @@ namespace Game.Tests
 			}
 		}
 
+		// The taps the game blocks: a genre the quest does not allow (its collider off), a chapter while it unlocks (no events taken).
+		[Fact]
+		public void LockedGenreAndUnlockingChapterTakeNoTap()
+		{
+			using (PlayerRun run = PlayerRun.Office())
+			{
+				string screen = Play(run, PublishFirstBook.Concat(new[]
+				{
+					"tap BtnCloseReview", "tap BtnCloseShelf", "tap Board", "tap BtnQuestClaim_1", "tap BtnClaimReward", "wait 3", "tap BtnQuestInfo_2", "tap BtnAcceptQuest",
+					"tap BtnCloseBoard", "tap Typewriter", "tap Drama", "show", "tap BtnStory", "tap Chapter_1", "show",
+				}).ToArray());
+				string[] shows = screen.Split("scene: ");
+				Assert.Contains("nothing to tap: Drama", screen);
+				Assert.Contains("toggle Drama: off", shows[5]);
+				Assert.Contains("nothing to tap: Chapter_1", screen);
+				Assert.DoesNotContain("StoryElems", shows[6]);
+				Assert.Contains("window: StoryElems", Play(run, "tap BtnStory", "tap Chapter_1", "show"));
+			}
+		}
+
 		[Fact]
 		public void PublishTitlesShelvesPaysAndReviews()
 		{
@@ -335,7 +355,11 @@ namespace Game.Tests
 		{
 			using (PlayerRun run = PlayerRun.Office())
 			{
-				Assert.Contains("scene: Gameplay", Play(run, "tap Play", "wait 3", "show"));
+				// A level won, home, then the progress window: its money flies to the HUD.
+				string play = Play(run, new[] { "tap Play", "wait 3", "show", "tap BtnPlay", "wait 2" }.Concat(Enumerable.Repeat("tap BtnForceWin", 5))
+					.Concat(new[] { "wait 8", "tap BtnHome", "wait 8", "tap BtnShowProgress", "wait 8", "show" }).ToArray());
+				Assert.Contains("scene: Gameplay", play);
+				Assert.Contains("label Money: $35", play);
 				Assert.Contains("scene: Chapters_All", Play(run, "tap Story", "wait 3", "show"));
 				Assert.Contains("scene: Pages_1_2", Play(run, "tap BtnBeginStory", "tap BtnAcceptMode", "wait 3", "show"));
 				Assert.Contains("scene: Gameplay", Play(run, "tap BtnShowProgress", "tap BtnAcceptProgress", "wait 3", "show"));
