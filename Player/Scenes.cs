@@ -66,6 +66,14 @@ namespace Player
 			return label;
 		}
 
+		// A label with a fixed text: its UILocalize sets it to key's text in the chosen language, and again when the language changes.
+		public static UILabel Localized(string name, GameObject parent, string key)
+		{
+			UILabel label = Label(name, parent, "");
+			label.gameObject.AddComponent<UILocalize>().key = key;
+			return label;
+		}
+
 		// A button (on its widget, as NGUI's are) whose onClick calls target's method, as a button wired in the inspector does.
 		public static UIButton Button(string name, GameObject parent, MonoBehaviour target, string method)
 		{

@@ -276,12 +276,12 @@ namespace Player
 				return window;
 			}
 
-			// A button with its caption (the scripts dim a button's label when they disable it).
-			static GameObject Btn(string name, GameObject parent, MonoBehaviour target, string method, string text)
+			// A button with its caption, given by its key (the scripts dim a button's label when they disable it).
+			static GameObject Btn(string name, GameObject parent, MonoBehaviour target, string method, string key)
 			{
 				UIButton button = Button(name, parent, target, method);
 				button.gameObject.AddComponent<UIWidget>();
-				Label(name + "Label", button.gameObject, text);
+				Localized(name + "Label", button.gameObject, key);
 				return button.gameObject;
 			}
 
@@ -348,7 +348,7 @@ namespace Player
 
 				ShufflingHud shuffling = Obj<ShufflingHud>("Shuffling", root);
 				shuffling.gameObject.AddComponent<UIPanel>();
-				Label("ShufflingLabel", shuffling.gameObject, "Shuffling");
+				Localized("ShufflingLabel", shuffling.gameObject, "shuffling");
 				shuffling.Anim = shuffling.gameObject.AddComponent<Animator>();
 				shuffling.tweenAplha = shuffling.gameObject.AddComponent<TweenAlpha>();
 				shuffling.tweenAplha.enabled = false;
@@ -415,10 +415,10 @@ namespace Player
 				UIRamkaGoals goals = Window<UIRamkaGoals>("UIRamkaGoals", root, out GameObject ramka, out TweenAlpha bg);
 				goals.ramka = ramka;
 				goals.tweenBG = bg;
-				goals.goalLabel = Label("GoalLabel", ramka, "Goals");
+				goals.goalLabel = Localized("GoalLabel", ramka, "goals");
 				goals.owalField.go = Obj("Oval", ramka);
 				goals.owalField.labelOvalStory = Label("OvalStory", goals.owalField.go, "");
-				goals.owalField.labelChapter = Label("Chapter", goals.owalField.go, "Chapter");
+				goals.owalField.labelChapter = Localized("Chapter", goals.owalField.go, "chapter");
 				goals.owalField.labelChapterValue = Label("ChapterValue", goals.owalField.go, "");
 				goals.movesField.go = Field("Moves", ramka, "", out goals.movesField.labelValue);
 				goals.timeField.go = Field("Time", ramka, "", out goals.timeField.labelValue);
@@ -431,13 +431,13 @@ namespace Player
 				goals.row_1 = Obj<UIGrid>("Row_1", goals.gridGems.gameObject);
 				goals.row_2 = Obj<UIGrid>("Row_2", goals.gridGems.gameObject);
 				GameObject collect = goals.collectGemsField.go = Obj("Collect", ramka);
-				goals.collectGemsField.labelCollect = Label("CollectLabel", collect, "Collect");
-				goals.collectGemsField.labelRemoveAshMud = Label("RemoveAshMudLabel", collect, "Remove ash and mud");
-				goals.collectGemsField.labelRemoveMud = Label("RemoveMudLabel", collect, "Remove mud");
-				goals.collectGemsField.labelRemoveAsh = Label("RemoveAshLabel", collect, "Remove ash");
-				goals.collectGemsField.labelLightBulbs = Label("LightBulbsLabel", collect, "Light the bulbs");
-				goals.collectGemsField.labelSymbols = Label("SymbolsLabel", collect, "Turn the symbols");
-				goals.collectGemsField.labelKeys = Label("KeysLabel", collect, "Bring the keys down");
+				goals.collectGemsField.labelCollect = Localized("CollectLabel", collect, "collect");
+				goals.collectGemsField.labelRemoveAshMud = Localized("RemoveAshMudLabel", collect, "remove_ash_mud");
+				goals.collectGemsField.labelRemoveMud = Localized("RemoveMudLabel", collect, "remove_mud");
+				goals.collectGemsField.labelRemoveAsh = Localized("RemoveAshLabel", collect, "remove_ash");
+				goals.collectGemsField.labelLightBulbs = Localized("LightBulbsLabel", collect, "light_bulbs");
+				goals.collectGemsField.labelSymbols = Localized("SymbolsLabel", collect, "turn_symbols");
+				goals.collectGemsField.labelKeys = Localized("KeysLabel", collect, "bring_keys_down");
 				goals.collectGemsField.grid = goals.gridGems;
 				List<UIRamkaGoals.GemField> gems = new List<UIRamkaGoals.GemField>();
 				foreach (KeyValuePair<string, Gem.TYPE> kind in GoalKinds())
@@ -455,10 +455,10 @@ namespace Player
 						goals.specials.Add(field);
 					}
 				GameObject play = Btn("BtnPlay", ramka, goals, "OnClickPlay", "");
-				goals.playWritingBtn.labelPlay = Label("PlayLabel", play, "Play");
-				goals.playWritingBtn.labelWriting = Label("WritingLabel", play, "Start writing");
-				Btn("BtnHome", ramka, goals, "OnClickHome", "Home");
-				goals.btnSkipToStory = Btn("BtnSkipToStory", ramka, goals, "OnClickSkipToStory", "Skip to story");
+				goals.playWritingBtn.labelPlay = Localized("PlayLabel", play, "play");
+				goals.playWritingBtn.labelWriting = Localized("WritingLabel", play, "start_writing");
+				Btn("BtnHome", ramka, goals, "OnClickHome", "home");
+				goals.btnSkipToStory = Btn("BtnSkipToStory", ramka, goals, "OnClickSkipToStory", "skip_to_story");
 				return goals;
 			}
 
@@ -471,26 +471,26 @@ namespace Player
 				w.uiDialogRamka = dialog;
 				w.uiRamkaStats = stats;
 				w.winFailRamkaFill.winFill = Obj("WinFill", ramka);
-				Label("WinLabel", w.winFailRamkaFill.winFill, "Chapter written!");
+				Localized("WinLabel", w.winFailRamkaFill.winFill, "chapter_written");
 				w.winFailRamkaFill.failFill = Obj("FailFill", ramka);
 				w.owalField.go = Obj("Oval", ramka);
 				w.owalField.labelOvalStory = Label("OvalStory", w.owalField.go, "");
-				w.owalField.labelChapter = Label("Chapter", w.owalField.go, "Chapter");
+				w.owalField.labelChapter = Localized("Chapter", w.owalField.go, "chapter");
 				w.owalField.labelChapterValue = Label("ChapterValue", w.owalField.go, "");
 				w.winTextField.go = Obj("WinText", ramka);
-				w.winTextField.labelChapterFinished = Label("ChapterFinished", w.winTextField.go, "Chapter finished");
+				w.winTextField.labelChapterFinished = Localized("ChapterFinished", w.winTextField.go, "chapter_finished");
 				w.failTextField.go = Obj("FailText", ramka);
-				w.failTextField.labelOutOfWords = Label("OutOfWords", w.failTextField.go, "Out of words!");
+				w.failTextField.labelOutOfWords = Localized("OutOfWords", w.failTextField.go, "out_of_words");
 				w.starsScoreField.go = Obj("StarsScore", ramka);
 				w.starsScoreField.uiStars = Stars("ResultStars", w.starsScoreField.go);
 				w.starsScoreField.uiScore = Score("ResultScore", w.starsScoreField.go, w.starsScoreField.uiStars);
 				w.getMovesField.go = Obj("GetMoves", ramka);
-				w.getMovesField.addMovesBtn = Btn("BtnAddMoves", w.getMovesField.go, w, "OnClickAddMoves", "+5 moves").GetComponent<UIButton>();
-				w.getMovesField.labelGetMoreMoves = Label("GetMoreMoves", w.getMovesField.go, "Get more moves");
+				w.getMovesField.addMovesBtn = Btn("BtnAddMoves", w.getMovesField.go, w, "OnClickAddMoves", "add_moves").GetComponent<UIButton>();
+				w.getMovesField.labelGetMoreMoves = Localized("GetMoreMoves", w.getMovesField.go, "get_more_moves");
 				w.getMovesField.labelCost = Label("MovesCost", w.getMovesField.go, "");
 				w.getTimeField.go = Obj("GetTime", ramka);
-				w.getTimeField.addTimeBtn = Btn("BtnAddTime", w.getTimeField.go, w, "OnClickAddTime", "+10 seconds").GetComponent<UIButton>();
-				w.getTimeField.labelGetMoreTime = Label("GetMoreTime", w.getTimeField.go, "Get more time");
+				w.getTimeField.addTimeBtn = Btn("BtnAddTime", w.getTimeField.go, w, "OnClickAddTime", "add_time").GetComponent<UIButton>();
+				w.getTimeField.labelGetMoreTime = Localized("GetMoreTime", w.getTimeField.go, "get_more_time");
 				w.getTimeField.labelCost = Label("TimeCost", w.getTimeField.go, "");
 				w.inkDropField.go = Field("InkDrop", ramka, "", out w.inkDropField.labelValue);
 				w.bookStatusElem = Obj<BookStatusElem>("BookStatus", ramka);
@@ -499,13 +499,13 @@ namespace Player
 				w.bookStatusElem.blockWriteLabel = Label("BlockWrite", w.bookStatusElem.gameObject, "");
 				w.bookStatusElem.progressBar = Obj<UIProgressBar>("Progress", w.bookStatusElem.gameObject);
 				w.gridBtns = Obj<UIGrid>("Buttons", ramka);
-				w.nextChaperGo = Btn("BtnNextChapter", ramka, w, "OnClickNextChapter", "Next chapter");
-				w.publishGo = Btn("BtnPublish", ramka, w, "OnClickPublish", "Publish");
+				w.nextChaperGo = Btn("BtnNextChapter", ramka, w, "OnClickNextChapter", "next_chapter");
+				w.publishGo = Btn("BtnPublish", ramka, w, "OnClickPublish", "publish");
 				// Next chapter and Publish start disabled: the window enables them only on a win.
 				w.nextChaperGo.GetComponent<UIButton>().isEnabled = w.publishGo.GetComponent<UIButton>().isEnabled = false;
-				w.replayGo = Btn("BtnReplay", ramka, w, "OnClickReplay", "Replay");
-				w.homeGo = Btn("BtnHome", ramka, w, "OnClickHome", "Home");
-				w.continueGo = Btn("BtnContinue", ramka, w, "OnClickContinueStory", "Continue the story");
+				w.replayGo = Btn("BtnReplay", ramka, w, "OnClickReplay", "replay");
+				w.homeGo = Btn("BtnHome", ramka, w, "OnClickHome", "home");
+				w.continueGo = Btn("BtnContinue", ramka, w, "OnClickContinueStory", "continue_story");
 				w.rewardFields.go = Obj("Rewards", ramka);
 				w.rewardFields.grid = Obj<UIGrid>("RewardsGrid", w.rewardFields.go);
 				foreach (ESpecialPower power in new[] { ESpecialPower.RemoveOne, ESpecialPower.Swap, ESpecialPower.Shuffle, ESpecialPower.ChangeColor, ESpecialPower.Unicolor })
@@ -528,9 +528,9 @@ namespace Player
 				d.tweenBG = bg;
 				d.labelName = Label("Name", ramka, "Jane");
 				d.labelText = Label("Text", ramka, "We are not done yet.");
-				d.replayGo = Btn("BtnReplay", ramka, d, "OnClickReplay", "Replay");
-				d.continueGo = Btn("BtnContinue", ramka, d, "OnClickContinue", "Continue");
-				Btn("BtnHome", ramka, d, "OnClickHome", "Home");
+				d.replayGo = Btn("BtnReplay", ramka, d, "OnClickReplay", "replay");
+				d.continueGo = Btn("BtnContinue", ramka, d, "OnClickContinue", "continue");
+				Btn("BtnHome", ramka, d, "OnClickHome", "home");
 				return d;
 			}
 
@@ -564,8 +564,8 @@ namespace Player
 						buttons.Add(stat);
 					}
 				s.statButtons = buttons.ToArray();
-				Btn("BtnAcceptStats", ramka, s, "OnClickAccept", "Accept");
-				Btn("BtnResetStats", ramka, s, "OnClickReset", "Reset");
+				Btn("BtnAcceptStats", ramka, s, "OnClickAccept", "accept");
+				Btn("BtnResetStats", ramka, s, "OnClickReset", "reset");
 				return s;
 			}
 
@@ -597,14 +597,14 @@ namespace Player
 						SliderStats slider = Obj<SliderStats>("Slider_" + type, ramka);
 						slider.type = type;
 						slider.uiRamkaBookStats = b;
-						slider.titleLabel = Label("Slider_" + type + "Title", slider.gameObject, type.ToString());
+						slider.titleLabel = Localized("Slider_" + type + "Title", slider.gameObject, type.ToString());
 						slider.valueLabel = Label("Slider_" + type + "Value", slider.gameObject, "");
 						slider.slider = Obj<UISlider>("Slider", slider.gameObject);
 						slider.btnAdd = Btn("Add_" + type, slider.gameObject, slider, "AddStat", "+").GetComponent<UIButton>();
 						slider.btnMinus = Btn("Minus_" + type, slider.gameObject, slider, "MinusStat", "-").GetComponent<UIButton>();
 					}
-				Btn("BtnAcceptBookStats", ramka, b, "OnClickAccept", "Accept");
-				Btn("BtnResetBookStats", ramka, b, "OnClickReset", "Reset");
+				Btn("BtnAcceptBookStats", ramka, b, "OnClickAccept", "accept");
+				Btn("BtnResetBookStats", ramka, b, "OnClickReset", "reset");
 			}
 
 			// UIRamkaPause: the pause toggle on the HUD, and the window with music, sound, the select effect, resume, restart and home.
@@ -620,9 +620,9 @@ namespace Player
 				p.soundToggle = Toggle("Sound", ramka, p, "OnClickSoundToggle");
 				p.selectEffectToggle = Toggle("SelectEffect", ramka, p, "OnSelectEffect");
 				p.inkValue = Label("InkValue", Obj("Ink", ramka), "");
-				Btn("BtnResume", ramka, p, "OnClickExit", "Resume");
-				Btn("BtnRestart", ramka, p, "OnClickRestart", "Restart");
-				Btn("BtnHome", ramka, p, "OnClickHome", "Home");
+				Btn("BtnResume", ramka, p, "OnClickExit", "resume");
+				Btn("BtnRestart", ramka, p, "OnClickRestart", "restart");
+				Btn("BtnHome", ramka, p, "OnClickHome", "home");
 				return p;
 			}
 

@@ -93,7 +93,7 @@ namespace Player
 			box.btnAccept = Button("BtnAccept", box.ramka, box, "OnClickAccept");
 			box.btnCancel = Button("BtnCancel", box.ramka, box, "OnClickCancel");
 			box.tapToContinueGo = Obj("TapToContinue", box.ramka);
-			Label("TapLabel", box.tapToContinueGo, "Tap to continue");
+			Localized("TapLabel", box.tapToContinueGo, "tap_to_continue");
 		});
 
 		// GameManager.titleBookRamka: the box that asks for a new book's title.
@@ -101,7 +101,7 @@ namespace Player
 		{
 			UIRamkaTitleBook box = Window<UIRamkaTitleBook>(go);
 			box.blackBG = Obj<UIWidget>("BlackBG", go);
-			box.textInfoLabel = Label("TextInfo", box.ramka, "Title of your book:");
+			box.textInfoLabel = Localized("TextInfo", box.ramka, "title_of_your_book");
 			box.titleField = Obj<UIWidget>("TitleField", box.ramka).gameObject;
 			box.titleLabel = Label("TitleLabel", box.titleField, "");
 			box.input = box.titleField.AddComponent<UIInput>();

@@ -26,7 +26,7 @@ namespace Player
 				chapter.id = i;
 				chapter.SP_Cover = Obj<UI2DSprite>("Cover", chapter.gameObject).gameObject;
 				chapter.SP_Cover.AddComponent<NGUIBurnFadeControl>();
-				Label("Locked", chapter.SP_Cover, "Locked");
+				Localized("Locked", chapter.SP_Cover, "locked");
 				chapter.SP_Img = Obj<UI2DSprite>("Img", chapter.gameObject).gameObject;
 				Label("Name", chapter.SP_Img, i == 0 ? Localization.Get(map.chaptersSO.chapters[i].chapterName.ToLower()) : Localization.Get("chapter") + " " + i);
 				chapter.scoreLabel = Label("Score", chapter.gameObject, "");
@@ -111,7 +111,7 @@ namespace Player
 				btn.uiSprite = go.AddComponent<UI2DSprite>();
 				btn.button = go.AddComponent<UIButton>();
 				btn.labelValue = Label("Value", go, "");
-				btn.complete = Label("Complete", go, "Complete").gameObject;
+				btn.complete = Localized("Complete", go, "complete").gameObject;
 			}).GetComponent<UIBtnStoryGameplay>();
 			Button("BtnClose", window.gameObject, window, "HideWindow");
 			return window;

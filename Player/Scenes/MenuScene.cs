@@ -50,7 +50,7 @@ namespace Player
 			{
 				progressBar = Obj<UIProgressBar>("LevelBar", hud.hud_levelbar),
 				labelValue = Label("Level", hud.hud_levelbar, ""),
-				indicator = Label("LevelUp", hud.hud_levelbar, "Level up!").gameObject,
+				indicator = Localized("LevelUp", hud.hud_levelbar, "level_up").gameObject,
 			};
 			EventDelegate.Add(hud.playerBar.progressBar.gameObject.AddComponent<UIButton>().onClick, new EventDelegate(hud, "OnClickPlayerBar"));
 			Button("BtnPlayer", hud.hud_levelbar, hud, "OnClickPlayer");

@@ -39,7 +39,7 @@ namespace Player
 			{
 				go.AddComponent<UIWidget>();
 				go.AddComponent<HeadPhones>();
-				Label("HeadphonesNotice", go, "Put your headphones on for the best experience");
+				Localized("HeadphonesNotice", go, "headphones");
 			}));
 			foreach (EMenuRoomItem item in Enum.GetValues(typeof(EMenuRoomItem)))
 				foreach (string level in GameData.RoomLevelNames)
@@ -117,7 +117,7 @@ namespace Player
 		public static UIRamkaPlayerName NameWindow(GameObject parent)
 		{
 			UIRamkaPlayerName w = Window<UIRamkaPlayerName>("NameWindow", parent);
-			Label("NamePrompt", w.ramka, "Your name:");
+			Localized("NamePrompt", w.ramka, "your_name");
 			w.input = Obj<UIWidget>("NameField", w.ramka).gameObject.AddComponent<UIInput>();
 			w.input.label = Label("NameLabel", w.input.gameObject, "");
 			w.btnAccept = Button("BtnAcceptName", w.ramka, w, "OnClickAccept");
@@ -247,8 +247,8 @@ namespace Player
 				item.BtnActive = item.UIBtnActive.gameObject;
 				item.PresedA = UnityEngine.Resources.Load<UnityEngine.Sprite>("Menu/BtnActiveOn");
 				item.PresedNotA = UnityEngine.Resources.Load<UnityEngine.Sprite>("Menu/BtnActiveOff");
-				item.Check = Label("InUse", go, "In the room").gameObject;
-				item.Select = Label("Bought", go, "Bought").gameObject;
+				item.Check = Localized("InUse", go, "in_the_room").gameObject;
+				item.Select = Localized("Bought", go, "bought").gameObject;
 			}).GetComponent<UIItem>();
 			return w;
 		}
@@ -257,7 +257,7 @@ namespace Player
 		{
 			UIRamkaGenre w = Window<UIRamkaGenre>("GenreWindow", parent);
 			GameObject r = w.ramka;
-			w.genreLabel = Label("GenreTitle", r, "Choose the genre of your book");
+			w.genreLabel = Localized("GenreTitle", r, "choose_genre");
 			UIToggle Genre(BookGenre g)
 			{
 				UIToggle t = null;
@@ -319,7 +319,7 @@ namespace Player
 			s.continueGo = Button("BtnContinueWriting", p, s, "OnContinue").gameObject;
 			s.btnClose = Button("BtnCloseShelf", p, s, "HideBookShelf");
 			s.blockClick = Obj("ShelfBlockClick", p);
-			s.tapToContinue = Label("TapToContinue", p, "Tap to continue").gameObject;
+			s.tapToContinue = Localized("TapToContinue", p, "tap_to_continue").gameObject;
 			s.tapToContinue.AddComponent<TweenAlpha>().enabled = false;
 			s.ramki = Obj("ShelfWindows", p);
 			s.uiRamkaReview = ReviewWindow(s.ramki);
@@ -425,8 +425,8 @@ namespace Player
 				slot.wykrzyknik = Label("QuestDone_" + i, s, "!").gameObject;
 				slot.glow = Obj("Glow_" + i, s);
 				slot.activeGo = Obj("Active_" + i, s);
-				slot.label1 = Label("QuestNew_" + i, slot.glow, "New quest");
-				slot.label2 = Label("QuestActive_" + i, slot.activeGo, "In progress");
+				slot.label1 = Localized("QuestNew_" + i, slot.glow, "new_quest");
+				slot.label2 = Localized("QuestActive_" + i, slot.activeGo, "in_progress");
 				b.tablicaItems.Add(slot);
 			}
 			Button("BtnCloseBoard", p, b, "HideTablica");
@@ -524,8 +524,8 @@ namespace Player
 			Button("Story", p, hud, "LoadLevel");
 			Button("Play", p, hud, "LoadLevel");
 			UIRamkaBeginMode mode = Window<UIRamkaBeginMode>("BeginModeWindow", p);
-			mode.labelStory = Label("StoryMode", mode.ramka, "Story mode");
-			mode.labelEndless = Label("EndlessMode", mode.ramka, "Endless mode");
+			mode.labelStory = Localized("StoryMode", mode.ramka, "story_mode");
+			mode.labelEndless = Localized("EndlessMode", mode.ramka, "endless_mode");
 			Button("BtnAcceptMode", mode.ramka, mode, "OnClickAccept");
 			Button("BtnCloseMode", mode.ramka, mode, "HideWindow");
 			hud.uiRamkaBeginMode = mode;

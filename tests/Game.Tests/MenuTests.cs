@@ -331,6 +331,7 @@ namespace Game.Tests
 				Assert.Contains("toggle Polish: off", shows[1]);
 				Assert.DoesNotContain("toggle German", shows[1]);
 				Assert.Contains("label QuestTasks: Opowiadanie 0/1", shows[2]);
+				Assert.Contains("label QuestNew_0: Nowe zlecenie", shows[2]);
 				Assert.Contains("language: Polish", Play(run, "show"));
 			}
 		}
