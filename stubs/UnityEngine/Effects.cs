@@ -32,9 +32,10 @@ namespace UnityEngine
 		public void Play(string stateName, int layer, float normalizedTime) => Play(StringToHash(stateName), layer, normalizedTime);
 		public void Play(int stateNameHash) => Play(stateNameHash, -1, 0f);
 		public void Play(int stateNameHash, int layer) => Play(stateNameHash, layer, 0f);
+		// A hash of 0 restarts the current state (as Unity's Play does).
 		public void Play(int stateNameHash, int layer, float normalizedTime)
 		{
-			stateHash = stateNameHash;
+			if (stateNameHash != 0) stateHash = stateNameHash;
 			stateTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
 			timeFrame = Time.frameCount;
 		}
