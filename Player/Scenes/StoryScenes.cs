@@ -150,7 +150,8 @@ namespace Player
 			return Obj<PageManager>("PageManager");
 		}
 
-		// A page of that class: its dialogs, and its inspector fields that name objects filled; a chapter's first page shows the chapter first.
+		// A page of that class: its dialogs with its actions, its inspector fields that name objects filled (animators in their default state) and an ActionLog;
+		// a chapter's first page shows the chapter first.
 		// A page with animation-event methods (...Event) holds the Animator of its first Animator field, whose clip sends them.
 		static BasePage Page(GameObject go, string name, bool loadAtEnd)
 		{
@@ -164,18 +165,27 @@ namespace Player
 				type.GetFields().First(f => f.FieldType == typeof(Animator)).SetValue(page, go.AddComponent<Animator>());
 			}
 			FillFields(page, 0);
-			page.dialogs = GameData.Dialogs(name);
+			foreach (KeyValuePair<string, string> state in defaultStates.Where(s => s.Key.StartsWith(name + ".")))
+				((Animator)type.GetField(state.Key.Substring(name.Length + 1)).GetValue(page)).Play(state.Value);
+			bool chapter = GameData.chapters.chapters.Skip(1).Any(c => GameData.StoryScenePages(c.storyElems[0].sceneName)[0] == name);
+			page.dialogs = GameData.Dialogs(name, chapter, loadAtEnd);
 			foreach (DialogInfo dialog in page.dialogs) dialog.owner = page;
-			if (GameData.chapters.chapters.Skip(1).Any(c => GameData.StoryScenePages(c.storyElems[0].sceneName)[0] == name))
+			go.AddComponent<ActionLog>();
+			if (chapter)
 			{
 				page.animChapter = (AnimChapter)FieldObject("AnimChapter", go, typeof(AnimChapter), new HashSet<Type>(), new List<string>(), 0);
 				foreach (string language in new[] { "English", "Polish" })
 					page.animChapter.imgLangs.Add(new ChapterImgLang { name = language, sprite = Resources.Load<Sprite>("Chapters/" + name + "_" + language) });
-				page.dialogs[0].ActionOnStart = "ShowChapter";
 			}
-			if (loadAtEnd) page.dialogs[page.dialogs.Count - 1].ActionOnFinish = "LoadGame";
 			return page;
 		}
+
+		// The default states (data of their Animator Controllers) of the page animators that the code restarts with Play(0) and then waits on by name.
+		static readonly Dictionary<string, string> defaultStates = new Dictionary<string, string>
+		{
+			{ "Scene_3_Page_1.animZoom", "Anim_Zoom" }, { "Scene_4_Page_1.doorAnim", "Anim_DoorScene4" }, { "Scene_6_Page_1.animPiorunBig", "Anim_PiorunBig" },
+			{ "Scene_6_Page_4.animSmiec", "Anim_Smiec" }, { "Scene_9_Page_1.animEye", "Anim_JaneEye" },
+		};
 
 		// Fills a component's empty fields that name objects (not BasePage's own): a child named after the field with that component
 		// (at depth > 0 the object's own one, if it has it), arrays two of them, materials a blank one; and makes the children its code finds by path.
@@ -265,6 +275,21 @@ namespace Player
 			if (table != 0x06 && table != 0x0A && table != 0x2B) return null;
 			try { return module.ResolveMethod(token); }
 			catch (ArgumentException) { return null; }
+		}
+	}
+
+	// Prints "action <page class>.<method>" the first time a dialog of its page has sent that action (BasePage sends them by SendMessage): a start one
+	// once the dialog is played (Pending), a finish one once it is skipped (allowNextDialog cleared).
+	sealed class ActionLog : MonoBehaviour
+	{
+		readonly HashSet<string> sent = new HashSet<string>();
+
+		void LateUpdate()
+		{
+			BasePage page = GetComponent<BasePage>();
+			foreach (DialogInfo d in page.dialogs)
+				foreach (string action in new[] { d.dialogState == DialogInfo.EDialogState.Pending ? d.ActionOnStart : "", d.allowNextDialog ? "" : d.ActionOnFinish })
+					if (action != "" && sent.Add(action)) Debug.Log("action " + page.GetType().Name + "." + action);
 		}
 	}
 

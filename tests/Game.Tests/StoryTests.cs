@@ -113,6 +113,7 @@ namespace Game.Tests
 				Assert.Contains("label DialogLabel: My name is Jane, and I write detective stories.", intro);
 				Assert.Contains("label DialogLabel: Inside I found a journal. Its first page shows a golden owl.", intro);
 				Assert.Contains("scene: Menu", intro.Substring(intro.LastIndexOf("scene: ")));
+				Assert.All(Player.GameData.pageActions.Where(a => a.page.StartsWith("Intro_")), a => Assert.Contains("action " + a.page + "." + a.action, intro));
 
 				string demo = string.Join("", Play(run, new[] { "tap BtnSettings", "tap BtnDemoPages" }.Concat(Read(60)).ToArray()));
 				Assert.Contains("scene: Pages_All", demo);
@@ -171,7 +172,7 @@ namespace Game.Tests
 				Progress(run, 0, 1);
 				Assert.Equal(4, Count(Play(run, "tap BtnStory", "tap Chapter_1", "show")[0], "button StoryElem (off)"));
 				Progress(run, 0, 5);
-				List<string> screens = Play(run, new[] { "tap BtnStory", "tap Chapter_1", "show", "tap StoryElem", "tap BtnPlay", "wait 4" }.Concat(Read(26)).ToArray());
+				List<string> screens = Play(run, new[] { "tap BtnStory", "tap Chapter_1", "show", "tap StoryElem", "tap BtnPlay", "wait 4" }.Concat(Read(30)).ToArray());
 				Assert.DoesNotContain("button StoryElem (off)", screens[0]);
 				Assert.Contains(screens, s => s.Contains("scene: Scene_6\n") && s.Contains("Thunder answered the Inspector's words"));
 				Assert.Contains(screens, s => s.Contains("scene: Scene_6_1") && s.Contains("Then write down everything you see"));
@@ -226,6 +227,7 @@ namespace Game.Tests
 				("BtnStoryPages_4", InRange(69, 79)), ("BtnStoryPages_5", InRange(80, int.MaxValue)), ("BtnDemoPages", pages.Count(p => p.StartsWith("Demo_Page"))),
 			};
 			Assert.Equal(pages.Count, scenes.Sum(s => s.pages) - InRange(42, 42) + pages.Count(p => p.StartsWith("Intro_Page")));
+			string all = "";
 			using (PlayerRun run = PlayerRun.Office())
 				foreach ((string button, int count) in scenes)
 				{
@@ -233,7 +235,9 @@ namespace Game.Tests
 					Assert.DoesNotContain("Exception:", output);
 					Assert.DoesNotContain("Error:", output);
 					Assert.True(Count(output, "GoToNextPage") >= count, button + ": " + Count(output, "GoToNextPage") + " of " + count + " pages");
+					all += output;
 				}
+			Assert.All(Player.GameData.pageActions.Where(a => !a.page.StartsWith("Intro_")), a => Assert.Contains("action " + a.page + "." + a.action, all));
 		}
 	}
 }
