@@ -152,7 +152,7 @@ namespace Player
 
 		// A page of that class: its dialogs with its actions, its inspector fields that name objects filled (animators in their default state) and an ActionLog;
 		// a chapter's first page shows the chapter first.
-		// A page with animation-event methods (...Event) holds the Animator of its first Animator field, whose clip sends them.
+		// A page with animation-event methods (...Event) holds the Animator of its first Animator field, whose clip sends them (or the events of its states, where it has them).
 		static BasePage Page(GameObject go, string name, bool loadAtEnd)
 		{
 			Type type = GameData.PageTypes[name];
@@ -161,7 +161,8 @@ namespace Player
 				.Where(m => m.Name.EndsWith("Event") && m.ReturnType == typeof(void) && m.GetParameters().Length == 0).Select(m => m.Name).ToArray();
 			if (events.Length > 0)
 			{
-				go.AddComponent<ClipEvents>().events = events;
+				string[] stateBound = stateEvents.Where(e => e.StartsWith(name + ".")).Select(e => e.Substring(name.Length + 1)).ToArray();
+				go.AddComponent<ClipEvents>().events = stateBound.Length > 0 ? stateBound : events;
 				type.GetFields().First(f => f.FieldType == typeof(Animator)).SetValue(page, go.AddComponent<Animator>());
 			}
 			FillFields(page, 0);
@@ -185,6 +186,13 @@ namespace Player
 		{
 			{ "Scene_3_Page_1.animZoom", "Anim_Zoom" }, { "Scene_4_Page_1.doorAnim", "Anim_DoorScene4" }, { "Scene_6_Page_1.animPiorunBig", "Anim_PiorunBig" },
 			{ "Scene_6_Page_4.animSmiec", "Anim_Smiec" }, { "Scene_9_Page_1.animEye", "Anim_JaneEye" },
+		};
+
+		// The events of each state's clip (data of the clips), in order, for a page animator whose states send different ones: page.state.event.
+		static readonly string[] stateEvents =
+		{
+			"Demo_Page7.RevolverAnim.RevolverFinishEvent", "Demo_Page7.HideRevolverShowZapalki.StartIskry", "Demo_Page7.HideRevolverShowZapalki.StartZapalkiLightAnimation",
+			"Demo_Page7.HideRevolverShowZapalki.ZapalkaFiredEvent", "Demo_Page7.HideFireHands.StopZapalkiLightAnimation", "Demo_Page7.HideFireHands.RoomLightFinishEvent",
 		};
 
 		// Fills a component's empty fields that name objects (not BasePage's own): a child named after the field with that component
@@ -293,17 +301,23 @@ namespace Player
 		}
 	}
 
-	// Stands for an animation clip's events (data of the clip): a clip length (a second, as the Animator stand-in takes it) after its object's Animator is enabled, it sends them to the object.
+	// Stands for an animation clip's events (data of the clip): a clip length (a second, as the Animator stand-in takes it) after its object's Animator is enabled
+	// or plays another state, it sends them to the object; one named <state>.<event> only when that state plays.
 	sealed class ClipEvents : MonoBehaviour
 	{
 		public string[] events = new string[0];
 		float time;
+		int state;
 
 		void Update()
 		{
-			if (!GetComponent<Animator>().enabled) { time = 0f; return; }
-			if (time < 1f && (time += Time.deltaTime) >= 1f)
-				foreach (string e in events) SendMessage(e);
+			Animator anim = GetComponent<Animator>();
+			int playing = anim.GetCurrentAnimatorStateInfo(0).shortNameHash;
+			if (!anim.enabled || playing != state) time = 0f;
+			state = playing;
+			if (anim.enabled && time < 1f && (time += Time.deltaTime) >= 1f)
+				foreach (string e in events)
+					if (e.IndexOf('.') < 0 || Animator.StringToHash(e.Remove(e.IndexOf('.'))) == playing) SendMessage(e.Substring(e.IndexOf('.') + 1));
 		}
 	}
 }

@@ -238,6 +238,9 @@ namespace Game.Tests
 					all += output;
 				}
 			Assert.All(Player.GameData.pageActions.Where(a => !a.page.StartsWith("Intro_")), a => Assert.Contains("action " + a.page + "." + a.action, all));
+			// Demo_Page7's revolver clip sends its events state by state: the room lights up after the match, before the light's end.
+			string[] revolver = { "RevolverFinishEvent", "ZapalkaFiredEvent", "LightTheRoom", "RoomLightFinishEvent" };
+			Assert.Equal(revolver, revolver.OrderBy(e => all.IndexOf(e)));
 		}
 	}
 }
