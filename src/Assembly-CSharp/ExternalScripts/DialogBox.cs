@@ -577,7 +577,8 @@ public class DialogBox : MonoBehaviour
         }
         else
         {
-            dialogLabel.text = dialogToDisplay.dialog;
+            string textFromLocalization = Localization.Get(dialogToDisplay.textKey.ToLower());
+            dialogLabel.text = string.IsNullOrEmpty(textFromLocalization) ? dialogToDisplay.dialog : textFromLocalization;
             typeWriter.Finish();
 
             scrollView.InvalidateBounds();
