@@ -55,7 +55,8 @@ public class UIChapterElem : MonoBehaviour
 			SP_Img.SetActive(true);
 		}
 
-		scoreLabel.text = chapterElem.GetStarsAll() + "/" + chapterElem.GetStarsPossibleAllAvg();
+		if (chapterElem != null)
+			scoreLabel.text = chapterElem.GetStarsAll() + "/" + chapterElem.GetStarsPossibleAllAvg();
 	}
 
 	void Start()
