@@ -320,7 +320,7 @@ public class UIStars : MonoBehaviour
 
         if (!showEffects)
         {
-            if (ps3.isPlaying)
+            if (ps3 && ps3.isPlaying)
             {
                 ps3.Clear(true);
                 ps3.Stop(true);
@@ -331,7 +331,7 @@ public class UIStars : MonoBehaviour
                 ts_3.enabled = false;
             }
 
-            if (ps2.isPlaying)
+            if (ps2 && ps2.isPlaying)
             {
                 ps2.Clear(true);
                 ps2.Stop(true);
@@ -342,7 +342,7 @@ public class UIStars : MonoBehaviour
                 ts_2.enabled = false;
             }
 
-            if (ps1.isPlaying)
+            if (ps1 && ps1.isPlaying)
             {
                 ps1.Clear(true);
                 ps1.Stop(true);
