@@ -256,7 +256,7 @@ namespace Game.Tests
 				(new[] { "tap BlockClick" }, new[] { Text("tutorial_9_2") }),
 				(new[] { "tap BlockClick", "wait 1", "chain 2,0 3,0 3,1 2,1" }, new[] { "label MovesValue: 19" }),
 				(new[] { "chain 1,5 2,5 3,5" }, new[] { "label MovesValue: 19" }),
-				(new[] { "tap BlockClick", "wait 1", "chain 2,2 2,3 3,3 3,2" }, new[] { "label MovesValue: 19" }),
+				(new[] { "tap BlockClick", "wait 1", "show", "chain 2,2 2,3 3,3 3,2" }, new[] { Text("tutorial_12_2"), "label MovesValue: 19" }),
 				(new[] { "tap BlockClick", "wait 1", "chain 3,1 3,2 3,3" }, new[] { "label MovesValue: 19" }),
 				(new[] { "tap BlockClick", "wait 1", "tap BlockClick" }, new[] { Text("tutorial_14_3") }),
 			};
@@ -264,11 +264,11 @@ namespace Game.Tests
 			{
 				string[] shows = Shows(Play(run, chapters.SelectMany((c, i) => new[] { "play Tutorial_" + (i + 1), "wait 3", "tap BtnPlay", "wait 2", "show" }
 					.Concat(c.steps).Concat(new[] { "wait 3", "show" })).ToArray()));
-				for (int i = 0; i < chapters.Length; i++)
+				for (int i = 0, k = 1; i < chapters.Length; k += 2 + chapters[i].steps.Count(s => s == "show"), i++)
 				{
-					Assert.Contains("label TextInfo: " + Text("tutorial_" + (i + 1) + "_1"), shows[2 * i + 1]);
+					Assert.Contains("label TextInfo: " + Text("tutorial_" + (i + 1) + "_1"), shows[k]);
 					foreach (string expected in chapters[i].expect)
-						Assert.Contains(expected, shows[2 * i + 2]);
+						Assert.Contains(expected, string.Concat(shows.Skip(k + 1).Take(1 + chapters[i].steps.Count(s => s == "show"))));
 				}
 			}
 		}

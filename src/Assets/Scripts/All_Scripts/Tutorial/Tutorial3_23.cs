@@ -118,7 +118,7 @@ public class TutorialChapter_12 : TutorialChapterBase
 		lineDrawer.speed = 4f;
 		lineDrawer.fadeSpeed = 2f;
 		
-		tutorialText = Localization.Get ("tutorial_12_1");
+		tutorialText = Localization.Get ("tutorial_12_2");
 		confirmBox = GameManager.CreateConfirmBoxBig (tutorialText, overlayPanel, 
 		                                              () => 
 		                                              {
