@@ -259,6 +259,8 @@ namespace Game.Tests
 				Assert.Contains("label PayTo: Alice", shows[3]);
 				Assert.Contains("label Amount: $250", shows[3]);
 				Assert.Contains("label ReviewHeadline: THE LAST CLUE - ", shows[4]);
+				// Both features out of their ranges and few stars: no linking phrase before the summary.
+				Assert.Contains("There is too little setting.\\n   it is a waste of paper.", shows[4]);
 				Assert.Contains("label Money: $250", shows[5]);
 				Assert.Contains("label InkMax: 11", shows[5]);
 			}

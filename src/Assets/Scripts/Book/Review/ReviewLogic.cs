@@ -187,10 +187,12 @@ public class ReviewLogic
         return 0;
     }
 
-    //f1 - good if != 0, f2 - good if != 0, summ: 3-3 - g, 2-2 - next_g, 1-1 - next_bad 0-0 - bad
+    //f1 - good if == 0, f2 - good if == 0, summ: 3-3 - g, 2-2 - next_g, 1-1 - next_bad 0-0 - bad
     public string GetLinkSummaryKey(int f1, int f2, int summ)
     {
         string linkStr = string.Empty;
+        f1 = f1 == 0 ? 1 : 0;
+        f2 = f2 == 0 ? 1 : 0;
         if (summ > 2) //g
         {
             if (f1 != 0 && f2 != 0)
