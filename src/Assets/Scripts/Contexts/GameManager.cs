@@ -350,7 +350,7 @@ public class GameManager : ASingleton<GameManager>
     public IEnumerator Do_LoadLocalization()
     {
         string filePath = Path.Combine(Application.streamingAssetsPath, "Localization.csv");
-        if (!File.Exists(filePath))
+        if (!filePath.Contains("://") && !File.Exists(filePath))
         {
             Debug.LogError("No file: " + filePath);
             yield break;
