@@ -88,7 +88,7 @@ public class HUDGameplay : ASimpleSingleton<HUDGameplay> {
 			tween.PlayReverse();
 		}
 
-		if(rect.width >= 0) {
+		if(rect.width > 0) {
 			panelMask.SetRect(rect.x, rect.y, rect.width, rect.height);
 		}
 		panelMask.cachedGameObject.SetActive(true);
