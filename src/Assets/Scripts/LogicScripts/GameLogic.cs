@@ -56,6 +56,8 @@ public partial class GameLogic : ASimpleSingleton<GameLogic>
 						randomGem = GemsManager.Instance.GetGemByType(curType);
 					}
 					BoardArr[i, j] = randomGem;
+					if (randomGem == null)
+						continue;
 
 					if (curType == Gem.TYPE.T_HOLE)
 					{
