@@ -510,7 +510,7 @@ public class MenuRoomHUD : ASimpleSingleton<MenuRoomHUD> {
 		}else{
 			tween.PlayReverse();
 		}
-		if(rect.width>=0){
+		if(rect.width>0){
 			panelMask.SetRect(rect.x, rect.y, rect.width, rect.height);
 		}
 		panelMask.cachedGameObject.SetActive(true);
