@@ -167,7 +167,7 @@ public class QuestManager : MonoBehaviour {
                 questPoolEntry.isClaimed = saveEntry.isClaimed;
                 questPoolEntry.isStarted = saveEntry.isStarted;
 
-                for(int ii = 0; ii < saveEntry.bookTasks.Count; ii++) {
+                for(int ii = 0; ii < saveEntry.bookTasks.Count && ii < questPoolEntry.bookTasks.Count; ii++) {
                     QuestTask_Book questPoolBookTask = questPoolEntry.bookTasks[ii];
                     BookTaskSaveData questSaveBookTask = saveEntry.bookTasks[ii];
                     
