@@ -68,6 +68,7 @@ public class QuestTask_Book : QuestTask {
         for (int i = 0; i < gameplaysCompleted.Count; i++) {
             gameplaysCompleted[i] = false;
         }
+        isCompleted = false;
     }
 
     public override bool UpdateTask(object newBookWritten) {
