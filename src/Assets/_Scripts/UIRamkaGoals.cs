@@ -350,7 +350,7 @@ public class UIRamkaGoals : MonoBehaviour {
 
 		if (!scoreField.go.activeSelf) { // no score
 			Vector3 goalLabelPos = goalLabel.transform.position;
-			Vector3 timeOrMovesPos = movesField.go ? movesField.go.transform.position : timeField.go.transform.position;
+			Vector3 timeOrMovesPos = movesField.go.activeSelf ? movesField.go.transform.position : timeField.go.transform.position;
 
 			if (row_1.gameObject.activeSelf && !row_2.gameObject.activeSelf ) {
 				Vector3 rowPos = row_1.transform.position;
