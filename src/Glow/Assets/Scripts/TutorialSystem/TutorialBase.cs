@@ -215,6 +215,8 @@ public abstract class TutorialBase : MonoBehaviour
 
     public void ChangeState(string newStateName)
     {
+        if (currTutorialState == GetTutorialState(newStateName))
+            return;
         StopAllCoroutines();
         StartCoroutine("Do_ChangeState", newStateName);
     }
