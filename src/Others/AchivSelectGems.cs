@@ -24,7 +24,7 @@ public class AchivSelectGems : AchivementBase
 	{
 		if (!isCompleted)
 		{
-			if (gameLogic.GetSelectedCells().Count >= threshold)
+			if (gameLogic.GetSelectedCells().Count >= threshold || checkLogic == CheckLogicType.less || checkLogic == CheckLogicType.equals_less || checkLogic == CheckLogicType.more_less)
 			{
 				value = gameLogic.GetSelectedCells().Count;
 
