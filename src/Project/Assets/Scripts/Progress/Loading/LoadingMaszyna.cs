@@ -92,7 +92,10 @@ public class LoadingMaszyna : ASingleton<LoadingMaszyna>
 
     public void Show(System.Action onFinish = null)
     {
-        cam.enabled = false;
+        if (cam != null)
+        {
+            cam.enabled = false;
+        }
 
         //Set renderers' color
         if (!wasInit)
