@@ -459,9 +459,9 @@ public partial class GameLogic : ASimpleSingleton<GameLogic>
                         else
                         {
                             bool overlaps = false;
-                            for (int k = 1; k < imageInfo.imageParams.Width && !overlaps; k++)
+                            for (int k = 0; k < imageInfo.imageParams.Width && !overlaps; k++)
                             {
-                                for (int l = 1; l < imageInfo.imageParams.Height; l++)
+                                for (int l = 0; l < imageInfo.imageParams.Height; l++)
                                 {
                                     Vector2 checkPos = pos + new Vector2(k, l);
                                     if (hiddedImages[m].ContainsPos((int)checkPos.x, (int)checkPos.y))
