@@ -94,7 +94,7 @@ public class UIValutes : MonoBehaviour {
 
     while (valuteField.curValue != valuteField.destValue) {
       curVal += Time.deltaTime * diff * 0.5f;
-      curVal = Mathf.Min(curVal, destVal);
+      curVal = diff > 0 ? Mathf.Min(curVal, destVal) : Mathf.Max(curVal, destVal);
       if (valuteField.curValue != (int)curVal) {
         valuteField.curValue = (int)curVal;
         if (isMoney) {
