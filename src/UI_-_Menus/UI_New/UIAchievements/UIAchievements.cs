@@ -91,6 +91,7 @@ public class UIAchievements : ASimpleSingleton<UIAchievements>
 
 		for(int i = uiAchivItems.Count - 1; i >= 0; i--)
 			DestroyImmediate(uiAchivItems[i].gameObject);
+		uiAchivItems.Clear();
 
 		float shelfStep = (float)MAX_SHELF_WIDTH/MAX_PER_SHELF;
 		AchivementBase achiv = null;
