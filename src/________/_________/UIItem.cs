@@ -120,6 +120,7 @@ public class UIItem : MonoBehaviour
                         blockSave = true;
                         ClickActive();
                         blockSave = false;
+                        EventManager.Trigger_OnMebleEvent_Buy(ASingleton<GameManager>.Instance, info);
                         ASingleton<GameManager>.Instance.persistenceData.Save();
                     }, null, null, 1, 60, "YesNo", 0.1f);
                 ramkaConfirmBox.SetRamka(-1, 400, -1, -1, true);
