@@ -818,7 +818,9 @@ public class SndManager : MonoBehaviourSingleton<SndManager>
 		if (muteSfx)
 			return;
 
-		sfxAnchor.transform.FindChild(SfxTimeOut.name).gameObject.AddComponent<MuteSound>();
+		Transform timeOut = sfxAnchor.transform.FindChild(SfxTimeOut.name);
+		if (timeOut == null) return;
+		timeOut.gameObject.AddComponent<MuteSound>();
 	}
 
 	public void PlayTablets()
