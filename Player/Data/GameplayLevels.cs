@@ -135,7 +135,7 @@ namespace Player
 				string tutorial = "TutorialChapter_" + n;
 				var goal = n <= tutorialGoals.Length ? tutorialGoals[n - 1] : (score: 100000, type: Gem.TYPE.T_RED, count: 10, moves: 20);
 				list.Add(n == 8
-					? (GameInfoBase)Kind<GameInfo_Zegarki>("Tutorial_" + n, GameMode.Endless, tutorialBoards[n - 1], goal.score, l => { l.TUTORIAL_NAME = tutorial; l.timeTask = new Task_TimeLeft { reqValue = 60 }; l.collectGems = Collect(goal.type, goal.count); })
+					? Kind<GameInfo_Zegarki>("Tutorial_" + n, GameMode.Endless, tutorialBoards[n - 1], goal.score, l => { l.TUTORIAL_NAME = tutorial; l.timeTask = new Task_TimeLeft { reqValue = 60 }; l.collectGems = Collect(goal.type, goal.count); })
 					: Kind<GameInfo_Standard>("Tutorial_" + n, GameMode.Endless, tutorialBoards[n - 1], goal.score, l => { l.TUTORIAL_NAME = tutorial; l.movesLeftTask = new Task_MovesLeft { reqValue = goal.moves }; l.collectGems = Collect(goal.type, goal.count); }));
 			}
 			return list;

@@ -70,8 +70,7 @@ namespace Player
 
 			hud.overlayPanel_1 = Obj<UIPanel>("Overlay");
 			hud.panelMask = Obj<UIPanel>("Mask");
-			TweenAlpha maskTween = Obj<UIWidget>("MaskTween", hud.panelMask.gameObject).gameObject.AddComponent<TweenAlpha>();
-			maskTween.enabled = false;
+			Obj<UIWidget>("MaskTween", hud.panelMask.gameObject).gameObject.AddComponent<TweenAlpha>().enabled = false;
 			hud.overlayBlackBg = Obj<UIWidget>("BlackBg", hud.overlayPanel_1.gameObject).gameObject;
 			hud.overlayBlackBg.GetComponent<UIWidget>().alpha = 0f;
 			TweenAlpha blackTween = hud.overlayBlackBg.AddComponent<TweenAlpha>();

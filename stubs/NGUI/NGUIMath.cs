@@ -20,7 +20,7 @@ public static class NGUIMath
 		Camera cam = UICamera.FindCameraForLayer(layer);
 		if (cam == null) { Debug.LogWarning("No camera found for layer " + layer); return pos; }
 		Vector3 wp = cam.ScreenToWorldPoint(pos);
-		return relativeTo != null ? (Vector2)relativeTo.InverseTransformPoint(wp) : (Vector2)wp;
+		return relativeTo != null ? relativeTo.InverseTransformPoint(wp) : wp;
 	}
 
 	// The bounds, in relativeTo's space, of the active widgets in content and under it.

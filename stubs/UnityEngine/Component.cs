@@ -50,8 +50,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
-			object result = Messages.Call(this, methodName, value, value != null);
-			if (result is IEnumerator routine) return Coroutines.Start(this, routine, methodName);
+			if (Messages.Call(this, methodName, value, value != null) is IEnumerator routine) return Coroutines.Start(this, routine, methodName);
 			Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 			return null;
 		}

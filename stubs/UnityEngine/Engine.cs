@@ -159,9 +159,8 @@ namespace UnityEngine
 				if (c.live && !c.started)
 				{
 					c.started = true;
-					MonoBehaviour mb = (MonoBehaviour)c;
 					System.Reflection.MethodInfo start = Messages.Find(c.GetType(), "Start", 0);
-					if (start != null && Messages.Invoke(start, c, null) is System.Collections.IEnumerator routine) Coroutines.Start(mb, routine, "Start");
+					if (start != null && Messages.Invoke(start, c, null) is System.Collections.IEnumerator routine) Coroutines.Start((MonoBehaviour)c, routine, "Start");
 				}
 			Call(now, "Update");
 			Coroutines.Resume(false);
