@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The start (LoadingScene into Menu) and the save file, as issue 9 sets them out.
+	// The start (LoadingScene into Menu) and the save file.
 	public class BootTests
 	{
 		[Fact]

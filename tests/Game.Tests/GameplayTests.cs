@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The match-3 (Gameplay scene): each job played through the Player, then the rules they rest on.
+	// The match-3 (Gameplay scene): each feature played through the Player, then the rules they rest on.
 	// The levels' boards are fixed (Player/Data/GameplayLevels.cs): "Standard" has rows B G Y W B G R R from the top,
 	// 3 moves, and asks for 3 red gems and 300 points; only the new gems that fall in from the top are random.
 	public class GameplayTests
@@ -278,8 +278,7 @@ namespace Game.Tests
 		{
 			using (PlayerRun run = new PlayerRun())
 			{
-				string[] taps = Enumerable.Repeat("tap BtnForceWin", 4).ToArray();
-				string[] shows = Shows(Play(run, Start("Standard"), taps.Append("show").Append("tap BtnForceWin").Append("wait 3").Append("show")
+				string[] shows = Shows(Play(run, Start("Standard"), Enumerable.Repeat("tap BtnForceWin", 4).Append("show").Append("tap BtnForceWin").Append("wait 3").Append("show")
 					.Concat(Start("Standard")).Concat(Enumerable.Repeat("tap BtnForceLose", 5)).Append("wait 3").Append("show").ToArray()));
 				Assert.DoesNotContain("window: UIRamkaWinFail", shows[1]);
 				Assert.Contains("label WinLabel: Chapter written!", shows[2]);

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The office (Menu scene): each job played through the Player, then the rules they rest on.
+	// The office (Menu scene): each feature played through the Player, then the rules they rest on.
 	public class MenuTests
 	{
 		// Takes the first quest from the board, starts its short story and wins its level (the level's debug win button: five taps).

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The story (chapter map, location map, story pages, intro and demo pages, credits): each job played through the Player, then the rules they rest on.
+	// The story (chapter map, location map, story pages, intro and demo pages, credits): each feature played through the Player, then the rules they rest on.
 	public class StoryTests
 	{
 		// The screens that the shows printed, each from its "scene:" line on.
