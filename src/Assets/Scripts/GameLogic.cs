@@ -183,10 +183,10 @@ public partial class GameLogic : ASimpleSingleton<GameLogic> {
             }
 
             var colorfuls = selectedCells.FindAll(g => g.TypeSolid == Gem.TYPE.T_COLORFUL);
-            var clockCount = selectedCells.FindAll(g => g.TypeSolid == Gem.TYPE.T_CLOCK);
-            var lupyCount = selectedCells.FindAll(g => g.TypeSolid == Gem.TYPE.T_LUPA);
-            var unicolorCount = selectedCells.FindAll(g => g.TypeSolid == Gem.TYPE.T_UNICOLOR);
-            if (lupyCount.Count <= 0) {
+            var clockGems = selectedCells.FindAll(g => g.TypeSolid == Gem.TYPE.T_CLOCK);
+            var lupaGems = selectedCells.FindAll(g => g.TypeSolid == Gem.TYPE.T_LUPA);
+            var unicolorGems = selectedCells.FindAll(g => g.TypeSolid == Gem.TYPE.T_UNICOLOR);
+            if (lupaGems.Count <= 0) {
                 for (int i = 0; i < selectedCells.Count; i++) {
                     selectedCells [i].HideLupaEffect();
 
@@ -202,13 +202,13 @@ public partial class GameLogic : ASimpleSingleton<GameLogic> {
                 selectedType = Gem.TYPE.T_UNICOLOR;
                 ColorizedSelect(true);
             }
-            bool countOfUnicolorRemainUnicolors = selectedCells.Count > 0 && selectedCells.Count == clockCount.Count + lupyCount.Count + unicolorCount.Count;
-            if (countOfUnicolorRemainUnicolors) {
+            bool onlyClocksLupasUnicolors = selectedCells.Count > 0 && selectedCells.Count == clockGems.Count + lupaGems.Count + unicolorGems.Count;
+            if (onlyClocksLupasUnicolors) {
                 selectedType = cell.TypeSolid;
                 ColorizedSelect(true);
-            } else if (selectedCells.Count > 0 && selectedCells.Count == clockCount.Count + lupyCount.Count + unicolorCount.Count + colorfuls.Count) {
+            } else if (selectedCells.Count > 0 && selectedCells.Count == clockGems.Count + lupaGems.Count + unicolorGems.Count + colorfuls.Count) {
                 if (colorfuls.Count > 0) {
-                    if (unicolorCount.Count > 0 && selectedCells.Count == unicolorCount.Count + colorfuls.Count) {
+                    if (unicolorGems.Count > 0 && selectedCells.Count == unicolorGems.Count + colorfuls.Count) {
                         selectedType = Gem.TYPE.T_UNICOLOR;
                     } else if (selectedCells.Count > colorfuls.Count) {
                         for (int i = selectedCells.Count - 1; i >= 0; i--) {

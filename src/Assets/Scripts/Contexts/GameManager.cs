@@ -405,7 +405,7 @@ public class GameManager : ASingleton<GameManager>
         return PlayerPrefs.GetInt("Notifications", 1) == 1 ? true : false;
     }
 
-    public static void Setotifications(bool value)
+    public static void SetNotifications(bool value)
     {
         PlayerPrefs.SetInt("Notifications", value ? 1 : 0);        
     }

@@ -156,11 +156,11 @@ public class ChapterElem
     public StoryElem GetPreviousStoryElem(StoryElem curStoryElem)
     {
         int curIndex = storyElems.IndexOf(curStoryElem);
-        int nextIndex = --curIndex;
-        if (nextIndex < 0)
+        int prevIndex = --curIndex;
+        if (prevIndex < 0)
         {
             return null;
         }
-        return storyElems[nextIndex];
+        return storyElems[prevIndex];
     }
 }

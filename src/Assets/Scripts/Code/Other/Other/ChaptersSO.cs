@@ -103,12 +103,12 @@ public class ChaptersSO : ScriptableObject
     public ChapterElem GetPreviousChapterElem(ChapterElem curChapterElem)
     {
         int curIndex = chapters.IndexOf(curChapterElem);
-        int nextIndex = --curIndex;
-        if (nextIndex < 0)
+        int prevIndex = --curIndex;
+        if (prevIndex < 0)
         {
             return null;
         }
-        return chapters[nextIndex];
+        return chapters[prevIndex];
     }
 
 
