@@ -184,7 +184,7 @@ public class AnimEvents : UnityEngine.MonoBehaviour
 
 	public void CameraShake()
 	{
-		if ((bool)camShake)
+		if (camShake)
 		{
 			camShake.Shake();
 		}
@@ -192,7 +192,7 @@ public class AnimEvents : UnityEngine.MonoBehaviour
 
 	public void LightenRoom()
 	{
-		if ((bool)lightenRoomAnim)
+		if (lightenRoomAnim)
 		{
 			lightenRoomAnim.enabled = true;
 			lightenRoomAnim.Play("Anim_LightenScene6Room", 0, 0f);

@@ -214,12 +214,12 @@ public class TutorialChapter_14 : TutorialChapterBase
 					cell = goodCells[i];
 					if (i > selectedCells.Count)
 					{
-						if ((bool)cell)
+						if (cell)
 						{
 							cell.col.enabled = false;
 						}
 					}
-					else if ((bool)cell)
+					else if (cell)
 					{
 						cell.col.enabled = true;
 					}
@@ -230,7 +230,7 @@ public class TutorialChapter_14 : TutorialChapterBase
 				for (int j = 1; j < goodCells.Count; j++)
 				{
 					cell = goodCells[j];
-					if ((bool)cell)
+					if (cell)
 					{
 						cell.col.enabled = false;
 					}
@@ -246,7 +246,7 @@ public class TutorialChapter_14 : TutorialChapterBase
 		for (int k = 1; k < goodCells.Count; k++)
 		{
 			cell = goodCells[k];
-			if ((bool)cell)
+			if (cell)
 			{
 				cell.col.enabled = true;
 			}
@@ -254,7 +254,7 @@ public class TutorialChapter_14 : TutorialChapterBase
 		for (int l = 0; l < wrongCells.Count; l++)
 		{
 			cell = wrongCells[l];
-			if ((bool)cell && (bool)cell.col)
+			if (cell && cell.col)
 			{
 				cell.col.enabled = true;
 			}

@@ -177,7 +177,7 @@ public class TutorialChapter_2 : TutorialChapterBase
 		hudGameplay.pauseToggle.GetComponent<Collider2D>().enabled = true;
 		gameLogic.GetAllGemsOnBoardByCondition(delegate(Gem g)
 		{
-			if ((bool)g && g.col != null)
+			if (g && g.col != null)
 			{
 				g.col.enabled = true;
 				return true;
@@ -248,12 +248,12 @@ public class TutorialChapter_2 : TutorialChapterBase
 					cell = goodCells[i];
 					if (i > selectedCells.Count)
 					{
-						if ((bool)cell)
+						if (cell)
 						{
 							cell.col.enabled = false;
 						}
 					}
-					else if ((bool)cell)
+					else if (cell)
 					{
 						cell.col.enabled = true;
 					}
@@ -264,7 +264,7 @@ public class TutorialChapter_2 : TutorialChapterBase
 				for (int j = 1; j < goodCells.Count; j++)
 				{
 					cell = goodCells[j];
-					if ((bool)cell)
+					if (cell)
 					{
 						cell.col.enabled = false;
 					}
@@ -280,7 +280,7 @@ public class TutorialChapter_2 : TutorialChapterBase
 		for (int k = 1; k < goodCells.Count; k++)
 		{
 			cell = goodCells[k];
-			if ((bool)cell)
+			if (cell)
 			{
 				cell.col.enabled = true;
 			}
@@ -288,7 +288,7 @@ public class TutorialChapter_2 : TutorialChapterBase
 		for (int l = 0; l < wrongCells.Count; l++)
 		{
 			cell = wrongCells[l];
-			if ((bool)cell && (bool)cell.col)
+			if (cell && cell.col)
 			{
 				cell.col.enabled = true;
 			}

@@ -120,14 +120,14 @@ public class TutorialChapter_3 : TutorialChapterBase
 		for (int i = 1; i < goodCells.Count; i++)
 		{
 			cell = goodCells[i];
-			if ((bool)cell)
+			if (cell)
 			{
 				cell.col.enabled = true;
 			}
 		}
 		gameLogic.GetAllGemsOnBoardByCondition(delegate(Gem g)
 		{
-			if ((bool)g && g.col != null)
+			if (g && g.col != null)
 			{
 				g.col.enabled = true;
 			}
@@ -199,12 +199,12 @@ public class TutorialChapter_3 : TutorialChapterBase
 					cell = goodCells[i];
 					if (i > selectedCells.Count)
 					{
-						if ((bool)cell)
+						if (cell)
 						{
 							cell.col.enabled = false;
 						}
 					}
-					else if ((bool)cell)
+					else if (cell)
 					{
 						cell.col.enabled = true;
 					}
@@ -215,7 +215,7 @@ public class TutorialChapter_3 : TutorialChapterBase
 				for (int j = 1; j < goodCells.Count; j++)
 				{
 					cell = goodCells[j];
-					if ((bool)cell)
+					if (cell)
 					{
 						cell.col.enabled = false;
 					}
@@ -231,7 +231,7 @@ public class TutorialChapter_3 : TutorialChapterBase
 		for (int k = 1; k < goodCells.Count; k++)
 		{
 			cell = goodCells[k];
-			if ((bool)cell)
+			if (cell)
 			{
 				cell.col.enabled = true;
 			}
@@ -239,7 +239,7 @@ public class TutorialChapter_3 : TutorialChapterBase
 		for (int l = 0; l < wrongCells.Count; l++)
 		{
 			cell = wrongCells[l];
-			if ((bool)cell && (bool)cell.col)
+			if (cell && cell.col)
 			{
 				cell.col.enabled = true;
 			}

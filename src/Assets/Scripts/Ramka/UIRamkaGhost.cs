@@ -38,7 +38,7 @@ public class UIRamkaGhost : UIRamkaBookshelfBase
 
 		bool showCurProgress = false;
         //liczba gameplayów wypełnonych w tej książce (ghost)
-        int progress = (int)book.bookInfo.gameplayCount;
+        int progress = book.bookInfo.gameplayCount;
         int progressMax = 1000;
 
 		if (curQuest != null) {

@@ -157,7 +157,7 @@ public class MenuRoomHUD : ASimpleSingleton<MenuRoomHUD> {
 
 
 	public void OverlayBlackTween(bool show){
-		TweenAlpha tween = (TweenAlpha)overlayBlackBg.GetComponent<TweenAlpha>();
+		TweenAlpha tween = overlayBlackBg.GetComponent<TweenAlpha>();
 		if(show){
 			tween.tweenFactor=0f;
 			tween.ResetToBeginning();
@@ -294,14 +294,14 @@ public class MenuRoomHUD : ASimpleSingleton<MenuRoomHUD> {
 		}
 	}
 	public void ToggleGO(GameObject go){
-		if((bool)go){
+		if(go){
 			go.SetActive(!go.activeSelf);
 		}
 	}
 
 	public void LoadLevel(){
 		GameObject o=UICamera.selectedObject;
-		if((bool)o){
+		if(o){
 			if(o.name.Equals("Story")){
 				GameManager.Instance.LoadLevel("Chapters_All", true);
 

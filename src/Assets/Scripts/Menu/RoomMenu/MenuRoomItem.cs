@@ -56,7 +56,7 @@ public class MenuRoomItem : MonoBehaviour {
 		if(newLvl>presets.Length-1 && newLvl!=-1){
 			return;
 		}
-		if((bool)currentItem){
+		if(currentItem){
 			DestroyImmediate(currentItem);
 		}
 

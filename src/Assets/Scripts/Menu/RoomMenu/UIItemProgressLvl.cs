@@ -70,11 +70,11 @@ public class UIItemProgressLvl : MonoBehaviour
         float diff = destProg - curProg;
 
         GameResources gameRes = ASingleton<GameManager>.Instance.gameResources;
-        int curLvl = gameRes.CheckLevel((int)curPrestigePoints);
+        int curLvl = gameRes.CheckLevel(curPrestigePoints);
         int nextLvl = Mathf.Min(curLvl + 1, gameRes.levelThresholds.levels.Count);
         int toNextLvl = gameRes.levelThresholds.levels[nextLvl - 1] - gameRes.levelThresholds.levels[curLvl - 1];
         int prevExp = gameRes.levelThresholds.levels[Mathf.Max(0, curLvl - 1)];
-        SetValue((int)curPrestigePoints, prevExp, toNextLvl, curLvl);
+        SetValue(curPrestigePoints, prevExp, toNextLvl, curLvl);
 
         while (curPrestigePoints < destPrestigePoints)
         {
@@ -82,7 +82,7 @@ public class UIItemProgressLvl : MonoBehaviour
             curProg = Mathf.Min(curProg, destPrestigePoints);
             curPrestigePoints = Mathf.Min((int)curProg, destPrestigePoints);
 
-            curLvl = gameRes.CheckLevel((int)curPrestigePoints);
+            curLvl = gameRes.CheckLevel(curPrestigePoints);
             nextLvl = Mathf.Min(curLvl + 1, gameRes.levelThresholds.levels.Count);
             toNextLvl = gameRes.levelThresholds.levels[nextLvl - 1] - gameRes.levelThresholds.levels[curLvl - 1];
             prevExp = gameRes.levelThresholds.levels[Mathf.Max(0, curLvl - 1)];

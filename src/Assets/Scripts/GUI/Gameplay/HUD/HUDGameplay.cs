@@ -78,7 +78,7 @@ public class HUDGameplay : ASimpleSingleton<HUDGameplay> {
 	}
 
 	public void PanelMaskSet(bool status, Rect rect = new Rect ()) {
-		TweenAlpha tween = panelMask.GetComponentsInChildren<TweenAlpha>(true)[0] as TweenAlpha;
+		TweenAlpha tween = panelMask.GetComponentsInChildren<TweenAlpha>(true)[0];
 
 		if(status) {
 			tween.tweenFactor = 0f;
