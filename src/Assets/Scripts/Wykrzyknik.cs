@@ -46,8 +46,7 @@ public class Wykrzyknik : MonoBehaviour {
 		while(true) {
 			
 			if(condition != null) {
-				bool show = condition();
-				if(show) {
+				if(condition()) {
 					Show();
 				}
 				else {

@@ -222,9 +222,7 @@ public class UIRamkaStatsBtns : MonoBehaviour
 
     public int GetStarsToSpendCount()
     {
-        var res = uiStars.GetFilledCount();
-
-        return res;
+        return uiStars.GetFilledCount();
     }
 
     public void PlayEffectOnPick(UIStatBtn btn, int labelVal)

@@ -100,8 +100,7 @@ public class MapManager : MonoBehaviour
 
     public void SetCurrentToNextMap()
     {
-        MapElemInfo nextInfo = GetNextMap();
-        curMapInfo = nextInfo;
+        curMapInfo = GetNextMap();
     }
     public MapElemInfo GetNextMap()
     {

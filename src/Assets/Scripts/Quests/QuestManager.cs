@@ -23,8 +23,7 @@ public class QuestManager : MonoBehaviour {
     }
 
     public List<QuestInfo> GetStartedNotClaimedQuests() {
-        List<QuestInfo> questsStartedNotClaimed = QuestPool.FindAll(q => { return q.isStarted && !q.isClaimed; });
-        return questsStartedNotClaimed;
+        return QuestPool.FindAll(q => { return q.isStarted && !q.isClaimed; });
     }
 
     [ContextMenu("Create from CSV")]

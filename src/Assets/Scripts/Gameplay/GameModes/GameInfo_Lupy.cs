@@ -41,8 +41,7 @@ public class GameInfo_Lupy : GameInfoBase
 
     public override bool AreGoalsCompleted()
     {
-        bool isCompleted = base.AreGoalsCompleted() && uncoverImages.IsCompleted();
-        return isCompleted;
+        return base.AreGoalsCompleted() && uncoverImages.IsCompleted();
     }
 
     public override bool IsFailed()

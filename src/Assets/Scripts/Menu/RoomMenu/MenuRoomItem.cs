@@ -101,8 +101,7 @@ public class MenuRoomItem : MonoBehaviour {
 		if(string.IsNullOrEmpty(preset.name) || preset.name.Equals("none")){
 			return null;
 		}
-		GameObject cachedPrefab = Resources.Load<GameObject>("Menu/RoomItems/"+itemType.ToString()+"/"+preset.name);
-		return cachedPrefab;
+		return Resources.Load<GameObject>("Menu/RoomItems/"+itemType.ToString()+"/"+preset.name);
 	}
 	void clear(){
 		int count = transform.childCount;

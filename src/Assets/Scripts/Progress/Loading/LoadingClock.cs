@@ -126,7 +126,6 @@ public class LoadingClock : ASingleton<LoadingClock>
 
     public bool IsVisible()
     {
-        bool isVisible = renderers[0].color.a > 0f;
-        return isVisible;
+        return renderers[0].color.a > 0f;
     }
 }

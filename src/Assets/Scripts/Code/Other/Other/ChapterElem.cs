@@ -78,8 +78,7 @@ public class ChapterElem
 
     public int GetStarsPossibleAllAvg()
     {
-        int res = storyElems.FindAll(s => s.gameplays.Count > 0).Count;
-        return res * 3;
+        return storyElems.FindAll(s => s.gameplays.Count > 0).Count * 3;
     }
 
 

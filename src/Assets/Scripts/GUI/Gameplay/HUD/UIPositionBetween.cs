@@ -34,8 +34,7 @@ public class UIPositionBetween : MonoBehaviour {
 			Vector3 newPos = ConvertInGameToNgui(inGameWorldPos);
 			
 			// liniowa inerpolacja pomiedzy punktami [x]
-			float xx = Mathf.Lerp(nguiAnchor.localPosition.x, newPos.x, factorX);
-			temp.x = xx;
+			temp.x = Mathf.Lerp(nguiAnchor.localPosition.x, newPos.x, factorX);
 			transform.localPosition = temp;
 			
 		}

@@ -32,8 +32,7 @@ public class GameInfo_Endless_Lupy : GameInfoBase_Endless
 
     public override bool AreGoalsCompleted()
 	{
-        bool result = base.AreGoalsCompleted() && uncoverImages.IsCompleted();
-		return result;
+        return base.AreGoalsCompleted() && uncoverImages.IsCompleted();
 	}
 	public override bool IsFailed()
 	{
