@@ -224,8 +224,6 @@ public abstract class TutorialBase : MonoBehaviour
     IEnumerator Do_ChangeState(string newStateName)
     {
         TutorialState newState = GetTutorialState(newStateName);
-        if (currTutorialState == newState)
-            yield break;
 
         if (currTutorialState != null)
         {
