@@ -264,11 +264,14 @@ namespace Game.Tests
 			{
 				string[] shows = Shows(Play(run, chapters.SelectMany((c, i) => new[] { "play Tutorial_" + (i + 1), "wait 3", "tap BtnPlay", "wait 2", "show" }
 					.Concat(c.steps).Concat(new[] { "wait 3", "show" })).ToArray()));
-				for (int i = 0, k = 1; i < chapters.Length; k += 2 + chapters[i].steps.Count(s => s == "show"), i++)
+				for (int i = 0, k = 1; i < chapters.Length; i++)
 				{
+					int extraShows = chapters[i].steps.Count(s => s == "show");
 					Assert.Contains("label TextInfo: " + Text("tutorial_" + (i + 1) + "_1"), shows[k]);
+					string after = string.Concat(shows.Skip(k + 1).Take(1 + extraShows));
 					foreach (string expected in chapters[i].expect)
-						Assert.Contains(expected, string.Concat(shows.Skip(k + 1).Take(1 + chapters[i].steps.Count(s => s == "show"))));
+						Assert.Contains(expected, after);
+					k += 2 + extraShows;
 				}
 			}
 		}
